@@ -1,0 +1,106 @@
+using System.Threading.Tasks;
+using Valdelio.Dbsch;
+using Valdelio.Helpers;
+using Valdelio.Models;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.Extensions.Primitives;
+using AutoMapper;
+using System.Text;
+using Microsoft.AspNetCore.Routing;
+
+namespace Valdelio.Controllers
+{
+    [Authorize]
+    [CustomAuthorizeApi]
+    [ApiController]
+    [Route("api/v1")]
+    public partial class ReportsController : ControllerBase
+    {
+        /// <summary>
+        /// Returns only the reading time and product volume for each matching measurement, newest
+        /// first.
+        /// </summary>
+        [HttpPost("getMeasurements")]
+        public async Task<ActionResult<IEnumerable<object>>> PostMeasurements(ReportFilters reportFilters)
+        {
+            // Convert fills FromDay and ToDay from the request filters; the queries below compare
+            // them with stored long timestamps.
+            UnixTimestampFilter Filter = new UnixTimestampFilter();
+            Filter.Convert(reportFilters);
+#pragma warning disable CS8629 // Nullable value type may be null.
+            // When All is true the tank number is ignored; otherwise Number is cast to long and
+            // must be set, or the query fails when it runs. Both date bounds are inclusive.
+            var measurements = await _context.Measurements.AsNoTracking().OrderByDescending(r => r.MeasuredOn)
+                .Where(r => reportFilters.All ? ((r.MeasuredOn >= (long)Filter.FromDay) && (r.MeasuredOn <= (long)Filter.ToDay)) : ((r.TankNumber == (long)reportFilters.Number) && (r.MeasuredOn >= (long)Filter.FromDay) && (r.MeasuredOn <= (long)Filter.ToDay)))
+                .Select(r => new { r.MeasuredOn, r.ProductVolume }).ToListAsync();
+#pragma warning restore CS8629 // Nullable value type may be null.
+            return measurements;
+        }
+
+        [HttpPost("getSalesPreview")]
+        public async Task<ActionResult<IEnumerable<SaleModel>>> GetSalesPreview(ReportFilters reportFilters)
+        {
+            UnixTimestampFilter Filter = new UnixTimestampFilter();
+            Filter.Convert(reportFilters);
+#pragma warning disable CS8629 // Nullable value type may be null.
+            // Sorting comes before Take, so the 1500 sales kept are the most recent in the range
+            // rather than an arbitrary 1500.
+            List<Sales>? sales = await _context.Sales.AsNoTracking().OrderByDescending(r => r.TimeB)
+                .Where(r => (r.TimeB >= (long)Filter.FromDay) && (r.TimeB <= (long)Filter.ToDay))
+                .Take(1500).ToListAsync();
+                
+#pragma warning restore CS8629 // Nullable value type may be null.
+            if (sales == null)
+            {
+                sales = new List<Sales>();
+            }
+            List<SaleModel> sch = _mapper.Map<List<SaleModel>>(sales);
+
+            return sch;
+        }
+
+        [HttpPost("getSensorsAlarmHistoryPreview")]
+        public async Task<ActionResult<IEnumerable<SensorAlarmHistoryModel>>> GetSensorsAlarmHistoryPreview(ReportFilters reportFilters)
+        {
+            UnixTimestampFilter Filter = new UnixTimestampFilter();
+            Filter.Convert(reportFilters);
+            List<SensorAlarmHistoryModel> sensorAlarms = new List<SensorAlarmHistoryModel>();
+
+#pragma warning disable CS8629 // Nullable value type may be null.                                
+            // Only closed alarms are returned: an alarm needs an EndDate, must begin on or after
+            // FromDay and must end on or before ToDay. An alarm that started before the range is
+            // left out even if it ended inside it.
+            List<SensorAlarms>? sAlarms = await _context.SensorAlarms.AsNoTracking().OrderByDescending(r => r.Id)
+                .Where(r => (r.BeginDate >= (long)Filter.FromDay) && (r.EndDate != null) && (r.EndDate <= (long)Filter.ToDay)).Take(1500).ToListAsync();
+#pragma warning restore CS8629 // Nullable value type may be null.
+            if (sAlarms == null) { sAlarms = new List<SensorAlarms>(); }
+            // All sensors are loaded once so names can be looked up in memory rather than queried
+            // per alarm.
+            List<Sensors>? sensors = await _context.Sensors.AsNoTracking().ToListAsync();
+            if (sensors == null) { sensors = new List<Sensors>(); }
+
+            if (sAlarms != null && sAlarms.Count > 0)
+            {
+                foreach (var item in sAlarms)
+            {
+                sensorAlarms.Add(new SensorAlarmHistoryModel()
+                {
+                    Id = item.Id,
+                    sensorname = sensors.FirstOrDefault(r => r.T_id == item.SensorId)?.Name,
+                    endDate = item.EndDate,
+                    beginDate = item.BeginDate,
+                    description = item.Description
+                });
+            }
+            }
+
+            return sensorAlarms;
+        }
+    }
+}

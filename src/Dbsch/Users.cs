@@ -1,0 +1,22 @@
+namespace Valdelio.Dbsch;
+
+/// <summary>
+/// Unlike the other records, this has no JsonIgnore attributes, so every field, including Password
+/// and Token, is serialized.
+/// </summary>
+public class Users
+{
+    public long Id { get; set; }
+
+    public string Username { get; set; }
+
+    public string Password { get; set; }
+
+    public bool IsAdmin { get; set; }
+
+    public bool IsSuperAdmin { get; set; }
+
+    public long Role { get; set; }
+
+    public string Token { get; set; }
+}

@@ -1,0 +1,16 @@
+using Valdelio.Dbsch;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
+
+#nullable disable
+
+namespace Valdelio.Migrations
+{
+    [DbContext(typeof(DataContext))]
+    [Migration("20220510142133_LldShutdowns")]
+    public partial class LldShutdowns : Migration
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using Valdelio.Dbsch;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+
+#nullable disable
+
+namespace Valdelio.Migrations
+{
+    [DbContext(typeof(DataContext))]
+    [Migration("20240118120530_SldLeakagesDiag")]
+    public partial class SldLeakagesDiag : Migration
+    {
+    }
+}

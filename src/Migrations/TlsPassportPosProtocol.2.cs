@@ -1,0 +1,7 @@
+using Microsoft.EntityFrameworkCore.Migrations;
+namespace Valdelio.Migrations
+{
+    public partial class TlsPassportPosProtocol : Migration
+    {
+    }
+}

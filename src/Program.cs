@@ -1,0 +1,116 @@
+using Valdelio.Dbsch;
+using Valdelio.Helpers;
+using Valdelio.Repositories;
+using Valdelio.Services;
+using Microsoft.AspNetCore;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using Microsoft.Extensions.Hosting;
+using System.Threading;
+using Microsoft.AspNetCore.Server.Kestrel.Core;
+
+namespace Valdelio
+{
+    public class Program
+    {
+        public static void Main(string[] args)
+        {
+            // The host is built but not yet run, so the setup steps below use its services before
+            // any request or hosted service starts.
+            IHost host = CreateHostBuilder(args).Build();
+
+            using (var scope = host.Services.CreateScope())
+            {
+                DataContext dataContext = scope.ServiceProvider.GetRequiredService<DataContext>();
+                // Migrations run before anything else reads DataContext. Moving this later would
+                // let the cleanup and password steps query an old schema.
+                dataContext.Database.Migrate();   // Automatically apply migrations if there are any
+                LanguagesContext languagesContext = scope.ServiceProvider.GetRequiredService<LanguagesContext>();
+
+                IUserService userService = scope.ServiceProvider.GetService<IUserService>();
+
+                IConfiguration configuration = scope.ServiceProvider.GetService<IConfiguration>();
+
+                AtgService atgService = scope.ServiceProvider.GetRequiredService<AtgService>();
+
+                // Cleanup needs AtgService, which is registered as a singleton. Resolving it here
+                // creates the same instance the hosted service will use later.
+                DatabaseCleanupHelper.CleanWrongData(dataContext, atgService, configuration);
+
+                // This runs on every start, so password encryption has to skip values that are
+                // already encrypted.
+                userService.EncryptUserPasswords();
+
+                PasswordUtil passwordUtil = new PasswordUtil(dataContext, languagesContext);
+                passwordUtil.EncryptSystemPasswords();
+
+                // Set SSH connection
+                if (HardwareConfig.ConfigLxType == LxHwType.LXTYPE_LX4_PLUS)
+                {
+                    SecurityUtil.SetSshConnection(configuration);
+                }
+
+                IConfigurationRepository configurationRepository = scope.ServiceProvider.GetService<IConfigurationRepository>();
+                // This must come before TimeZoneHelper.Initialize, which receives the same
+                // repository.
+                configurationRepository.UpdateRunningTimestamp();
+                TimeZoneHelper.Initialize(configurationRepository, configuration);
+            }
+
+            // Synchronize TimeZone
+            bool stopHost = TimeZoneHelper.SynchronizeTimeZone().Result;
+            // If the time zone sync asks to stop, the host never runs. The short sleep gives
+            // pending work time to finish before the process exits.
+            if (stopHost)
+            {
+                Thread.Sleep(1500);
+                return;
+            }
+
+            host.Run();
+        }
+
+        public static IHostBuilder CreateHostBuilder(string[] args) =>
+            Host.CreateDefaultBuilder(args)
+                .ConfigureWebHostDefaults(webBuilder => {
+                    int port = 3000;
+                    if (args.Length > 0)
+                    {
+                        // If the argument does not parse, TryParse sets port to 0, not 3000, and
+                        // localPort then becomes 1.
+                        int.TryParse(args[0], out port);
+                    }
+                    // For example, with the default port 3000 the localhost-only listener is on
+                    // 3001.
+                    int localPort = port + 1;
+
+                    webBuilder.UseWebRoot("frontend");
+
+                    // Set max size for a request body
+                    webBuilder.ConfigureKestrel((context, options) =>
+                    {
+                        // int.MaxValue (about 2 GB) effectively removes Kestrel's default body
+                        // limit, so large uploads are accepted.
+                        options.Limits.MaxRequestBodySize = int.MaxValue;
+                    });
+
+                    // Listen in a different port and in localhost only: port + 1
+                    webBuilder.UseKestrel(options =>
+                    {
+                        options.AddServerHeader = false;
+                        options.ListenAnyIP(port, listenOptions =>
+                        {
+                            // HTTPS is enabled on the public port only. The certificate password
+                            // is decrypted when the listener is set up.
+                            listenOptions.UseHttps("server.pfx", SecurityUtil.DecryptData(new byte[] { /* encrypted certificate password placeholder */ }));
+                        });
+                        // The local port has no TLS and only accepts loopback connections.
+                        options.ListenLocalhost(localPort);
+                    });
+
+                    webBuilder.UseStartup<Startup>();
+                });
+    }
+}
