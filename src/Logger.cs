@@ -13,7 +13,10 @@ public static class Logger
         Debug3,
         Debug4,
         Debug5,
-        Debug6
+        Debug6,
+        Debug8 = Debug6,
+        Debug9 = Debug6,
+        Trace = Debug6
     }
 
     public static Level MinimumLevel { get; private set; } = Level.Info;
@@ -51,6 +54,21 @@ public static class Logger
     public const uint MIdAnywhereServ = 0x19;
 
     public const uint MidEndMarker = 0x1A;
+
+    // Other name forms the callers use for the modules above
+    public static class Task { public const uint AtgService = MIdAtgServ, DataRetention = MIdDataRetServ, AnywhereService = MIdAnywhereServ, EltanoService = MIdFairbServ; }
+    public static class Target { public const uint Report = MIdReportServ; }
+    public static class Source { public const uint SchedulerSrv = MIdSSchedServ; }
+    public static class Subsystems { public const uint Cloud = MIdFairb; }
+    public static class Flag { public const uint Model = MIdEventBuffMng; }
+    public static class Channel { public const uint ATG = MIdCtrls, MAIN = MIdTankMng; }
+    public static class WriteTo { public const uint Screen_AtgConfig = MIdTankMng; }
+    public static class Entity { public const uint API = MIdGuiCtrls; }
+    public static class Component { public const uint Webui = MIdCtrls; }
+    public static class Facility { public const uint Database = MIdCtrls; }
+    public static class Src { public const uint LxController = MIdCtrls; }
+    public static class DebugMask { public const uint API = MIdCtrls; }
+    public static class LogId { public const uint GENERAL = MIdGuiCtrls; }
 
     private static Level[]? ModulesLevels;
 
@@ -106,8 +124,11 @@ public static class Logger
 
         return ModulesLevels![moduleId];
     }
-    public static void Log(uint moduleId, Level level, params object[] args)
+    public static void Log(uint moduleId, string message) => Log(moduleId, Level.Info, message);
+
+    public static void Log(uint channel, Level level, params object[] args)
     {
+        uint moduleId = channel;
         if (!CheckModuleId(moduleId))
         {
             return;
@@ -248,4 +269,19 @@ public static class Logger
 
 
     }
+}
+
+public static class LogModule { public const uint DEBUG = Logger.MIdHelpers, Data = Logger.MIdCtrls; }
+public static class Tracing { public static class TRACE { public const uint API = Logger.MIdHelpers; } }
+public static class Messages { public static class MessageType { public const uint MT_JOB = Logger.MIdTankMng; } }
+public static class LogSource { public const uint Atg = Logger.MIdTankMng; }
+public static class eLogSrc { public const uint SRC_SLD = Logger.MIdTankMng; }
+public static class eLogDest { public const uint POS = Logger.MIdPoses; }
+public static class LogReports { public const uint ReportTmo = Logger.MIdReports; }
+public static class LoggerMsgs { public const uint GuiController = Logger.MIdGuiCtrls; }
+public static class Init { public static class LoggerEventCode { public const uint ATG = Logger.MIdTankMng; } }
+
+namespace Valdelio.Profiles
+{
+    public static class eLogModule { public const uint MODULE_ID_ALL = Logger.MIdAtgClient, MODULE_ID_ATG = Logger.MIdAtgTask, MODULE_ID_APP = Logger.MIdActionMng; }
 }

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using Valdelio.AtgNotification;
-using Maglink.Hydro;
-using Maglink.Inventory;
 using Valdelio.Models;
 
 namespace Valdelio.AtgManagers

@@ -8,7 +8,6 @@ using Valdelio.Dbsch;
 using Valdelio.Models;
 using Valdelio.Profiles;
 using Valdelio.Helpers;
-using DevexpressLibrary;
 using Valdelio.Repositories;
 
 namespace Valdelio.AtgManagers

@@ -1,4 +1,3 @@
-using Maglink.Constants;
 using Valdelio.Models;
 using System.Collections.Generic;
 namespace Valdelio.AtgManagers

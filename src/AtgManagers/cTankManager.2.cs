@@ -1,5 +1,4 @@
 using AutoMapper;
-using Valdelio.AtgManagers.Helpers;
 using Valdelio.AtgNotification;
 using Valdelio.Dbsch;
 using Valdelio.Helpers;

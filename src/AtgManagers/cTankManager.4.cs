@@ -2,7 +2,6 @@ using Valdelio.AtgManagers;
 using Valdelio.AtgNotification;
 using Valdelio.Dbsch;
 using Valdelio.Models;
-using Valdelio.Services.MenuItems;
 using Microsoft.AspNetCore.Http;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Diagnostics;

@@ -1,13 +1,8 @@
 using Valdelio.Dbsch;
-using Maglink.Devices.Tank;
 using Valdelio.Models;
 using Microsoft.EntityFrameworkCore;
 using static Valdelio.AtgNotification.Notification;
 using static Valdelio.Profiles.DeviceConstants;
-using static Valdelio.Models.DbInfo;
-using Maglink.AtgUtility;
-using Maglink.AtgDataJson;
-using static Valdelio.AtgNotification.AtslDataJson;
 using Valdelio.Profiles;
 using System.Linq;
 

@@ -10,18 +10,11 @@ using System.Runtime.CompilerServices;
 using System.Security.Policy;
 using FluentFTP.Proxy;
 
-using Maglink.AtgNotifier;
 using Valdelio.AtgNotification;
 using Valdelio.Dbsch;
 using Valdelio.Models;
-using Maglink.Repository;
-using Valdelio.AtgManagers.NotificationManager;
-using Maglink.OisPublish;
 using Valdelio.Profiles;
-using Maglink.Web;
-using Maglink.Web.Filters;
 using Valdelio.Helpers;
-using Maglink.Backup;
 using Microsoft.EntityFrameworkCore;
 
 namespace Valdelio.AtgManagers

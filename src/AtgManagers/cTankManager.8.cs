@@ -1,6 +1,4 @@
 using System;
-using Maglink.Communications;
-using Maglink.Communications.Plugins;
 using Valdelio.Models;
 using Valdelio.Dbsch;
 using Microsoft.EntityFrameworkCore;

@@ -5,7 +5,6 @@ using Valdelio.Models;
 using Valdelio.Dbsch;
 using AutoMapper;
 using Microsoft.EntityFrameworkCore;
-using Valdelio.core;
 using Valdelio;
 using Microsoft.Data.Sqlite;
 namespace Valdelio.AtgManagers

@@ -5,8 +5,6 @@ using Valdelio.AtgNotification;
 using Valdelio.Models;
 using AutoMapper;
 using System.Text.Json.Serialization;
-using AltoPro_Data_Acquisition;
-using Maglink.Init;
 using System.Diagnostics;
 using Valdelio.Profiles;
 using Valdelio.Dbsch;

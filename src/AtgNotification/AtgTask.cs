@@ -6,8 +6,6 @@ using System.Diagnostics;
 using Microsoft.Extensions.Configuration;
 using Valdelio.Services;
 using Valdelio.Dbsch;
-using Maglink.Interfaces;
-using DevexpressLibrary;
 using Valdelio.Models;
 using Valdelio.Repositories;
 using Valdelio.AtgManagers;

@@ -1,6 +1,5 @@
 using Valdelio.Models;
 using Valdelio.Profiles;
-using DevexpressLibrary;
 
 namespace Valdelio.AtgNotification
 {

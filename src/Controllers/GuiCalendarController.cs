@@ -10,7 +10,6 @@ using Microsoft.EntityFrameworkCore;
 using AutoMapper;
 
 using Valdelio.Dbsch;
-using Maglink.Constants;
 using Valdelio.Repositories;
 using Valdelio.Helpers;
 using Valdelio.Models;

@@ -5,15 +5,12 @@ using System.Threading.Tasks;
 using AutoMapper;
 using Valdelio.Dbsch;
 using Valdelio.Helpers;
-using Maglink.InfoModel;
 using Valdelio.Models;
-using Valdelio.Services.Client;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 using Microsoft.EntityFrameworkCore;
-using Valdelio.Repositories.Client;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
 using Quartz;
 

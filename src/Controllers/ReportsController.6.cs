@@ -4,7 +4,6 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 using Valdelio.Dbsch;
 using Valdelio.Models;
-using Valdelio.Models.Schedules;
 using Valdelio.Helpers;
 
 namespace Valdelio.Controllers;

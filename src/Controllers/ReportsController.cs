@@ -6,7 +6,6 @@ namespace Valdelio.Controllers
     using Valdelio.Models;
     using Valdelio.Repositories;
     using Valdelio.Services;
-    using Valdelio.Services.ReportPDFGenerator;
     using Microsoft.AspNetCore.Authorization;
     using Microsoft.AspNetCore.Mvc;
     using Microsoft.EntityFrameworkCore;

@@ -1,4 +1,3 @@
-using Valdelio.Atg;
 using Valdelio.Dbsch;
 using Valdelio.Helpers;
 using Valdelio.Models;

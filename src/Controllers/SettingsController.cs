@@ -2,12 +2,9 @@ using AutoMapper;
 using FluentFTP;
 using Valdelio.Dbsch;
 using Valdelio.Helpers;
-using Maglink.LLD;
 using Valdelio.Models;
 using Valdelio.Repositories;
 using Valdelio.Services;
-using Maglink.Types;
-using Maglink.Types.SignalR;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
@@ -16,7 +13,6 @@ using System.Diagnostics;
 using System.Security.Cryptography;
 using System.Text.Json;
 using Microsoft.AspNetCore.Authorization;
-using Valdelio.Helpers.Security;
 
 namespace Valdelio.Controllers;
 

@@ -6,7 +6,6 @@ using Microsoft.EntityFrameworkCore.Query;
 using Valdelio.Models;
 using Valdelio.Repositories;
 using Valdelio.Services;
-using Valdelio.Services.Configuration;
 using Quartz;
 
 namespace Valdelio.DataRetention;

@@ -1,7 +1,5 @@
 using AutoMapper;
-using Maglink.Bs;
 using Valdelio.Dbsch;
-using Maglink.Interfaces;
 using Valdelio.Models;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;

@@ -1,4 +1,3 @@
-using Valdelio.Models.Wnm;
 
 namespace Valdelio.Helpers;
 

@@ -1,6 +1,3 @@
-using Valdelio.Models.Global;
-using Maglink.Security;
-using Maglink.Security.Authorization.HandlerRequirements;
 
 namespace Valdelio.Helpers;
 

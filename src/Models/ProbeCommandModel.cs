@@ -1,4 +1,3 @@
-using quabeRel.Helpers;
 using System;
 using System.Text.Json.Serialization;
 

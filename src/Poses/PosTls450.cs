@@ -9,6 +9,7 @@ using Microsoft.EntityFrameworkCore;
 using Valdelio.Dbsch;
 using Valdelio.Models;
 using Valdelio.AtgManagers;
+using Valdelio.AtgNotification;
 using Valdelio.Helpers;
 	
 namespace Valdelio.Poses

@@ -1,5 +1,4 @@
 using AutoMapper;
-using Maglink.Convert;
 using Valdelio.Dbsch;
 using Valdelio.Models;
 using System.ComponentModel;
