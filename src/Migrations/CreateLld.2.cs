@@ -4,8 +4,6 @@ using Microsoft.EntityFrameworkCore.Migrations;
 
 namespace Valdelio.Migrations
 {
-    [DbContext(typeof(DataContext))]
-    [Migration("20210724222910_CreateLld")]
     public partial class CreateLld : Microsoft.EntityFrameworkCore.Migrations.Migration
     {
         /// <summary>

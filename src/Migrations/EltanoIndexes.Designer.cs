@@ -7,8 +7,6 @@ using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 
 namespace Valdelio.Migrations
 {
-    [DbContext(typeof(DataContext))]
-    [Migration("20231205080342_EltanoIndexes")]
     partial class EltanoIndexes
     {
         protected override void BuildTargetModel(ModelBuilder modelBuilder)

@@ -6,7 +6,7 @@ using Valdelio.Dbsch;
 namespace Valdelio.Migrations {
     [DbContext(typeof(DataContext))] // Specify the DbContext type.
     [Migration("20220919212230_ExtendProductTypes")] // Specify the migration ID.
-    public class ExtendProductTypes : Migration {
+    public partial class ExtendProductTypes : Migration {
         protected override void Up(MigrationBuilder migrationBuilder) {
             // Nullable, so rows with no known density hold null.
             migrationBuilder.AddColumn<double>(

@@ -7,8 +7,6 @@ using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 
 namespace Valdelio.Migrations
 {
-    [DbContext(typeof(DataContext))]
-    [Migration("20230526125249_SldTankConfig")]
     partial class SldTankConfig
     {
         protected override void BuildTargetModel(ModelBuilder modelBuilder)

@@ -9,7 +9,7 @@ namespace Valdelio.Migrations;
 	
 		[DbContext(typeof(DataContext))]
 		[Migration("20220606101018_TidyUpLldCalibration")]
-		public class TidyUpLldCalibration : Migration
+		public partial class TidyUpLldCalibration : Migration
 		{
 			/// <summary>
 			/// Each dump name maps to one old column: dump1 cycles, dump2 start_on, dump3 status,
