@@ -103,8 +103,9 @@ namespace Valdelio
                         options.ListenAnyIP(port, listenOptions =>
                         {
                             // HTTPS is enabled on the public port only. The certificate password
-                            // is decrypted when the listener is set up.
-                            listenOptions.UseHttps("server.pfx", SecurityUtil.DecryptData(new byte[] { /* encrypted certificate password placeholder */ }));
+                            // is decrypted when the listener is set up: this is the encryption of
+                            // the empty password of the server.pfx made by the start script.
+                            listenOptions.UseHttps("server.pfx", SecurityUtil.DecryptData(new byte[] { 0xB3, 0xC5, 0x1F, 0x9F, 0x48, 0x10, 0xA7, 0x21, 0xFD, 0xD9, 0xBD, 0x2B, 0xD2, 0x2C, 0xBA, 0x4B, 0x72, 0x61, 0xF8, 0xB7, 0x03, 0x65, 0x1A, 0x8B, 0xAF, 0xAC, 0x3C, 0x51, 0xE3, 0x8A, 0xD1, 0xDC }));
                         });
                         // The local port has no TLS and only accepts loopback connections.
                         options.ListenLocalhost(localPort);
