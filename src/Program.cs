@@ -28,6 +28,7 @@ namespace Valdelio
                 // let the cleanup and password steps query an old schema.
                 dataContext.Database.Migrate();   // Automatically apply migrations if there are any
                 LanguagesContext languagesContext = scope.ServiceProvider.GetRequiredService<LanguagesContext>();
+                languagesContext.Database.Migrate();   // The languages database has its own migrations
 
                 IUserService userService = scope.ServiceProvider.GetService<IUserService>();
 
