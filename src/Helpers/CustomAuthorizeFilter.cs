@@ -1,4 +1,5 @@
 using System.Security.Claims;
+using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Filters;
 
@@ -18,6 +19,7 @@ public class CustomAuthorizeApiAttribute : ServiceFilterAttribute
 /// <summary>
 /// Lets a request through only with a valid token (the JWT bearer scheme has already read it).
 /// The weights-and-measures user may call only the endpoints of WnMAuthorizationTable.
+/// An action marked [AllowAnonymous] stays open.
 /// </summary>
 public class CustomAuthorizeFilter : IAuthorizationFilter
 {
@@ -26,6 +28,11 @@ public class CustomAuthorizeFilter : IAuthorizationFilter
 
     public void OnAuthorization(AuthorizationFilterContext context)
     {
+        if (context.ActionDescriptor.EndpointMetadata.OfType<IAllowAnonymous>().Any())
+        {
+            return;
+        }
+
         var user = context.HttpContext.User;
         if (user?.Identity == null || !user.Identity.IsAuthenticated)
         {
