@@ -134,6 +134,7 @@ public class ProgramHost : IDisposable
             Versions = new { SoftwareVersion = "test", BuildDate = "", Commit = "" },
             PiggyBack = new { Status = "none", Version = "" },
             AtgLogging = new { Diagnostic = "None" },
+            Anywhere = new { ProvisioningEndpoint = "127.0.0.1", ProvisioningPort = "8883" },
             TemplateStrings = new
             {
                 Location = Path.Combine(SourceDirectory(), "Templates"),
