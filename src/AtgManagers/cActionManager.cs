@@ -351,7 +351,7 @@ namespace Valdelio.AtgManagers
                 oDataRelaySetup.Relays[i].EventType = eEventId.EID_NONE;
                 // Silencing is allowed only for relays that do not switch off at event end.
                 oDataRelaySetup.Relays[i].SilenceEnable = !rel.OffAtEventEnd;
-                oDataRelaySetup.Relays[i].PolarityChange = (rel.InvertPolarity == true) ? eOutputPolarity.ON_INVERSE : eOutputPolarity.ON_DIRECT;
+                oDataRelaySetup.Relays[i].PolarityChange = (rel.InvertPolarity == true) ? eOutputPolarity.POLARITY_NEGATIVE : eOutputPolarity.POLARITY_POSITIVE;
                 oDataRelaySetup.Relays[i].AutoResetTime = (uint)rel.AutoResetTime;
                 i++;
             }
@@ -367,7 +367,7 @@ namespace Valdelio.AtgManagers
             sChangeState oChangeStatus = new sChangeState();
             // The speaker output is addressed as output 5 here.
             oChangeStatus.Address = 5;
-            oChangeStatus.State = bActivate ? eOutputState.ON_ACTIVE_1 : eOutputState.OFF_IDLE;
+            oChangeStatus.State = bActivate ? eOutputState.OUTPUT_STATE_ON : eOutputState.OUTPUT_STATE_OFF;
             Logger.Log(eLogModule.MODULE_ID_APP, Logger.Level.Info, string.Format("Action: send speaker {0} to AtgLib", bActivate ? "on" : "off"));
 
             Notification<sChangeState> notification = new Notification<sChangeState>(NotificationDispatchType.Post, eNotifierId.NID_OUTPUT_CHANGE_PHYSICAL_STATE, oChangeStatus);

@@ -218,10 +218,8 @@ namespace Valdelio.AtgManagers
                         Logger.Log(Logger.Flag.Model, Logger.Level.Info, $"Sequence: type={data.Event.Id.Type} Id_SequenceId { data.Event.Id.SequenceId}");
                         deliveryBuffer.Data = data.Data;
                         Logger.Log(Logger.Flag.Model, Logger.Level.Info, $"Parameter: DeviceAddress.Type: {data.Event.Parameter.DeviceAddress.Type } DeviceAddress.Type: {data.Event.Parameter.DeviceAddress.Address}");
-                        Logger.Log(Logger.Flag.Model, Logger.Level.Info, $"Parameter: Reason.m_Reason.Id {data.Event.Parameter.Reason.m_Reason.Id} Reason.m_Reason.Name {data.Event.Parameter.Reason.m_Reason.Name} Reason.m_Reason.Status {data.Event.Parameter.Reason.m_Reason.Status}");
                         deliveryBuffer.DeviceType = data.Event.Parameter.DeviceAddress.Type;
                         deliveryBuffer.DeviceId = data.Event.Parameter.DeviceAddress.Address;
-                        Logger.Log(Logger.Flag.Model, Logger.Level.Info, $"Tank data: m_DeliveryState {deliveryBuffer.Data.m_DeliveryState.Status} Status {deliveryBuffer.Data.Status}");
 
                         var delivery = GetDelivery();
                         long dbDeliveryId = await SaveDeliveryToDb(delivery);
@@ -236,10 +234,8 @@ namespace Valdelio.AtgManagers
                         Logger.Log(Logger.Flag.Model, Logger.Level.Info, $"Sequence: type={data.Event.Id.Type} Id_SequenceId { data.Event.Id.SequenceId}");
                         tltBuffer.Data = data.Data;
                         Logger.Log(Logger.Flag.Model, Logger.Level.Info, $"Parameter: DeviceAddress.Type: {data.Event.Parameter.DeviceAddress.Type } DeviceAddress.Type: {data.Event.Parameter.DeviceAddress.Address}");
-                        Logger.Log(Logger.Flag.Model, Logger.Level.Info, $"Parameter: Reason.m_Reason.Id {data.Event.Parameter.Reason.m_Reason.Id} Reason.m_Reason.Name {data.Event.Parameter.Reason.m_Reason.Name} Reason.m_Reason.Status {data.Event.Parameter.Reason.m_Reason.Status}");
                         tltBuffer.DeviceType = data.Event.Parameter.DeviceAddress.Type;
                         tltBuffer.DeviceId = data.Event.Parameter.DeviceAddress.Address;
-                        Logger.Log(Logger.Flag.Model, Logger.Level.Info, $"Tank data: m_DeliveryState {tltBuffer.Data.m_TestState.Status} Status {tltBuffer.Data.Status}");
 
                         var leakage = GetLeakage();
                         long dbLeakageId = await SaveLeakageToDb(leakage);
@@ -249,7 +245,7 @@ namespace Valdelio.AtgManagers
                         // is fetched again on the next list synchronisation.
                         if (data.Data.Status == eEventDataStatus.EVS_END)
                         {
-                            if (data.Data.Result == eTimedLeakResult.TLTR_NO_LEAK_INDICATED || data.Data.Result == eTimedLeakResult.TLTR_LEAK_INDICATED)
+                            if (data.Data.Result == eTimedLeakResult.TLTR_TEST_PASSED || data.Data.Result == eTimedLeakResult.TLTR_LEAK_INDICATED)
                             {
                                 updateState = true;
                             }
@@ -334,10 +330,8 @@ namespace Valdelio.AtgManagers
                         Logger.Log(Logger.Flag.Model, Logger.Level.Info, $"Sequence: type={data.Event.Id.Type} Id_SequenceId { data.Event.Id.SequenceId}");
                         hourlyBuffer.Data = data.Data;
                         Logger.Log(Logger.Flag.Model, Logger.Level.Info, $"Parameter: DeviceAddress.Type: {data.Event.Parameter.DeviceAddress.Type } DeviceAddress.Type: {data.Event.Parameter.DeviceAddress.Address}");
-                        Logger.Log(Logger.Flag.Model, Logger.Level.Info, $"Parameter: Reason.m_Reason.Id {data.Event.Parameter.Reason.m_Reason.Id} Reason.m_Reason.Name {data.Event.Parameter.Reason.m_Reason.Name} Reason.m_Reason.Status {data.Event.Parameter.Reason.m_Reason.Status}");
                         hourlyBuffer.DeviceType = data.Event.Parameter.DeviceAddress.Type;
                         hourlyBuffer.DeviceId = data.Event.Parameter.DeviceAddress.Address;
-                        Logger.Log(Logger.Flag.Model, Logger.Level.Info, $"Tank data: m_DeliveryState {hourlyBuffer.Data.m_Reserved1} Status {hourlyBuffer.Data.PeriodVariance}");
 
                         var hourly = GetHourlyReconciliation();
                         long dbHourlyId = await SaveHourlyReconciliationToDb(hourly);
@@ -350,10 +344,8 @@ namespace Valdelio.AtgManagers
                         Logger.Log(Logger.Flag.Model, Logger.Level.Info, $"Sequence: type={data.Event.Id.Type} Id_SequenceId { data.Event.Id.SequenceId}");
                         dailyBuffer.Data = data.Data;
                         Logger.Log(Logger.Flag.Model, Logger.Level.Info, $"Parameter: DeviceAddress.Type: {data.Event.Parameter.DeviceAddress.Type } DeviceAddress.Type: {data.Event.Parameter.DeviceAddress.Address}");
-                        Logger.Log(Logger.Flag.Model, Logger.Level.Info, $"Parameter: Reason.m_Reason.Id {data.Event.Parameter.Reason.m_Reason.Id} Reason.m_Reason.Name {data.Event.Parameter.Reason.m_Reason.Name} Reason.m_Reason.Status {data.Event.Parameter.Reason.m_Reason.Status}");
                         dailyBuffer.DeviceType = data.Event.Parameter.DeviceAddress.Type;
                         dailyBuffer.DeviceId = data.Event.Parameter.DeviceAddress.Address;
-                        Logger.Log(Logger.Flag.Model, Logger.Level.Info, $"Tank data: m_DeliveryState {dailyBuffer.Data.m_Reserved3} Status {dailyBuffer.Data.Status}");
 
                         var daily = GetDailyReconciliation();
                         long dbDailyId = await SaveDailyReconciliationToDb(daily);
@@ -366,7 +358,6 @@ namespace Valdelio.AtgManagers
                         Logger.Log(Logger.Flag.Model, Logger.Level.Info, $"Sequence: type={data.Event.Id.Type} Id_SequenceId { data.Event.Id.SequenceId}");
                         lldLeakBuffer.Data = data.Data;
                         Logger.Log(Logger.Flag.Model, Logger.Level.Info, $"Parameter: DeviceAddress.Type: {data.Event.Parameter.DeviceAddress.Type } DeviceAddress.Type: {data.Event.Parameter.DeviceAddress.Address}");
-                        Logger.Log(Logger.Flag.Model, Logger.Level.Info, $"Parameter: Reason.m_Reason.Id {data.Event.Parameter.Reason.m_Reason.Id} Reason.m_Reason.Name {data.Event.Parameter.Reason.m_Reason.Name} Reason.m_Reason.Status {data.Event.Parameter.Reason.m_Reason.Status}");
                         lldLeakBuffer.DeviceType = data.Event.Parameter.DeviceAddress.Type;
                         lldLeakBuffer.DeviceId = data.Event.Parameter.DeviceAddress.Address;
 
@@ -381,7 +372,6 @@ namespace Valdelio.AtgManagers
                         Logger.Log(Logger.Flag.Model, Logger.Level.Info, $"Sequence: type={data.Event.Id.Type} Id_SequenceId { data.Event.Id.SequenceId}");
                         sldLeakBuffer.Data = data.Data;
                         Logger.Log(Logger.Flag.Model, Logger.Level.Info, $"Parameter: DeviceAddress.Type: {data.Event.Parameter.DeviceAddress.Type } DeviceAddress.Type: {data.Event.Parameter.DeviceAddress.Address}");
-                        Logger.Log(Logger.Flag.Model, Logger.Level.Info, $"Parameter: Reason.m_Reason.Id {data.Event.Parameter.Reason.m_Reason.Id} Reason.m_Reason.Name {data.Event.Parameter.Reason.m_Reason.Name} Reason.m_Reason.Status {data.Event.Parameter.Reason.m_Reason.Status}");
                         sldLeakBuffer.DeviceType = data.Event.Parameter.DeviceAddress.Type;
                         sldLeakBuffer.DeviceId = data.Event.Parameter.DeviceAddress.Address;
 
@@ -396,7 +386,6 @@ namespace Valdelio.AtgManagers
                         Logger.Log(Logger.Flag.Model, Logger.Level.Info, $"Sequence: type={data.Event.Id.Type} Id_SequenceId { data.Event.Id.SequenceId}");
                         sldLeakDiagBuffer.Data = data.Data;
                         Logger.Log(Logger.Flag.Model, Logger.Level.Info, $"Parameter: DeviceAddress.Type: {data.Event.Parameter.DeviceAddress.Type } DeviceAddress.Type: {data.Event.Parameter.DeviceAddress.Address}");
-                        Logger.Log(Logger.Flag.Model, Logger.Level.Info, $"Parameter: Reason.m_Reason.Id {data.Event.Parameter.Reason.m_Reason.Id} Reason.m_Reason.Name {data.Event.Parameter.Reason.m_Reason.Name} Reason.m_Reason.Status {data.Event.Parameter.Reason.m_Reason.Status}");
                         sldLeakDiagBuffer.DeviceType = data.Event.Parameter.DeviceAddress.Type;
                         sldLeakDiagBuffer.DeviceId = data.Event.Parameter.DeviceAddress.Address;
 

@@ -1,3 +1,4 @@
+using Valdelio.AtgNotification;
 using Valdelio.Dbsch;
 using Valdelio.Models;
 using Microsoft.EntityFrameworkCore;

@@ -26,7 +26,7 @@ namespace Valdelio.AtgManagers
         /// turn, so a notification that matches no known id is ignored. Settings are read once up
         /// front and reused by every block.
         /// </summary>
-        async Task HandleTankNotification(INotification notification)
+        async Task HandleTankNotification(Notification notification)
         {
             // A null or invalid notification is dropped without logging or saving anything.
             if (notification != null && notification.IsValid())
@@ -39,7 +39,7 @@ namespace Valdelio.AtgManagers
                 {
                     var notifData = ((Notification<sTankLogicalData>)notification).Data;
                     cTank tank = SetTankData(notifData);
-                    cTankInventory pos = GetTankData(notifData.Id);
+                    MeasurementModel pos = GetTankData(notifData.Id);
 
                     // While the tank reports available or leak check running there is a live link,
                     // so the empty branch leaves the no-link alarm untouched.
@@ -185,7 +185,7 @@ namespace Valdelio.AtgManagers
 
                     SaleModel saleTransaction = atg.Mapper().Map<SaleModel>(notifData);
 
-                    await SaveSaleTransactionToDb(saleTransaction);
+                    await TransactionAsync(saleTransaction);
                 }
 
                 // store calibration coefficients to db

@@ -301,7 +301,17 @@ namespace Valdelio.AtgNotification
         EVENT_TYPE_TSHIFT_REPORT = 7,
         EVENT_TYPE_LLD_TEST_REPORT = 8,
         EVENT_TYPE_SLD_TEST_REPORT = 9,
-        EVENT_TYPE_SLD_TEST_DAILY_REPORT = 10
+        EVENT_TYPE_SLD_TEST_DAILY_REPORT = 10,
+
+        // the names Notification.Create reads the record types by
+        Delivery = EVENT_TYPE_DELIVERY,
+        Alarm = EVENT_TYPE_ALARM,
+        TankLeakTest = EVENT_TYPE_TLT,
+        PeriodicReconciliation = EVENT_TYPE_PERIODIC_REPORT,
+        HourlyReconciliation = EVENT_TYPE_HOURLY_REPORT,
+        LldTest = EVENT_TYPE_LLD_TEST_REPORT,
+        SldTest = EVENT_TYPE_SLD_TEST_REPORT,
+        SldTestDiagnostic = EVENT_TYPE_SLD_TEST_DAILY_REPORT
     }
 
     /// <summary>
@@ -356,6 +366,45 @@ namespace Valdelio.AtgNotification
         LLDTR_TEST_PASSED = 2,
         LLDTR_LEAK_INDICATED = 3,
         LLDTR_ABORTED = 4
+    }
+
+    /// <summary>
+    /// offline (inventory restore) process state, as OfflineModel.ProcessState: 0 idle, 1 in progress, 2 completed
+    /// </summary>
+    public enum eOfflineProcessStatus
+    {
+        OFFLINE_PROCESS_IDLE = 0,
+        OFFLINE_PROCESS_RUNNING = 1,
+        OFFLINE_PROCESS_TERMINATED = 2
+    }
+
+    /// <summary>
+    /// SLD test result state: undefined while the test status holds no result yet (EVS_NONE)
+    /// </summary>
+    public enum eSldTestResult
+    {
+        TEST_RESULT_UNDEFINED = (int)eEventDataStatus.EVS_NONE
+    }
+
+    /// <summary>
+    /// tank process bits of sTankLogicalData.Status (tank states of AtgConstant)
+    /// </summary>
+    public static class ProcessStatus
+    {
+        public const uint ProcessStatusAvailable = AtgConstant.TANK_S_DOWN;
+        public const uint ProcessStatusLeakCheckRunning = AtgConstant.TANK_S_TLT;
+    }
+
+    /// <summary>
+    /// tank leak test types of the run-leak-test request
+    /// </summary>
+    public static class ProfileTankDiagnostics
+    {
+        public enum ELeakTestType
+        {
+            ST_LT = (int)eLeakTestType.LT_TEST_TANK_TIMED_AUTO,
+            MT_LT = (int)eLeakTestType.LT_TEST_TANK_TIMED_MANUAL
+        }
     }
 
     /// <summary>
