@@ -1,0 +1,265 @@
+using System.Net;
+using System.Net.Sockets;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using netDumbster.smtp;
+using Valdelio.Dbsch;
+using Valdelio.Models;
+using Valdelio.Reports;
+using Valdelio.Repositories;
+using Valdelio.Services;
+using Valdelio.Tests.Host;
+using Xunit;
+
+namespace Valdelio.Tests.Reports;
+
+/// <summary>
+/// Reports, spooler and scheduled actions in the running program: a real SMTP server on loopback
+/// (netDumbster), the printer port a file in the host's run folder.
+/// </summary>
+[Collection(HostCollection.Name)]
+public class ReportsTests : IDisposable
+{
+    private const long TankNo = 7;
+    private readonly ProgramHost _host;
+    private readonly SimpleSmtpServer _smtp;
+
+    public ReportsTests(ProgramHost host)
+    {
+        _host = host;
+        _smtp = SimpleSmtpServer.Start();
+    }
+
+    public void Dispose() => _smtp.Stop();
+
+    private ReportService Reports => _host.Services.GetRequiredService<ReportService>();
+    private IConfigurationRepository Repo => _host.Services.GetRequiredService<IConfigurationRepository>();
+
+    private DataContext Db() => _host.Services.CreateScope().ServiceProvider.GetRequiredService<DataContext>();
+
+    private static long Now() => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+
+    private async Task<SettingsModel> UseSmtpAndPrinter()
+    {
+        var current = await Repo.GetSettingsAsync();
+        var protocol = current.Protocol;
+        protocol.Printer = 0;
+        protocol.PrinterCut = false;
+        await Repo.SetSettingsAsync(new SettingsModel
+        {
+            Smtp = new SmtpSettingsModel { Server = "127.0.0.1", Port = _smtp.Configuration.Port, EmailSender = "console@localhost", User = "", Password = "" },
+            Protocol = protocol
+        });
+        return await Repo.GetSettingsAsync();
+    }
+
+    /// <summary>A tank and a finished delivery into it; returns the delivery id.</summary>
+    private async Task<long> SeedDelivery(double volume)
+    {
+        var db = Db();
+        if (!await db.Tanks.AnyAsync(t => t.Id == TankNo))
+        {
+            db.Tanks.Add(new Tanks { Id = TankNo, TankNumber = TankNo, TankDescription = "Diesel seven", Enabled = true });
+        }
+        var delivery = new Deliveries { TankNumber = TankNo, InitialTime = Now() - 600, FinalTime = Now(), FinalDeliveredVolume = volume };
+        db.Deliveries.Add(delivery);
+        await db.SaveChangesAsync();
+        Repo.ReloadTanks();
+        return delivery.Id;
+    }
+
+    private static NotificationFilters DeliveryFilter(long deliveryId, int method) => new NotificationFilters
+    {
+        NotificationType = new List<int> { (int)Report.TypeDelivery },
+        NotificationMethod = new List<int> { method },
+        EventId = deliveryId
+    };
+
+    private static async Task<bool> WaitFor(Func<Task<bool>> condition, int seconds = 30)
+    {
+        for (var end = DateTime.UtcNow.AddSeconds(seconds); DateTime.UtcNow < end; await Task.Delay(250))
+        {
+            if (await condition())
+                return true;
+        }
+        return false;
+    }
+
+    private SmtpMessage MailTo(string address) =>
+        _smtp.ReceivedEmail.FirstOrDefault(m => m.ToAddresses.Any(a => a.Address == address));
+
+    [Fact]
+    public async Task Notification_on_demand_reaches_the_smtp_server_with_the_rendered_body()
+    {
+        var settings = await UseSmtpAndPrinter();
+        long id = await SeedDelivery(1234.5);
+        var contact = new ContactModel { Name = "Ops", Email = "ops-demand@localhost" };
+
+        await Reports.SendNotification(DeliveryFilter(id, (int)Report.MethodEmail), true, new List<ContactModel> { contact });
+
+        Assert.True(await WaitFor(() => Task.FromResult(MailTo(contact.Email) != null)));
+        var mail = MailTo(contact.Email);
+        string body = mail.MessageParts[0].BodyData;
+        Assert.Contains("<h3>Delivery</h3>", body);
+        Assert.Contains("Diesel seven", body);
+        Assert.Contains(ReportTemplate.FormatVolume(1234.5, settings.System.VolumeUnit), body);
+        Assert.Equal(settings.Site.SiteName + " - Delivery", mail.Headers["Subject"]);
+    }
+
+    [Fact]
+    public async Task Print_lands_in_the_printer_file()
+    {
+        var settings = await UseSmtpAndPrinter();
+        long id = await SeedDelivery(4321.25);
+        string port = _host.Services.GetRequiredService<IConfiguration>()["TemplateStrings:PortUsb"];
+
+        await Reports.SendNotification(DeliveryFilter(id, (int)Report.MethodPrint), true);
+
+        string expected = ReportTemplate.FormatVolume(4321.25, settings.System.VolumeUnit);
+        Assert.True(await WaitFor(() => Task.FromResult(File.Exists(port) && File.ReadAllText(port).Contains(expected))));
+        string printed = File.ReadAllText(port);
+        Assert.Contains("DELIVERY", printed);
+        Assert.EndsWith(new PrinterCommands().Feed() + Environment.NewLine, printed);
+    }
+
+    [Fact]
+    public async Task Scheduled_action_fires_and_queues_its_report()
+    {
+        var db = Db();
+        if (!await db.Tanks.AnyAsync(t => t.Id == TankNo))
+            db.Tanks.Add(new Tanks { Id = TankNo, TankNumber = TankNo, TankDescription = "Diesel seven", Enabled = true });
+        db.Leakages.Add(new Leakages { TankNumber = TankNo, InitialTime = Now() - 7200, FinalTime = Now(), Valid = true, Aborted = false, Passed = true, AutoLeakTestType = 0 });
+        var contact = new Contacts { Name = "Scheduled", Email = "ops-scheduled@localhost" };
+        db.Contacts.Add(contact);
+        await db.SaveChangesAsync();
+        Repo.ReloadTanks();
+
+        // once, today at this minute (local), as SiteController stores it: leak test report by e-mail
+        var now = DateTime.Now;
+        var action = new ScheduledActions
+        {
+            Occurrence = (long)SimpleSchedulerConstants.eOccurrenceType.EONCE,
+            StartTimestamp = new DateTimeOffset(new DateTime(now.Year, now.Month, now.Day, 0, 0, 0, DateTimeKind.Utc)).ToUnixTimeSeconds(),
+            TimeOfDay = now.Hour * 60 + now.Minute,
+            ActionType = (long)SimpleSchedulerConstants.eActionType.ELEAK_TEST_STATUS_REPORT,
+            ReportType = (long)SimpleSchedulerConstants.eLeakTestReportType.ESTATIC_TANK_LEAK_TEST,
+            DeviceNumbers = TankNo.ToString(),
+            Email = true,
+            MisfireInstruction = (long)SimpleSchedulerConstants.eMisfireInstructionType.EEXECUTE_ONCE,
+            Contacts = new List<ScheduledActionsContacts> { new ScheduledActionsContacts { ContactsId = contact.Id } }
+        };
+        db.ScheduledActions.Add(action);
+        await db.SaveChangesAsync();
+
+        var scheduler = new QuartzSchedulerService(_host.Services.GetRequiredService<IServiceScopeFactory>(), _host.Services.GetRequiredService<AutoMapper.IMapper>());
+        await scheduler.StartAsync();
+        try
+        {
+            Assert.True(await WaitFor(async () => (await Db().ScheduledActions.FindAsync(action.Id)).ExecutedOn > 0));
+        }
+        finally
+        {
+            await scheduler.StopAsync();
+        }
+        var queued = await Db().Spoolers.FirstAsync(s => s.Email == contact.Email);
+        Assert.Equal(Report.MethodEmail, queued.Method);
+        Assert.Contains("<h3>Tank leak test</h3>", queued.Body);
+    }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public async Task Smtp_test_sends_to_the_sender_or_reports_failure(bool serverUp)
+    {
+        int port = _smtp.Configuration.Port;
+        if (!serverUp)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+        }
+        var smtp = new SmtpSettingsModel { Server = "127.0.0.1", Port = port, EmailSender = "smtp-test@localhost", User = "", Password = "" };
+
+        Assert.Equal(serverUp, Reports.SmtpTest(smtp));
+        Assert.Equal(serverUp, MailTo("smtp-test@localhost") != null);
+    }
+
+    [Fact]
+    public async Task Spooler_rows_older_than_30_minutes_are_abandoned()
+    {
+        await UseSmtpAndPrinter();
+        var db = Db();
+        var old = new Spoolers { Method = Report.MethodEmail, Email = "old@localhost", Subject = "old", Body = "old", Valid = Now() - 31 * 60 };
+        var fresh = new Spoolers { Method = Report.MethodEmail, Email = "fresh@localhost", Subject = "fresh", Body = "fresh", Valid = Now() - 29 * 60 };
+        db.Spoolers.AddRange(old, fresh);
+        await db.SaveChangesAsync();
+
+        Reports.NewReport();
+
+        Assert.True(await WaitFor(async () => (await Db().Spoolers.FindAsync(fresh.Id)).Valid == 1));
+        Assert.Equal(0, (await Db().Spoolers.FindAsync(old.Id)).Valid);
+        Assert.Null(MailTo("old@localhost"));
+        Assert.NotNull(MailTo("fresh@localhost"));
+    }
+
+    [Theory]
+    [InlineData(false, false, 0)]
+    [InlineData(false, true, 1)]
+    [InlineData(true, false, 1)]
+    public async Task Email_flag_off_queues_nothing_unless_on_demand(bool onDemand, bool emailFlag, int expectedRows)
+    {
+        await UseSmtpAndPrinter();
+        long id = await SeedDelivery(10);
+        string email = $"flag-{onDemand}-{emailFlag}@localhost";
+        var db = Db();
+        long key = Report.DbNotificationTypeKey(Report.TypeDelivery);
+        var notification = await db.Notifications.FirstOrDefaultAsync(n => n.Key == key);
+        if (notification == null)
+        {
+            notification = new Notifications { Key = key, Name = "Delivery" };
+            db.Notifications.Add(notification);
+        }
+        notification.Email = emailFlag;
+        var contact = new Contacts { Name = "Flag", Email = email };
+        db.Contacts.Add(contact);
+        await db.SaveChangesAsync();
+        db.NotificationsContacts.Add(new NotificationsContacts { NotificationsId = notification.Id, ContactsId = contact.Id });
+        await db.SaveChangesAsync();
+
+        await Reports.SendNotification(DeliveryFilter(id, (int)Report.MethodEmail), onDemand);
+
+        Assert.Equal(expectedRows, await Db().Spoolers.CountAsync(s => s.Email == email));
+    }
+
+    [Theory]
+    [InlineData(9001, "xx", "XX")]    // a language with its own folder
+    [InlineData(9002, "yy", "EN")]    // a language without a folder
+    [InlineData(9003, null, "EN")]    // a language id that is not in the languages table
+    public async Task Template_language_falls_back_to_english(long langId, string code, string expected)
+    {
+        string location = Directory.CreateTempSubdirectory("valdelio-templates-").FullName;
+        try
+        {
+            Directory.CreateDirectory(Path.Combine(location, "en"));
+            Directory.CreateDirectory(Path.Combine(location, "xx"));
+            File.WriteAllText(Path.Combine(location, "en", "subject.txt"), "EN");
+            File.WriteAllText(Path.Combine(location, "xx", "subject.txt"), "XX");
+            var lang = _host.Services.CreateScope().ServiceProvider.GetRequiredService<LanguagesContext>();
+            if (code != null && await lang.Languages.FindAsync(langId) == null)
+            {
+                lang.Languages.Add(new Languages { Id = langId, Language = code, Code = code, Enabled = 1 });
+                await lang.SaveChangesAsync();
+            }
+
+            var template = new ReportTemplate(location, (int)Report.MethodEmail, lang, langId, await Repo.GetOptionsAsync());
+
+            Assert.Equal(expected, template.CreateSubject(new CommonReportModel(), new List<int> { 1 }));
+        }
+        finally
+        {
+            Directory.Delete(location, true);
+        }
+    }
+}
