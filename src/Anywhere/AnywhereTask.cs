@@ -41,7 +41,12 @@ namespace Valdelio.Anywhere
         const uint _statusDisabled = 5;
 
         private DiagnosticAnywhereModel diagnostic = new DiagnosticAnywhereModel();
-        private string GlobalDeviceEndpoint = "global.azure-devices-provisioning.net";
+        /// <summary>
+        /// Provisioning service host and MQTT port, from the settings Anywhere:ProvisioningEndpoint
+        /// and Anywhere:ProvisioningPort.
+        /// </summary>
+        private string GlobalDeviceEndpoint;
+        private int GlobalDevicePort;
         private CancellationToken _stoppingToken;
         /// <summary>
         /// Used for the start delay first, then for the inventory upload interval.
@@ -104,6 +109,9 @@ namespace Valdelio.Anywhere
         public AnywhereTask(Valdelio.Services.AnywhereService anywhereService)
         {
             _anywhereService = anywhereService;
+
+            GlobalDeviceEndpoint = new string(_anywhereService.Config()["Anywhere:ProvisioningEndpoint"]);
+            GlobalDevicePort = int.Parse(_anywhereService.Config()["Anywhere:ProvisioningPort"]);
 
             Logger.Log(25, Logger.Level.Info, $"Anywhere Task created");
 
@@ -742,6 +750,7 @@ namespace Valdelio.Anywhere
 
             SecurityProvider security = new SecurityProviderSymmetricKey(deviceSerialId, derivedKey, null);
             ProvisioningTransportHandlerMqtt transport = new ProvisioningTransportHandlerMqtt(TransportFallbackType.TcpWithWebSocketFallback);
+            transport.Port = GlobalDevicePort;
 
             // Probing the provisioning endpoint first turns an unreachable network into a quick
             // false after at most 5 seconds, instead of waiting for RegisterAsync to give up.

@@ -57,7 +57,7 @@ namespace Valdelio.Eltano
                 // Timeout and data connection type are set only when a new connection is about to
                 // be made.
                 _ftpClient.Config.ConnectTimeout = 60000;
-                _ftpClient.Config.DataConnectionType = _config.Passive ? FtpDataConnectionType.EPRT : FtpDataConnectionType.AutoPassive;
+                _ftpClient.Config.DataConnectionType = _config.Passive ? FtpDataConnectionType.AutoPassive : FtpDataConnectionType.EPRT;
 
                 // At most three attempts. Each failure is logged and swallowed, and the loop stops
                 // at the first attempt that leaves the client connected.

@@ -60,6 +60,11 @@ namespace Valdelio.Services
             return _configRepository;
         }
 
+        public IConfiguration Config()
+        {
+            return _config;
+        }
+
         public void SendQrCode(string rqCode)
         {
             _anywhere.SendQrCodeRequest(rqCode);
