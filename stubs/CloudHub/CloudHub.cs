@@ -36,6 +36,12 @@ namespace CloudHub
         private readonly ConcurrentDictionary<string, bool> _registered = new();
         private readonly object _fileLock = new();
         private MqttServer _server;
+        private const string SenderId = "$hub";
+        private static readonly JsonSerializerOptions RecordJson = new()
+        {
+            DefaultIgnoreCondition = System.Text.Json.Serialization.JsonIgnoreCondition.WhenWritingNull,
+            Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping
+        };
 
         public ConcurrentQueue<HubRecord> Records { get; } = new();
 
@@ -121,7 +127,11 @@ namespace CloudHub
         private async Task InterceptPublish(InterceptingPublishEventArgs e)
         {
             string topic = e.ApplicationMessage.Topic;
-            if (topic.StartsWith("$dps/registrations/PUT/iotdps-register/"))
+            if (e.ClientId == SenderId && topic.StartsWith("$dps/registrations/res/"))
+            {
+                // the hub's own answer to a registration, on its way to the device
+            }
+            else if (topic.StartsWith("$dps/registrations/PUT/iotdps-register/"))
             {
                 string requestId = topic.Substring(topic.IndexOf("$rid=") + 5);
                 _registered[e.ClientId] = true;
@@ -137,7 +147,7 @@ namespace CloudHub
                     .WithPayload(answer)
                     .Build();
                 e.ProcessPublish = false;
-                _ = _server.InjectApplicationMessage(new InjectedMqttApplicationMessage(message) { SenderClientId = "hub" });
+                _ = _server.InjectApplicationMessage(new InjectedMqttApplicationMessage(message) { SenderClientId = SenderId });
             }
             else if (topic.StartsWith($"devices/{e.ClientId}/messages/events/"))
             {
@@ -161,7 +171,7 @@ namespace CloudHub
         {
             record.Time = DateTime.UtcNow;
             Records.Enqueue(record);
-            string line = JsonSerializer.Serialize(record);
+            string line = JsonSerializer.Serialize(record, RecordJson);
             Console.WriteLine(line);
             if (_recordFile != null)
             {
