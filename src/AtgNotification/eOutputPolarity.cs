@@ -11,4 +11,9 @@ public enum eOutputPolarity
 	POLARITY_POSITIVE = 1,
 	///<summary> inverted / status </summary>
 	POLARITY_NEGATIVE = 2,
+
+	///<summary> The names the relay and tank setup converters use: inverted is negative, normal positive </summary>
+	eOPNormallyClosed = POLARITY_NEGATIVE,
+	eOPNormalyOpen = POLARITY_POSITIVE,
+	POLARITY_INVERT = POLARITY_NEGATIVE,
 }

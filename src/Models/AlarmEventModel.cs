@@ -29,6 +29,25 @@ namespace Valdelio.Models
         public List<long> Ids { get; set; } = new List<long>();
         [JsonPropertyName("tankStatusEx")]
         public EventIdentity ProbeStatusEx { get; set; } = new EventIdentity();
+
+        /// <summary>
+        /// Source codes, the event id's band (tank alarms 2000000, deliveries 3000000, leak tests
+        /// 4000000), as the calendar reads them.
+        /// </summary>
+        public enum AlarmEventSource
+        {
+            DeviceEvent = 2,
+            Delivery = 3,
+            LeakageTestEvent = 4,
+        }
+
+        /// <summary>
+        /// LocationType codes; a tank is 0, as for leak tests.
+        /// </summary>
+        public enum AlarmLocationType
+        {
+            Tank = 0,
+        }
     }
 
     /// <summary>

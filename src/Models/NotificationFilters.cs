@@ -129,3 +129,21 @@ public class NotificationFilters
     [JsonPropertyName("deviceList")]
     public List<long> NumberList2 { get; set; } = [];
 }
+
+/// <summary>
+/// Codes of the NotificationType list; INVENTORY is the stock report (Report.TypeStock).
+/// </summary>
+public enum NotificationType
+{
+    INVENTORY = 5,
+}
+
+/// <summary>
+/// Codes of the NotificationMethod list: 1 e-mail as above. FTP takes the next code after the three
+/// listed above; no sender handles it, so such a report goes out by the other methods only.
+/// </summary>
+public enum NotificationMethod
+{
+    EMAIL = 1,
+    FTP = 4,
+}

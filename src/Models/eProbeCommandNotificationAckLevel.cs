@@ -15,5 +15,11 @@ public enum eProbeCommandNotificationAckLevel
 	DATA_PENDING    = 2,
 
 	///<summary> Response data came  </summary>                         
-	DATA_READY      = 3
+	DATA_READY      = 3,
+
+	///<summary> Queued by the API and not yet posted: the send loop takes it from here </summary>
+	DATA_SERIAL_SENT = NEW_COMMAND,
+
+	///<summary> The device answered "pending": its answer is polled from here </summary>
+	REQUEST_SENT_ACK = DATA_PENDING
 }

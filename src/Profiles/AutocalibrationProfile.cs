@@ -21,19 +21,19 @@ public class AutocalibrationProfile : Profile
         CreateMap<Tanks, AutocalibrationStatusModel>()
             .ForMember(m => m.NumberOfCalibrationSegments,
                 opt => opt.MapFrom(src =>
-                    ((src.NumberOfCalibrationSegments ?? 0) > 0) ? src.NumberOfCalibrationSegments : MaglinkAppConstants.DEFAULT_NUMBER_OF_CALIBRATION_SEGMENTS))
+                    ((src.NumberOfCalibrationSegments ?? 0) > 0) ? src.NumberOfCalibrationSegments : TankConstants.DEFAULT_NUMBER_OF_CALIBRATION_SEGMENTS))
             .ForMember(m => m.LowCalibrationSegment,
                 opt => opt.MapFrom(src =>
-                    ((src.LowCalibrationSegment ?? 0) > 0) ? src.LowCalibrationSegment : MaglinkAppConstants.DEFAULT_LOW_CALIBRATION_SEGMENT))
+                    ((src.LowCalibrationSegment ?? 0) > 0) ? src.LowCalibrationSegment : TankConstants.DEFAULT_LOW_CALIBRATION_SEGMENT))
             .ForMember(m => m.HighCalibrationSegment,
                 opt => opt.MapFrom(src =>
-                    ((src.HighCalibrationSegment ?? 0) > 0) ? src.HighCalibrationSegment : MaglinkAppConstants.DEFAULT_HIGH_CALIBRATION_SEGMENT))
+                    ((src.HighCalibrationSegment ?? 0) > 0) ? src.HighCalibrationSegment : TankConstants.DEFAULT_HIGH_CALIBRATION_SEGMENT))
             .ForMember(m => m.MaxCalibrationCycles,
                 opt => opt.MapFrom(src =>
-                    ((src.MaxCalibrationCycles ?? 0) > 0) ? src.MaxCalibrationCycles : MaglinkAppConstants.DEFAULT_MAX_CALIBRATION_CYCLES))
+                    ((src.MaxCalibrationCycles ?? 0) > 0) ? src.MaxCalibrationCycles : TankConstants.DEFAULT_MAX_CALIBRATION_CYCLES))
             .ForMember(m => m.RequiredCalibrationCycles,
                 opt => opt.MapFrom(src =>
-                    ((src.RequiredCalibrationCycles ?? 0) > 0) ? src.RequiredCalibrationCycles : MaglinkAppConstants.DEFAULT_REQUIRED_CALIBRATION_CYCLES))
+                    ((src.RequiredCalibrationCycles ?? 0) > 0) ? src.RequiredCalibrationCycles : TankConstants.DEFAULT_REQUIRED_CALIBRATION_CYCLES))
             .ForMember(m => m.UseCalibratedStraptable,
                 opt => opt.MapFrom(src => src.UseCalibratedStraptable ?? false));
         CreateMap<AutocalibrationModel, AutocalibrationStatusModel>()

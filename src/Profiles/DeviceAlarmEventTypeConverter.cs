@@ -29,9 +29,9 @@ namespace Valdelio.Profiles {
 
             // Gauge times are divided by 1000, so 1700000000123 becomes 1700000000.
             alarmEvent.InitialTime = alarmData.BeginTime.User / 1000;
-            // FinalTime is taken from EndTime only while the state is SU_MEASUREMENT_IN_PROGRESS;
-            // every other state gives 0.
-            alarmEvent.FinalTime = (alarmData.State == eMeasurementState.SU_MEASUREMENT_IN_PROGRESS) ? alarmData.EndTime.User / 1000L : 0;
+            // FinalTime is taken from EndTime only once the alarm is inactive (ended); an alarm
+            // still on gives 0, which the managers read as not ended.
+            alarmEvent.FinalTime = (alarmData.State == eEventState.EVENT_INACTIVE) ? alarmData.EndTime.User / 1000L : 0;
             alarmEvent.Overstep = alarmData.Overstep;
 
             return alarmEvent;

@@ -21,7 +21,7 @@ namespace Valdelio.Profiles {
             lld.AtgLineStatus = lineData.Status;            
             // The comm alarm bit turns NoLink on, and its absence clears NoLink, so the bit always
             // follows the latest reading.
-            if ((lld.AtgLineStatus & (uint)eLineAlarm.LINE_ALARM_COMM) != 0) {
+            if ((lld.AtgLineStatus & AtgConstant.LINE_S_DOWN) != 0) {
                 lld.LineStatusEx |= DeviceConstants.DeviceStatusNoLink;
             } else {
                 lld.LineStatusEx &= ~DeviceConstants.DeviceStatusNoLink;

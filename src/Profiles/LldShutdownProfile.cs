@@ -67,15 +67,15 @@ namespace Valdelio.Profiles
 
                 // Only LLD, tank and sensor devices have an alarm map; any other device type keeps
                 // EID_NONE.
-                if (shutdown.DeviceType == (long)Device.DeviceTypes.LLD)
+                if (shutdown.DeviceType == DeviceConstants.DeviceLine)
                 {
                     shutdowns[arrayIndex].EventType = LldConstants.MapFromMaglinkAlarm(shutdown.TriggerStatusEx);
                 }
-                else if (shutdown.DeviceType == (long)Device.DeviceTypes.Tank)
+                else if (shutdown.DeviceType == DeviceConstants.DeviceTank)
                 {
                     shutdowns[arrayIndex].EventType = TankConstants.MapFromMaglinkAlarm(shutdown.TriggerStatusEx);
                 }
-                else if (shutdown.DeviceType == (long)Device.DeviceTypes.Sensor)
+                else if (shutdown.DeviceType == DeviceConstants.DeviceSensor)
                 {
                     shutdowns[arrayIndex].EventType = SensorConstants.MapFromMaglinkAlarm(shutdown.TriggerStatusEx);
                 }
@@ -122,15 +122,15 @@ namespace Valdelio.Profiles
             var eventIdentity = AtgNotification.eEventId.EID_NONE;
             // Uses the same per-device alarm lookup as the gauge converter, so what is stored
             // agrees with what the gauge would be sent.
-            if (shutdowns.DeviceType == (long)Device.DeviceTypes.LLD)
+            if (shutdowns.DeviceType == DeviceConstants.DeviceLine)
             {
                 eventIdentity = LldConstants.MapFromMaglinkAlarm(shutdowns.TriggerStatusEx);
             }
-            else if (shutdowns.DeviceType == (long)Device.DeviceTypes.Tank)
+            else if (shutdowns.DeviceType == DeviceConstants.DeviceTank)
             {
                 eventIdentity = TankConstants.MapFromMaglinkAlarm(shutdowns.TriggerStatusEx);
             }
-            else if (shutdowns.DeviceType == (long)Device.DeviceTypes.Sensor)
+            else if (shutdowns.DeviceType == DeviceConstants.DeviceSensor)
             {
                 eventIdentity = SensorConstants.MapFromMaglinkAlarm(shutdowns.TriggerStatusEx);
             }

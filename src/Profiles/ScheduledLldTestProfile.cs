@@ -20,9 +20,9 @@ public class ScheduledLldTestProfile : Profile
             .ForMember(m => m.LeakageType, opt => opt.MapFrom(s => (long)s.Param1))
             .ForMember(m => m.LldNumber, opt => opt.MapFrom(s => s.Number))
             .ReverseMap()
-            .ForMember(m => m.DeviceType, opt => opt.MapFrom(s => (long)DeviceType.LINE))
+            .ForMember(m => m.DeviceType, opt => opt.MapFrom(s => DeviceConstants.DeviceLine))
             .ForMember(m => m.Number, opt => opt.MapFrom(s => s.LldNumber))
-            .ForMember(m => m.Type, opt => opt.MapFrom(s => (long)ScheduledTestType.LLD_LEAK_TEST))
+            .ForMember(m => m.Type, opt => opt.MapFrom(s => TankConstants.LeakTestPlld))
             .ForMember(m => m.Param1, opt => opt.MapFrom(s => s.LeakageType))
             .ForMember(m => m.Param2, opt => opt.Ignore())
             .ForMember(m => m.Param3, opt => opt.Ignore());

@@ -21,8 +21,8 @@ public class ScheduledTankTestProfile : Profile
             .ForMember(m => m.Duration, opt => opt.MapFrom(s => (long)s.Param2))
             .ForMember(m => m.VolumePercent, opt => opt.MapFrom(s => (long)s.Param3))
             .ReverseMap()
-            .ForMember(m => m.DeviceType, opt => opt.MapFrom(s => (long)DeviceType.TANK))
-            .ForMember(m => m.Type, opt => opt.MapFrom(s => (long)ScheduledTestType.TANK_LEAK_TEST_V2))
+            .ForMember(m => m.DeviceType, opt => opt.MapFrom(s => DeviceConstants.DeviceTank))
+            .ForMember(m => m.Type, opt => opt.MapFrom(s => TankConstants.LeakTestStatic))
             .ForMember(m => m.Param1, opt => opt.MapFrom(s => s.LeakageType))
             .ForMember(m => m.Param2, opt => opt.MapFrom(s => s.Duration))
             .ForMember(m => m.Param3, opt => opt.MapFrom(s => s.VolumePercent));
@@ -47,7 +47,7 @@ public class ScheduledLeakTestConverter : ITypeConverter<ScheduledTestModel, sSc
             testStart = new sScheduledLeakTestStart();
         }
 
-        if (test.Type == (long)ScheduledTestType.TANK_LEAK_TEST_V2)
+        if (test.Type == TankConstants.LeakTestStatic)
         {
             testStart.LeakTestParameters = new sLeakTestStartRequest();
             testStart.LeakTestParameters.Device = new sDeviceAddress();
@@ -55,7 +55,7 @@ public class ScheduledLeakTestConverter : ITypeConverter<ScheduledTestModel, sSc
             testStart.LeakTestParameters.Device.Address = (uint)test.Number;
             // Only the tight mode stops the tank; every other mode runs without stopping.
             testStart.LeakTestParameters.TestType =
-                (uint)((long)test.Param1 == (long)eTankTestMode.TIGHT ? _TANK_LEAK_TEST_TYPE.WITH_STOP : _TANK_LEAK_TEST_TYPE.NO_STOP);
+                (uint)((long)test.Param1 == (long)eTankTestMode.TIGHT ? eLeakTestType.LT_TEST_TANK_TIMED_MANUAL : eLeakTestType.LT_TEST_TANK_TIMED_AUTO);
             testStart.LeakTestParameters.TestDuration = (int)test.Param2;
             testStart.LeakTestParameters.TestVolumePercent = (int)test.Param3;
             testStart.Time = test.Time;
@@ -68,17 +68,17 @@ public class ScheduledLeakTestConverter : ITypeConverter<ScheduledTestModel, sSc
             testStart.LeakTestParameters.Device.Address = (uint)test.Number;
             if ((long)test.Param1 == (long)eLineTestMode.NORMAL)
             {
-                testStart.LeakTestParameters.TestType = (uint)_LLD_LEAK_TEST_TYPE.NORMAL_VOLUMETRIC;
+                testStart.LeakTestParameters.TestType = (uint)eLeakTestType.LT_TEST_LINE_02GPH;
             }
             else if ((long)test.Param1 == (long)eLineTestMode.TIGHT)
             {
-                testStart.LeakTestParameters.TestType = (uint)_LLD_LEAK_TEST_TYPE.TIGHT_VOLUMETRIC;
+                testStart.LeakTestParameters.TestType = (uint)eLeakTestType.LT_TEST_LINE_01GPH;
             }
             else
             {
                 // A mode that is neither normal nor tight falls back to the plain normal line
                 // test.
-                testStart.LeakTestParameters.TestType = (uint)_LLD_LEAK_TEST_TYPE.NORMAL;
+                testStart.LeakTestParameters.TestType = (uint)eLeakTestType.LT_TEST_LINE_30GPH;
             }
             // Line tests carry no duration or volume, so both are sent as -1.
             testStart.LeakTestParameters.TestDuration = -1;

@@ -25,7 +25,7 @@ namespace Valdelio.Profiles
 
             // Only the no-link bit of SensorStatusEx is touched; every other bit of an existing
             // destination is kept.
-            if((sensorData.SensorStatus & (uint)eSensorLogicalChannelIDValues.SENSOR_LOGICAL__SENSOR_NO_LINK) > 0)
+            if((sensorData.SensorStatus & AtgConstant.SENSOR_S_DOWN) > 0)
             {
                 sensor.SensorStatusEx |= DeviceConstants.DeviceStatusNoLink;
             }

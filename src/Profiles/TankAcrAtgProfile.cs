@@ -192,6 +192,13 @@ namespace Valdelio.Profiles
         public const long CalibrationCalibrated = 3;
         public const long CalibrationError = 4;
 
+        // Calibration defaults for unset tank settings (the same the tank setup sends the gauge)
+        public const long DEFAULT_NUMBER_OF_CALIBRATION_SEGMENTS = 25;
+        public const long DEFAULT_LOW_CALIBRATION_SEGMENT = 5;
+        public const long DEFAULT_HIGH_CALIBRATION_SEGMENT = 20;
+        public const long DEFAULT_MAX_CALIBRATION_CYCLES = 9;
+        public const long DEFAULT_REQUIRED_CALIBRATION_CYCLES = 5;
+
         // Thermal Expansion Algorithms
         public const long ThermalExpansionAlgorithmRegular = 0;
         public const long ThermalExpansionAlgorithmLinear = 1;
