@@ -9,11 +9,8 @@ public class ScheduledLldTestProfile : Profile
 {
     public ScheduledLldTestProfile()
     {
-        // This repeats the map in the tank profile; both profiles must keep it identical.
-        CreateMap<ScheduledTests, ScheduledTestModel>()
-            .ReverseMap()
-            .ForMember(m => m.Id, opt => opt.Ignore());
-        
+        // The ScheduledTests map and the start converter for both test kinds are registered once,
+        // in the tank test profile.
         // LldNumber is the scheduled Number; on the way back the line device type and LLD test
         // type are forced, and Param2 and Param3 are left as they are.
         CreateMap<ScheduledTestModel, ScheduledLldLeakTestModel>()
@@ -26,6 +23,5 @@ public class ScheduledLldTestProfile : Profile
             .ForMember(m => m.Param1, opt => opt.MapFrom(s => s.LeakageType))
             .ForMember(m => m.Param2, opt => opt.Ignore())
             .ForMember(m => m.Param3, opt => opt.Ignore());
-        CreateMap<ScheduledTestModel, sScheduledLeakTestStart>().ConvertUsing(new ScheduledLeakTestConverter());
     }
 }

@@ -27,8 +27,7 @@ public class ScheduledTankTestProfile : Profile
             .ForMember(m => m.Param2, opt => opt.MapFrom(s => s.Duration))
             .ForMember(m => m.Param3, opt => opt.MapFrom(s => s.VolumePercent));
         
-        // The same converter is also registered in the line test profile, so both test kinds go
-        // through one path.
+        // Both test kinds go through this one converter.
         CreateMap<ScheduledTestModel, sScheduledLeakTestStart>().ConvertUsing(new ScheduledLeakTestConverter());
     }
 }

@@ -9,8 +9,7 @@ namespace Valdelio.Profiles
     {
         public TankRepositoryProfile()
         {   
-            CreateMap<List<RecirculationSensors>, List<long>>().ConvertUsing(new TankRecirculationSensorsToLongConverter());
-            CreateMap<List<long>, List<RecirculationSensors>>().ConvertUsing(new TankLongToRecirculationSensorsConverter());
+            // The recirculation sensor list converters are registered once, in TankProfile.
 
             // Worked leak rate when none is stored: 10000 volume over 2000 level gives 5.0; a
             // ratio of 1 or less gives 1; a MaxLevel of 0 or less gives 11.
