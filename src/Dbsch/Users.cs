@@ -19,4 +19,13 @@ public class Users
     public long Role { get; set; }
 
     public string Token { get; set; }
+
+    /// <summary>
+    /// Values of Role, as the migrations seed them (AddUserRoles: Technician 2, Admin 3).
+    /// </summary>
+    public enum UserRole
+    {
+        Installer = 2,
+        Admin = 3,
+    }
 }

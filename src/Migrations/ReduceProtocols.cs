@@ -24,71 +24,71 @@ namespace Valdelio.Migrations
         /// </summary>
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // Rows are matched on the Group and value_int pair rather than on id, so the ids these
+            // Rows are matched on the group and value_int pair rather than on id, so the ids these
             // rows got in each database don't matter. Every row carrying the pair is removed, and
             // a database without the row is left unchanged.
             migrationBuilder.DeleteData(
-                table: "Options",
-                keyColumns: new[] { "Group", "value_int" },
+                table: "options",
+                keyColumns: new[] { "group", "value_int" },
                 keyValues: new object[] { "protocols", 0 });
 
             migrationBuilder.DeleteData(
-                table: "Options",
-                keyColumns: new[] { "Group", "value_int" },
+                table: "options",
+                keyColumns: new[] { "group", "value_int" },
                 keyValues: new object[] { "protocols", 3 });
 
             migrationBuilder.DeleteData(
-                table: "Options",
-                keyColumns: new[] { "Group", "value_int" },
+                table: "options",
+                keyColumns: new[] { "group", "value_int" },
                 keyValues: new object[] { "protocols", 4 });
 
             migrationBuilder.DeleteData(
-                table: "Options",
-                keyColumns: new[] { "Group", "value_int" },
+                table: "options",
+                keyColumns: new[] { "group", "value_int" },
                 keyValues: new object[] { "protocols", 6 });
 
             migrationBuilder.DeleteData(
-                table: "Options",
-                keyColumns: new[] { "Group", "value_int" },
+                table: "options",
+                keyColumns: new[] { "group", "value_int" },
                 keyValues: new object[] { "protocols", 7 });
 
             migrationBuilder.DeleteData(
-                table: "Options",
-                keyColumns: new[] { "Group", "value_int" },
+                table: "options",
+                keyColumns: new[] { "group", "value_int" },
                 keyValues: new object[] { "protocols", 8 });
 
             migrationBuilder.DeleteData(
-                table: "Options",
-                keyColumns: new[] { "Group", "value_int" },
+                table: "options",
+                keyColumns: new[] { "group", "value_int" },
                 keyValues: new object[] { "protocols", 9 });
 
             migrationBuilder.DeleteData(
-                table: "Options",
-                keyColumns: new[] { "Group", "value_int" },
+                table: "options",
+                keyColumns: new[] { "group", "value_int" },
                 keyValues: new object[] { "protocols", 11 });
 
             migrationBuilder.DeleteData(
-                table: "Options",
-                keyColumns: new[] { "Group", "value_int" },
+                table: "options",
+                keyColumns: new[] { "group", "value_int" },
                 keyValues: new object[] { "protocols", 12 });
 
             // Runs after the deletes but touches different keys, so the order of these steps does
-            // not matter. Only Description changes; Order, Json and the value columns of the row
+            // not matter. Only description changes; order, json and the value columns of the row
             // stay as they were.
             migrationBuilder.UpdateData(
-                table: "Options",
-                keyColumns: new[] { "Group", "value_int" },
+                table: "options",
+                keyColumns: new[] { "group", "value_int" },
                 keyValues: new object[] { "protocols", 1 },
-                column: "Description",
+                column: "description",
                 value: "GILBARCO");
 
             // After Up, the protocols group holds at most values 1 and 2 with these labels, plus
             // any value never listed here, such as 5 or 10, which is left untouched.
             migrationBuilder.UpdateData(
-                table: "Options",
-                keyColumns: new[] { "Group", "value_int" },
+                table: "options",
+                keyColumns: new[] { "group", "value_int" },
                 keyValues: new object[] { "protocols", 2 },
-                column: "Description",
+                column: "description",
                 value: "DOMS OPC");
         }
 
