@@ -29,7 +29,8 @@ if ls "$ROOT"/stubs/GaugeEngine/*.csproj >/dev/null 2>&1; then
     [ -f "$ROOT/stubs/GaugeEngine/state.json" ] && STATE="$ROOT/stubs/GaugeEngine/state.json"
     dotnet run --project "$ROOT/stubs/GaugeEngine" -- $STATE &
     ENGINE_PID=$!
-    trap '[ -n "$ENGINE_PID" ] && kill "$ENGINE_PID" 2>/dev/null || true' EXIT
+    # dotnet run starts the engine as its child: stop both on exit
+    trap 'pkill -P "$ENGINE_PID" 2>/dev/null; kill "$ENGINE_PID" 2>/dev/null; true' EXIT
 else
     echo "stubs/GaugeEngine not found: starting without the gauge engine stand-in"
 fi
