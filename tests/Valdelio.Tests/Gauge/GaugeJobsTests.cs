@@ -1,0 +1,154 @@
+using System.Net.Sockets;
+using System.Text;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.DependencyInjection;
+using Valdelio.Dbsch;
+using Valdelio.Models;
+using Valdelio.Services;
+using Valdelio.Tests.Host;
+using Xunit;
+
+namespace Valdelio.Tests.Gauge;
+
+/// <summary>
+/// The gauge link's jobs, each through AtgService as the running program joins it, against the
+/// stand-in gauge engine started for this class.
+/// </summary>
+[Collection(HostCollection.Name)]
+public class GaugeJobsTests : IClassFixture<GaugeEngineFixture>
+{
+    private const int Wait = 60;
+    private readonly ProgramHost _host;
+    private readonly GaugeEngineFixture _engine;
+    private readonly AtgService _atg;
+
+    public GaugeJobsTests(ProgramHost host, GaugeEngineFixture engine)
+    {
+        _host = host;
+        _engine = engine;
+        _atg = host.Services.GetRequiredService<AtgService>();
+        // tank data pushed by the engine shows the program is linked
+        Assert.True(GaugeEngineFixture.WaitFor(() => _atg.GetTankData(1).ProductLevel > 0, Wait), "no tank data from the engine");
+    }
+
+    private T Db<T>(Func<DataContext, T> query)
+    {
+        using var scope = _host.Services.CreateScope();
+        return query(scope.ServiceProvider.GetRequiredService<DataContext>());
+    }
+
+    private void EnsureTank(long number)
+    {
+        using var scope = _host.Services.CreateScope();
+        var db = scope.ServiceProvider.GetRequiredService<DataContext>();
+        if (!db.Tanks.Any(t => t.TankNumber == number))
+        {
+            db.Tanks.Add(new Tanks { Id = number, TankNumber = number, TankDescription = "Tank " + number, Enabled = true, AutoCalibrationEnabled = true });
+            db.SaveChanges();
+        }
+    }
+
+    [Fact]
+    public void Live_inventory_comes_from_the_engine_tank_data()
+    {
+        var data = _atg.GetTankData(1);
+
+        Assert.Equal(12500.0, data.ProductLevel);        // cm from the engine, mm in the program
+        Assert.Equal(21000.0, data.ProductVolume);
+        Assert.Equal(14.5, data.Temperature);
+        Assert.True(data.MeasuredOn > 0);
+    }
+
+    [Fact]
+    public void Tank_setup_is_pushed_to_the_engine()
+    {
+        EnsureTank(1);
+        _atg.UpdateTankConfig();
+
+        Assert.True(GaugeEngineFixture.WaitFor(() => _engine.Received(37).Any(l => l.Contains("\"Id\":1,")), Wait));
+        Assert.True(GaugeEngineFixture.WaitFor(() => _engine.Received(40).Any(l => l.Contains("\"TankId\":1")), Wait));
+    }
+
+    [Fact]
+    public void Leak_test_start_ends_in_a_leakage_row_and_an_unknown_tank_is_refused()
+    {
+        Assert.False(_atg.StartLeakTest(99, 0));
+        Assert.True(_atg.StartLeakTest(1, 0));
+
+        Assert.True(GaugeEngineFixture.WaitFor(() => Db(db => db.Leakages.Any(l => l.TankNumber == 1)), Wait));
+        Assert.Contains(_engine.Received(69), l => l.Contains("\"Address\":1") && l.Contains("\"TestType\":1"));
+    }
+
+    [Fact]
+    public void Csld_reset_of_all_tanks_is_sent_as_tank_0()
+    {
+        Assert.True(_atg.CsldDataReset(0));
+        Assert.False(_atg.CsldDataReset(99));
+
+        Assert.True(GaugeEngineFixture.WaitFor(() => _engine.Received(317).Any(l => l.EndsWith(" 0")), Wait));
+    }
+
+    [Fact]
+    public void Event_history_stores_the_delivery_and_the_alarm_once_per_sequence_id()
+    {
+        Assert.True(GaugeEngineFixture.WaitFor(() => Db(db => db.Deliveries.Any(d => d.TankNumber == 1)), Wait));
+        Assert.True(GaugeEngineFixture.WaitFor(() => Db(db => db.TankAlarms.Any(a => a.TankNumber == 2)), Wait));
+
+        // the minute frames make the program list every buffer again; the record read is not read twice
+        int lists = _engine.Received(74).Count(l => l.Contains("\"Type\":1,"));
+        Assert.True(GaugeEngineFixture.WaitFor(() => _engine.Received(74).Count(l => l.Contains("\"Type\":1,")) > lists, Wait));
+        Assert.Single(_engine.Received(70).Where(l => l.Contains("\"Type\":1,")));
+        Assert.Equal(1, Db(db => db.Deliveries.Count(d => d.TankNumber == 1)));
+        Assert.Equal(1, Db(db => db.FileRecords.Count(r => r.FileType == 1)));
+    }
+
+    [Fact]
+    public void Calibration_start_stores_the_engine_strapping_table_status()
+    {
+        EnsureTank(1);
+        Assert.True(_atg.StartCalibration(1, 1));
+
+        Assert.True(GaugeEngineFixture.WaitFor(() => _engine.Received(39).Any(l => l.Contains("\"RequestType\":1")), Wait));
+        Assert.True(GaugeEngineFixture.WaitFor(() => Db(db => db.Calibrations.Any(c => c.TankNumber == 1)), Wait));
+    }
+
+    [Fact]
+    public void Probe_special_command_is_posted_and_its_answer_read_by_token()
+    {
+        ProbeCommand sent = _atg.SendProbeCommand("00001", "VER");
+
+        Assert.True(GaugeEngineFixture.WaitFor(() => _atg.GetProbeCommand("00001", sent.Token)?.ExecutedOn > 0, Wait));
+        var answer = _atg.GetProbeCommand("00001", sent.Token);
+        Assert.True(answer.Completed);
+        Assert.Contains("VER", answer.Response);
+    }
+
+    [Fact]
+    public void Autodetection_of_a_module_is_requested_and_sensor_data_arrives()
+    {
+        Assert.True(_atg.StartAutodetection(new DetectionAddressModel { DeviceServer = 0, Module = 1, ModuleAddress = 2 }));
+        Assert.False(_atg.StartAutodetection(new DetectionAddressModel()));   // no device server
+
+        Assert.True(GaugeEngineFixture.WaitFor(() => _engine.Received(260).Any(l => l.Contains("\"ModAddr\":2")), Wait));
+        Assert.True(GaugeEngineFixture.WaitFor(() => _atg.GetSensorData(1).MeasuredOn > 0, Wait));
+    }
+
+    [Fact]
+    public void Pos_inventory_command_gets_the_program_answer()
+    {
+        using var client = new TcpClient("127.0.0.1", _engine.PosPort);
+        var stream = client.GetStream();
+        stream.ReadTimeout = Wait * 1000;
+        stream.Write(Encoding.ASCII.GetBytes("IA6100\r\n"));
+
+        string answer = "";
+        var buffer = new byte[4096];
+        while (!answer.Contains("IA6100"))
+        {
+            int n = stream.Read(buffer, 0, buffer.Length);
+            Assert.True(n > 0);
+            answer += Encoding.ASCII.GetString(buffer, 0, n);
+        }
+        Assert.DoesNotContain("9999FF1B", answer);
+    }
+}
