@@ -15,7 +15,7 @@ public class GaugeEngineFixture : IDisposable
     public const string State = """
     {
       "PushSeconds": 1,
-      "MinuteSeconds": 5,
+      "MinuteSeconds": 2,
       "Tanks": [
         { "Id": 1, "ProductLevel": 1250.0, "FineProductLevel": 1250.0, "WaterLevel": 12.0, "AverageTemperature": 14.5,
           "GrossProductVolume": 21000.0, "NetProductVolume": 20890.0, "Ullage": 9000.0 },
@@ -23,6 +23,7 @@ public class GaugeEngineFixture : IDisposable
           "GrossProductVolume": 12500.0, "NetProductVolume": 12460.0, "Ullage": 17500.0 }
       ],
       "Sensors": [ { "Id": 1, "SensorStatus": 0 } ],
+      "Lines": [ { "Id": 1, "Status": 0 } ],
       "Devices": [ { "DeviceServer": 0, "DevType": 80, "Serial": 4711, "Capability": 1 } ],
       "Deliveries": [ { "TankId": 1, "ProductVolume": 5000.0, "MinutesAgo": 30 } ],
       "Alarms": [ { "DeviceType": 8, "Address": 2, "EventId": 16, "State": 3 } ]

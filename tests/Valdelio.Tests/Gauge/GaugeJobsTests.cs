@@ -134,6 +134,16 @@ public class GaugeJobsTests : IClassFixture<GaugeEngineFixture>
     }
 
     [Fact]
+    public void Line_leak_test_start_ends_in_an_lld_leakage_row_and_line_data_arrives()
+    {
+        Assert.True(_atg.LldStartLeakTest(1, 0));
+
+        Assert.True(GaugeEngineFixture.WaitFor(() => _engine.Received(69).Any(l => l.Contains("\"Type\":81")), Wait));
+        Assert.True(GaugeEngineFixture.WaitFor(() => Db(db => db.LldLeakages.Any(l => l.LldNumber == 1)), Wait));
+        Assert.True(GaugeEngineFixture.WaitFor(() => _atg.GetLineData(1).MeasuredOn > 0, Wait));
+    }
+
+    [Fact]
     public void Pos_inventory_command_gets_the_program_answer()
     {
         using var client = new TcpClient("127.0.0.1", _engine.PosPort);
