@@ -1,5 +1,4 @@
 // Temporary: namespaces whose types the parts still have to bring (issue 6: Valdelio.Results; issue 9: the cloud SDK stand-in).
-namespace Valdelio.Results { }
 namespace Microsoft.Azure.Devices.Client { }
 namespace Microsoft.Azure.Devices.Client.Exceptions { }
 namespace Microsoft.Azure.Devices.Provisioning.Client { }

@@ -13,6 +13,7 @@ using Valdelio.Dbsch;
 using Valdelio.Repositories;
 using Valdelio.Helpers;
 using Valdelio.Models;
+using Valdelio.Results;
 
 namespace Valdelio.Controllers
 {

@@ -4,6 +4,7 @@ using Valdelio.Helpers;
 using Valdelio.Models;
 using Valdelio.Repositories;
 using Valdelio.Services;
+using Valdelio.Results;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;

@@ -10,6 +10,7 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;
 using Valdelio.Helpers;
+using Valdelio.Results;
 using Microsoft.Data.Sqlite;
 
 namespace Valdelio.Controllers

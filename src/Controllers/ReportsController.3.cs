@@ -119,31 +119,5 @@ namespace Valdelio.Controllers
             var items = _mapper.Map<List<DailyReconciliationModel>>(dbItems);
             return items;
         }
-
-        [HttpGet("receipts_report")]
-        public async Task<ActionResult<IEnumerable<Deliveries>>> GetReceiptsReport(
-            [FromQuery] ReportFilters reportFilters)
-        {
-            var filter = new UnixTimestampFilter();
-            filter.Convert(reportFilters);
-            if (reportFilters.Type != 0)
-            {
-                return NotFound(new { message = "Invalid alarm type" });
-            }
-            var dbItems = await _context.Deliveries
-              .OrderByDescending(r => r.DispatchCompletionTime)
-              .Where(r =>
-                    reportFilters.All ||
-                    (
-                        r.DispatchCompletionTime >= filter.FromDay &&
-                        r.DispatchCompletionTime <= filter.ToDay
-                    )
-                  )
-              .AsNoTracking()
-                .ToListAsync();
-            // Entities are returned without mapping to a model, so their shape is the response
-            // shape.
-            return Ok(dbItems);
-        }
     }
 }

@@ -21,10 +21,6 @@ using Valdelio.Models;
 
 namespace Valdelio.Controllers
 {
-	[Authorize]
-	[CustomAuthorizeApi]
-	[ApiController]
-	[Route("api/v1")]
 	public partial class ReportsController : ControllerBase
 	{
 		#region Measurements table
@@ -77,28 +73,5 @@ namespace Valdelio.Controllers
 			return fltModel;
 		}
 		#endregion Deliveries table
-
-		#region HourlyReconciliations
-		/// <summary>
-		/// Returns all HourlyReconciliations that match the filter parameters.
-		/// </summary>
-		/// <param name="reportFilters"></param>
-		/// <returns></returns>
-		[HttpPost("reports/hourlyRecons", Name = "GetHourReconsForReport")]
-		public async Task<ActionResult<IEnumerable<HourlyReconciliationModel>>> GetHourReconsForReport(ReportFilters reportFilters)
-		{
-			UnixTimestampFilter Filter = new UnixTimestampFilter();
-			Filter.Convert(reportFilters);
-
-			// Sorting by ReconHour before Take keeps the newest 1500 reconciliations. AsNoTracking
-			// fits because the rows are only read and mapped.
-			var fltModel = await _context.HourlyReconciliations.OrderByDescending(r => r.ReconHour).AsNoTracking().Where(r => reportFilters.All || (r.TankNumber == Convert.ToInt64(reportFilters.Number) && r.ReconHour >= Filter.FromDay && r.ReconHour <= Filter.ToDay)
-										 || (r.TankNumber == Convert.ToInt64(reportFilters.Number) && r.ReconHour >= Filter.FromDay && r.ReconHour <= Filter.ToDay))
-										 .Take(1500).ToListAsync() ?? new List<HourlyReconciliations>();
-
-			// The result is mapped to HourlyReconciliationModel before it is returned.
-			return _mapper.Map<List<HourlyReconciliationModel>>(fltModel);
-		}
-		#endregion HourlyReconciliations
 	}
 }

@@ -16,10 +16,6 @@ using Quartz;
 
 namespace Valdelio.Controllers
 {
-    [Authorize]
-    [CustomAuthorizeApi]
-    [ApiController]
-    [Route("api/v1")]
     public partial class ReportsController : ControllerBase
     {
         // GET api/v1/reports/histreconc/:all/:parameter  - лист почасовой реконсилиации (ALL)

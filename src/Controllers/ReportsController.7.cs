@@ -16,10 +16,6 @@ using Microsoft.AspNetCore.Routing;
 
 namespace Valdelio.Controllers
 {
-    [Authorize]
-    [CustomAuthorizeApi]
-    [ApiController]
-    [Route("api/v1")]
     public partial class ReportsController : ControllerBase
     {
         /// <summary>
@@ -63,44 +59,6 @@ namespace Valdelio.Controllers
             List<SaleModel> sch = _mapper.Map<List<SaleModel>>(sales);
 
             return sch;
-        }
-
-        [HttpPost("getSensorsAlarmHistoryPreview")]
-        public async Task<ActionResult<IEnumerable<SensorAlarmHistoryModel>>> GetSensorsAlarmHistoryPreview(ReportFilters reportFilters)
-        {
-            UnixTimestampFilter Filter = new UnixTimestampFilter();
-            Filter.Convert(reportFilters);
-            List<SensorAlarmHistoryModel> sensorAlarms = new List<SensorAlarmHistoryModel>();
-
-#pragma warning disable CS8629 // Nullable value type may be null.                                
-            // Only closed alarms are returned: an alarm needs an EndDate, must begin on or after
-            // FromDay and must end on or before ToDay. An alarm that started before the range is
-            // left out even if it ended inside it.
-            List<SensorAlarms>? sAlarms = await _context.SensorAlarms.AsNoTracking().OrderByDescending(r => r.Id)
-                .Where(r => (r.BeginDate >= (long)Filter.FromDay) && (r.EndDate != null) && (r.EndDate <= (long)Filter.ToDay)).Take(1500).ToListAsync();
-#pragma warning restore CS8629 // Nullable value type may be null.
-            if (sAlarms == null) { sAlarms = new List<SensorAlarms>(); }
-            // All sensors are loaded once so names can be looked up in memory rather than queried
-            // per alarm.
-            List<Sensors>? sensors = await _context.Sensors.AsNoTracking().ToListAsync();
-            if (sensors == null) { sensors = new List<Sensors>(); }
-
-            if (sAlarms != null && sAlarms.Count > 0)
-            {
-                foreach (var item in sAlarms)
-            {
-                sensorAlarms.Add(new SensorAlarmHistoryModel()
-                {
-                    Id = item.Id,
-                    sensorname = sensors.FirstOrDefault(r => r.T_id == item.SensorId)?.Name,
-                    endDate = item.EndDate,
-                    beginDate = item.BeginDate,
-                    description = item.Description
-                });
-            }
-            }
-
-            return sensorAlarms;
         }
     }
 }

@@ -3,6 +3,7 @@ using Valdelio.Helpers;
 using Valdelio.Models;
 using Valdelio.Repositories;
 using Valdelio.Services;
+using Valdelio.Results;
 using AutoMapper;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;

@@ -5,6 +5,7 @@ using Valdelio.Helpers;
 using Valdelio.Models;
 using Valdelio.Repositories;
 using Valdelio.Services;
+using Valdelio.Results;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore;

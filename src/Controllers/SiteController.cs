@@ -3,6 +3,7 @@ using Valdelio.Dbsch;
 using Valdelio.Helpers;
 using Valdelio.Models;
 using Valdelio.Services;
+using Valdelio.Results;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Data.Sqlite;
