@@ -113,6 +113,10 @@ namespace Valdelio.Dbsch
             modelBuilder.Entity<Deliveries>(entity =>
             {
                 entity.ToTable("deliveries");
+                entity.Property(e => e.DeliveryNetVolume).HasColumnName("final_delivered_volume_comp");
+                entity.Property(e => e.DeliveryDensity).HasColumnName("final_delivered_density");
+                entity.Property(e => e.DeliveryWeight).HasColumnName("final_delivered_weight");
+                entity.Property(e => e.DeliveryTemperature).HasColumnName("final_delivered_temperature");
                 entity.Property(e => e.PumpSalesCompensated).HasColumnName("pump_sales_comp");
             });
 
@@ -140,7 +144,13 @@ namespace Valdelio.Dbsch
 
             modelBuilder.Entity<Sales>().ToTable("sales");
             modelBuilder.Entity<Settings>().ToTable("settings");
-            modelBuilder.Entity<StraptableDetails>().ToTable("straptable_details");
+
+            modelBuilder.Entity<StraptableDetails>(entity =>
+            {
+                entity.ToTable("straptable_details");
+                entity.Property(e => e.StraptablesId).HasColumnName("straptable_id");
+            });
+
             modelBuilder.Entity<Straptables>().ToTable("straptables");
             modelBuilder.Entity<TankAlarms>().ToTable("tank_alarms");
             modelBuilder.Entity<TankGroups>().ToTable("tank_groups");
@@ -148,11 +158,21 @@ namespace Valdelio.Dbsch
             modelBuilder.Entity<Users>().ToTable("users");
             modelBuilder.Entity<FileRecords>().ToTable("file_records");
             modelBuilder.Entity<Spoolers>().ToTable("spoolers");
-            modelBuilder.Entity<Shifts>().ToTable("shifts");
+
+            modelBuilder.Entity<Shifts>(entity =>
+            {
+                entity.ToTable("shifts");
+                entity.Property(e => e.FinalDeliveryVolume).HasColumnName("final_delivered_volume");
+                entity.Property(e => e.FinalDeliveryVolumeComp).HasColumnName("final_delivered_volume_comp");
+            });
 
             modelBuilder.Entity<HoseMaps>(entity =>
             {
                 entity.ToTable("hose_maps");
+                entity.Property(e => e.TankNumber1).HasColumnName("tank_number_1");
+                entity.Property(e => e.TankNumber2).HasColumnName("tank_number_2");
+                entity.Property(e => e.Offset1).HasColumnName("offset_1");
+                entity.Property(e => e.Offset2).HasColumnName("offset_2");
                 entity.Property(e => e.LineNumber1).HasColumnName("line_number_1");
                 entity.Property(e => e.LineNumber2).HasColumnName("line_number_2");
             });
@@ -221,7 +241,11 @@ namespace Valdelio.Dbsch
                 entity.Property(e => e.ContactsId).HasColumnName("contact_id");
             });
 
-            modelBuilder.Entity<RecirculationSensors>().ToTable("recirculation_sensors");
+            modelBuilder.Entity<RecirculationSensors>(entity =>
+            {
+                entity.ToTable("recirculation_sensors");
+                entity.Property(e => e.TanksId).HasColumnName("tank_id");
+            });
 
             foreach (var entityType in modelBuilder.Model.GetEntityTypes())
             {

@@ -27,69 +27,67 @@ namespace Valdelio.Migrations
                 name: "daily_reconciliations",
                 columns: table => new
                 {
-                    id = table.Column<long>(nullable: false)
+                    id = table.Column<long>(type: "INTEGER", nullable: false)
                         .Annotation("Sqlite:Autoincrement", true),
-                    datetime = table.Column<DateTime>(type: "datetime", nullable: true),
-                    real_datetime = table.Column<DateTime>(type: "datetime", nullable: true),
-                    sys_datetime = table.Column<DateTime>(type: "datetime", nullable: true),
-                    tank_number = table.Column<long>(nullable: true),
-                    numero_tanques = table.Column<long>(type: "bigint", nullable: true),
-                    v_ini = table.Column<double>(nullable: true),
-                    v_fin = table.Column<double>(nullable: true),
-                    produccion_tanques = table.Column<double>(nullable: true),
-                    produccion_medidor = table.Column<double>(nullable: true),
-                    totalizadorPulsos = table.Column<long>(type: "bigint", nullable: true),
-                    precio = table.Column<double>(nullable: true),
-                    nivel_ini = table.Column<double>(nullable: true),
-                    nivel_fin = table.Column<double>(nullable: true),
-                    temperatura = table.Column<double>(nullable: true),
-                    totalizadorInventario = table.Column<double>(nullable: true),
-                    cfTotalizador = table.Column<double>(nullable: true),
-                    cfInventario = table.Column<double>(nullable: true),
-                    cfPrecio = table.Column<double>(nullable: true),
-                    folioTransT = table.Column<double>(nullable: true),
-                    folioTransI = table.Column<double>(nullable: true),
-                    volumenCalibracion = table.Column<double>(nullable: true),
-                    volumenVarillas = table.Column<double>(nullable: true),
-                    volumenVariacionCalc = table.Column<double>(nullable: true),
-                    volumenVariacionTotal = table.Column<double>(nullable: true),
-                    PpsGenerado = table.Column<long>(nullable: true)
+                    bookstock = table.Column<double>(type: "REAL", nullable: true),
+                    close_time = table.Column<long>(type: "bigint", nullable: true),
+                    closing_product_density = table.Column<double>(type: "REAL", nullable: true),
+                    closing_product_stock = table.Column<double>(type: "REAL", nullable: true),
+                    closing_product_temperature = table.Column<double>(type: "REAL", nullable: true),
+                    closing_water_stock = table.Column<double>(type: "REAL", nullable: true),
+                    created_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    deleted_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    deliveries = table.Column<double>(type: "REAL", nullable: true),
+                    evaporation = table.Column<double>(type: "REAL", nullable: true),
+                    event_flag = table.Column<long>(type: "INTEGER", nullable: true),
+                    open_time = table.Column<long>(type: "bigint", nullable: true),
+                    opening_product_density = table.Column<double>(type: "REAL", nullable: true),
+                    opening_product_stock = table.Column<double>(type: "REAL", nullable: true),
+                    opening_product_temperature = table.Column<double>(type: "REAL", nullable: true),
+                    opening_water_stock = table.Column<double>(type: "REAL", nullable: true),
+                    sale = table.Column<double>(type: "REAL", nullable: true),
+                    sale_compensated = table.Column<double>(type: "REAL", nullable: true),
+                    tank_number = table.Column<long>(type: "INTEGER", nullable: true),
+                    temperature = table.Column<double>(type: "REAL", nullable: true),
+                    test_vend = table.Column<double>(type: "REAL", nullable: true),
+                    theft = table.Column<double>(type: "REAL", nullable: true),
+                    unaccounted = table.Column<double>(type: "REAL", nullable: true),
+                    updated_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    water = table.Column<double>(type: "REAL", nullable: true)
                 },
                 constraints: table =>
                 {
-                    // id uses SQLite AUTOINCREMENT, so an id is not reused after a row is deleted;
-                    // inserts should leave id unset.
                     table.PrimaryKey("PK_daily_reconciliations", x => x.id);
                 });
 
-            // The hourly table drops the daily totalizer, correction-factor and folio columns and
-            // adds deltaPps and pPu; the two tables are not interchangeable row for row.
+            // The hourly table holds one period's variances, the daily one opening and closing
+            // stock; the two tables are not interchangeable row for row.
             migrationBuilder.CreateTable(
                 name: "hourly_reconciliations",
                 columns: table => new
                 {
-                    id = table.Column<long>(nullable: false)
+                    id = table.Column<long>(type: "INTEGER", nullable: false)
                         .Annotation("Sqlite:Autoincrement", true),
-                    datetime = table.Column<DateTime>(type: "datetime", nullable: true),
-                    real_datetime = table.Column<DateTime>(type: "datetime", nullable: true),
-                    sys_datetime = table.Column<DateTime>(type: "datetime", nullable: true),
-                    tank_number = table.Column<long>(nullable: true),
-                    numero_tanques = table.Column<long>(type: "bigint", nullable: true),
-                    v_ini = table.Column<double>(nullable: true),
-                    v_fin = table.Column<double>(nullable: true),
-                    produccion_tanques = table.Column<double>(nullable: true),
-                    produccion_medidor = table.Column<double>(nullable: true),
-                    precio = table.Column<double>(nullable: true),
-                    nivel_ini = table.Column<double>(nullable: true),
-                    nivel_fin = table.Column<double>(nullable: true),
-                    temperatura = table.Column<double>(nullable: true),
-                    volumenCalibracion = table.Column<double>(nullable: true),
-                    volumenVarillas = table.Column<double>(nullable: true),
-                    volumenVariacionCalc = table.Column<double>(nullable: true),
-                    volumenVariacionTotal = table.Column<double>(nullable: true),
-                    PpsGenerado = table.Column<long>(nullable: true),
-                    deltaPps = table.Column<long>(nullable: true),
-                    pPu = table.Column<double>(nullable: true)
+                    average_temperature = table.Column<double>(type: "REAL", nullable: true),
+                    created_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    deleted_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    deliveries_variance = table.Column<double>(type: "REAL", nullable: true),
+                    duration = table.Column<long>(type: "INTEGER", nullable: true),
+                    evaporation_variance = table.Column<double>(type: "REAL", nullable: true),
+                    event_flag = table.Column<long>(type: "INTEGER", nullable: true),
+                    gross_product_volume = table.Column<double>(type: "REAL", nullable: true),
+                    net_product_volume = table.Column<double>(type: "REAL", nullable: true),
+                    product_density = table.Column<double>(type: "REAL", nullable: true),
+                    product_level = table.Column<double>(type: "REAL", nullable: true),
+                    sale = table.Column<double>(type: "REAL", nullable: true),
+                    sale_compensated = table.Column<double>(type: "REAL", nullable: true),
+                    tank_number = table.Column<long>(type: "INTEGER", nullable: true),
+                    temperature_variance = table.Column<double>(type: "REAL", nullable: true),
+                    time = table.Column<long>(type: "bigint", nullable: true),
+                    unaccounted_variance = table.Column<double>(type: "REAL", nullable: true),
+                    updated_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    water_variance = table.Column<double>(type: "REAL", nullable: true),
+                    water_volume = table.Column<double>(type: "REAL", nullable: true)
                 },
                 constraints: table =>
                 {

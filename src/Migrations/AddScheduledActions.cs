@@ -12,47 +12,57 @@ namespace Valdelio.Migrations {
     public partial class AddScheduledActions : Migration {
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder) {
-            // Every id column except task_id is non-nullable with no foreign key, so rows must
-            // carry real ids but nothing checks they exist.
             migrationBuilder.CreateTable(
                 name: "scheduled_actions",
                 columns: table => new {
                     id = table.Column<long>(type: "INTEGER", nullable: false)
                         .Annotation("Sqlite:Autoincrement", true),
-                    datetime_created = table.Column<DateTime>(type: "datetime", nullable: true),
-                    datetime_updated = table.Column<DateTime>(type: "datetime", nullable: true),
-                    datetime_planned = table.Column<DateTime>(type: "datetime", nullable: true),
-                    profile_id = table.Column<long>(type: "INTEGER", nullable: false),
-                    contact_list_id = table.Column<long>(type: "INTEGER", nullable: false),
-                    template_id = table.Column<long>(type: "INTEGER", nullable: false),
-                    customer_id = table.Column<long>(type: "INTEGER", nullable: false),
-                    instance_id = table.Column<long>(type: "INTEGER", nullable: false),
-                    completed = table.Column<bool>(type: "bool", nullable: false),
-                    task_id = table.Column<string>(type: "varchar(255)", nullable: true),
-                    community_id = table.Column<long>(type: "INTEGER", nullable: false),
-                    on_email = table.Column<bool>(type: "bool", nullable: false),
-                    on_sms = table.Column<bool>(type: "bool", nullable: false),
-                    execution_id = table.Column<long>(type: "INTEGER", nullable: false),
-                    total_items = table.Column<long>(type: "bigint", nullable: false)
+                    created_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    updated_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    deleted_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    occurrence = table.Column<long>(type: "INTEGER", nullable: false),
+                    repetition = table.Column<long>(type: "INTEGER", nullable: false),
+                    time_of_day = table.Column<long>(type: "INTEGER", nullable: false),
+                    start_timestamp = table.Column<long>(type: "INTEGER", nullable: false),
+                    device_numbers = table.Column<string>(type: "TEXT", nullable: true),
+                    action_type = table.Column<long>(type: "INTEGER", nullable: false),
+                    device_type = table.Column<long>(type: "INTEGER", nullable: false),
+                    device_all = table.Column<bool>(type: "bool", nullable: false),
+                    report_type = table.Column<long>(type: "INTEGER", nullable: false),
+                    email = table.Column<bool>(type: "bool", nullable: false),
+                    print = table.Column<bool>(type: "bool", nullable: false),
+                    misfire_instruction = table.Column<long>(type: "INTEGER", nullable: false),
+                    executed_on = table.Column<long>(type: "INTEGER", nullable: false)
                 },
                 constraints: table => {
-                    // With Sqlite:Autoincrement, SQLite never reuses an id, even after the highest
-                    // row is deleted.
                     table.PrimaryKey("PK_scheduled_actions", x => x.id);
                 });
 
-            // Link table with no primary key and no foreign keys, so the database itself neither
-            // blocks duplicate contact/action pairs nor rows pointing at missing contacts or
-            // actions.
+            // Link table keyed on the contact/action pair; deleting an action or a contact deletes
+            // its links.
             migrationBuilder.CreateTable(
                 name: "scheduled_actions_contacts",
                 columns: table => new {
-                    contact_id = table.Column<long>(type: "INTEGER", nullable: false),
-                    scheduled_action_id = table.Column<long>(type: "INTEGER", nullable: false)
+                    scheduled_action_id = table.Column<long>(type: "INTEGER", nullable: false),
+                    contact_id = table.Column<long>(type: "INTEGER", nullable: false)
+                },
+                constraints: table => {
+                    table.PrimaryKey("PK_scheduled_actions_contacts", x => new { x.scheduled_action_id, x.contact_id });
+                    table.ForeignKey(
+                        name: "FK_scheduled_actions_contacts_contacts_contact_id",
+                        column: x => x.contact_id,
+                        principalTable: "contacts",
+                        principalColumn: "id",
+                        onDelete: ReferentialAction.Cascade);
+                    table.ForeignKey(
+                        name: "FK_scheduled_actions_contacts_scheduled_actions_scheduled_action_id",
+                        column: x => x.scheduled_action_id,
+                        principalTable: "scheduled_actions",
+                        principalColumn: "id",
+                        onDelete: ReferentialAction.Cascade);
                 });
 
-            // Only contact_id is indexed; lookups by scheduled_action_id scan the whole link
-            // table.
+            // Lookups by contact use this index; lookups by action use the primary key.
             migrationBuilder.CreateIndex(
                 name: "IX_scheduled_actions_contacts_contact_id",
                 table: "scheduled_actions_contacts",
@@ -61,8 +71,7 @@ namespace Valdelio.Migrations {
 
         /// <inheritdoc />
         protected override void Down(MigrationBuilder migrationBuilder) {
-            // Dropped in the reverse order of creation; nothing here ties the two tables together,
-            // so this order follows the pairing rather than a constraint.
+            // Dropped in the reverse order of creation: the link table refers to scheduled_actions.
             migrationBuilder.DropTable(
                 name: "scheduled_actions_contacts");
 

@@ -22,43 +22,39 @@ namespace Valdelio.Migrations
             migrationBuilder.AddColumn<long>(name: "lim_input_address", table: "hose_maps", nullable: true);
             migrationBuilder.AddColumn<long>(name: "lim_input_position", table: "hose_maps", nullable: true);
 
-            // relay_id, terminal_id and sensor_id are plain columns with no foreign key declared,
-            // so the database does not check that they point at existing rows.
             migrationBuilder.CreateTable(
                 name: "llds",
                 columns: table => new
                 {
-                    id = table.Column<long>(nullable: false)
+                    id = table.Column<long>(type: "INTEGER", nullable: false)
                         .Annotation("Sqlite:Autoincrement", true),
-                    enter_time = table.Column<DateTime>(type: "datetime", nullable: true),
-                    exit_time = table.Column<DateTime>(type: "datetime", nullable: true),
-                    leave_time = table.Column<DateTime>(type: "datetime", nullable: true),
-                    lld_number = table.Column<long>(nullable: true),
-                    problem_text = table.Column<string>(type: "varchar(255)", nullable: true),
-                    problem_time = table.Column<bool>(type: "bool", nullable: false),
-                    mes_relay_adr = table.Column<long>(nullable: true),
-                    lim_relay_adr = table.Column<long>(nullable: true),
-                    fill_time = table.Column<long>(nullable: true),
-                    fill_delta = table.Column<long>(nullable: true),
-                    fill_max = table.Column<long>(nullable: true),
-                    fill_duration = table.Column<double>(nullable: true),
-                    fill_target = table.Column<double>(nullable: true),
-                    fill_steps = table.Column<double>(nullable: true),
-                    in_volume = table.Column<double>(nullable: true),
-                    out_volume = table.Column<double>(nullable: true),
-                    fill_num = table.Column<double>(nullable: true),
-                    fill_rate = table.Column<double>(nullable: true),
-                    json_file_name = table.Column<long>(nullable: true),
-                    csv_file_name = table.Column<long>(nullable: true),
-                    masked = table.Column<bool>(type: "bool", nullable: false),
-                    relay_id = table.Column<long>(nullable: true),
-                    terminal_id = table.Column<long>(nullable: true),
-                    sensor_id = table.Column<long>(nullable: true)
+                    auto_leak_test_enabled = table.Column<bool>(type: "bool", nullable: false),
+                    auto_leak_test_repetition = table.Column<long>(type: "INTEGER", nullable: true),
+                    auto_leak_test_warning_01 = table.Column<long>(type: "INTEGER", nullable: true),
+                    auto_leak_test_warning_02 = table.Column<long>(type: "INTEGER", nullable: true),
+                    created_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    deleted_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    enabled = table.Column<bool>(type: "bool", nullable: false),
+                    io_sensor_address = table.Column<long>(type: "INTEGER", nullable: true),
+                    io_sensor_position = table.Column<long>(type: "INTEGER", nullable: true),
+                    lim_stp_address = table.Column<long>(type: "INTEGER", nullable: true),
+                    lim_stp_position = table.Column<long>(type: "INTEGER", nullable: true),
+                    line_beta = table.Column<double>(type: "REAL", nullable: true),
+                    line_calibrated_beta = table.Column<double>(type: "REAL", nullable: true),
+                    line_length = table.Column<double>(type: "REAL", nullable: true),
+                    line_segment_volume = table.Column<double>(type: "REAL", nullable: true),
+                    lld_description = table.Column<string>(type: "varchar(255)", nullable: true),
+                    lld_number = table.Column<long>(type: "INTEGER", nullable: true),
+                    minimum_dispensing_pressure = table.Column<double>(type: "REAL", nullable: true),
+                    minimum_test_pressure = table.Column<double>(type: "REAL", nullable: true),
+                    retest_limit = table.Column<long>(type: "INTEGER", nullable: true),
+                    sensor_span = table.Column<double>(type: "REAL", nullable: true),
+                    shutdown_enable_mask = table.Column<long>(type: "INTEGER", nullable: true),
+                    tank_number = table.Column<long>(type: "INTEGER", nullable: true),
+                    updated_at = table.Column<DateTime>(type: "datetime", nullable: true)
                 },
                 constraints: table =>
                 {
-                    // With the Sqlite:Autoincrement annotation, SQLite does not reuse ids of
-                    // deleted rows.
                     table.PrimaryKey("PK_llds", x => x.id);
                 });
 

@@ -15,31 +15,31 @@ namespace Valdelio.Migrations
         /// </summary>
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // Only id, lld_number, code, pumping and posted_code are non-null, so every insert
-            // must supply them; timing and tank readings may stay null. The Sqlite:Autoincrement
+            // Only id, lld_number and the lld_status columns are non-null, so every insert must
+            // supply them; timing and pressure readings may stay null. The Sqlite:Autoincrement
             // annotation means ids of deleted rows are not reused.
             migrationBuilder.CreateTable(
                 name: "lld_alarms",
                 columns: table => new
                 {
-                    id = table.Column<long>(nullable: false)
+                    id = table.Column<long>(type: "INTEGER", nullable: false)
                         .Annotation("Sqlite:Autoincrement", true),
-                    datetime = table.Column<DateTime>(type: "datetime", nullable: true),
-                    measured_on = table.Column<DateTime>(type: "datetime", nullable: true),
-                    saved_on = table.Column<DateTime>(type: "datetime", nullable: true),
-                    lld_number = table.Column<long>(nullable: false),
-                    eltano = table.Column<long>(type: "bigint", nullable: true),
-                    gross = table.Column<double>(nullable: true),
-                    net = table.Column<double>(nullable: true),
-                    density = table.Column<double>(nullable: true),
-                    temperature = table.Column<double>(nullable: true),
-                    water = table.Column<double>(nullable: true),
-                    product = table.Column<long>(nullable: true),
-                    code = table.Column<long>(nullable: false),
-                    codehex = table.Column<long>(type: "bigint", nullable: true),
-                    prod_mask = table.Column<long>(nullable: true),
-                    pumping = table.Column<long>(nullable: false),
-                    posted_code = table.Column<long>(nullable: false)
+                    ack_status = table.Column<long>(type: "INTEGER", nullable: true),
+                    created_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    deleted_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    eltano_on = table.Column<long>(type: "bigint", nullable: true),
+                    leak_rate = table.Column<double>(type: "REAL", nullable: true),
+                    threshold = table.Column<double>(type: "REAL", nullable: true),
+                    leak_result = table.Column<long>(type: "INTEGER", nullable: true),
+                    lld_number = table.Column<long>(type: "INTEGER", nullable: false),
+                    lld_status = table.Column<long>(type: "INTEGER", nullable: false),
+                    lld_status_clear = table.Column<long>(type: "INTEGER", nullable: false),
+                    lld_status_set = table.Column<long>(type: "INTEGER", nullable: false),
+                    measured_on = table.Column<long>(type: "bigint", nullable: true),
+                    reference_pressure = table.Column<double>(type: "REAL", nullable: true),
+                    running_pressure = table.Column<double>(type: "REAL", nullable: true),
+                    updated_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    user_threshold = table.Column<double>(type: "REAL", nullable: true)
                 },
                 constraints: table =>
                 {

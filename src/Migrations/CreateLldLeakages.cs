@@ -15,19 +15,20 @@ namespace Valdelio.Migrations
                 name: "lld_leakages",
                 columns: table => new
                 {
-                    id = table.Column<long>(nullable: false).Annotation("Sqlite:Autoincrement", true),
+                    id = table.Column<long>(type: "INTEGER", nullable: false)
+                        .Annotation("Sqlite:Autoincrement", true),
                     created_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    deleted_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    final_time = table.Column<long>(type: "bigint", nullable: true),
+                    initial_time = table.Column<long>(type: "bigint", nullable: true),
+                    rate = table.Column<double>(type: "REAL", nullable: true),
+                    threshold = table.Column<double>(type: "REAL", nullable: true),
+                    lld_number = table.Column<long>(type: "INTEGER", nullable: true),
+                    reference_pressure = table.Column<double>(type: "REAL", nullable: true),
+                    result = table.Column<long>(type: "INTEGER", nullable: true),
+                    running_pressure = table.Column<double>(type: "REAL", nullable: true),
                     updated_at = table.Column<DateTime>(type: "datetime", nullable: true),
-                    detected_at = table.Column<DateTime>(type: "datetime", nullable: true),
-                    lld_id = table.Column<long>(nullable: true),
-                    lld_number = table.Column<long>(type: "bigint", nullable: true),
-                    tank_number = table.Column<long>(type: "bigint", nullable: true),
-                    leak_rate = table.Column<double>(nullable: true),
-                    pressure = table.Column<double>(nullable: true),
-                    temperature = table.Column<double>(nullable: true),
-                    volume = table.Column<double>(nullable: true),
-                    duration = table.Column<double>(nullable: true),
-                    status = table.Column<long>(nullable: true)
+                    user_threshold = table.Column<double>(type: "REAL", nullable: true)
                 },
                 constraints: table =>
                 {

@@ -30,7 +30,7 @@ namespace Valdelio.Migrations
                 type: "REAL",
                 nullable: true);
 
-            // Positions th1 to th5 line up with temp_place_1 to temp_place_5 in
+            // Positions th1 to th5 line up with th1_temperature to th5_temperature in
             // thermistor_measurements, one per sensor.
             migrationBuilder.AddColumn<double>(
                 name: "th1_position",
@@ -62,27 +62,26 @@ namespace Valdelio.Migrations
                 type: "REAL",
                 nullable: true);
 
-            // car_id is a plain nullable integer with no foreign key, so readings can exist for
-            // unknown or deleted vehicles and nothing cascades on delete.
+            // measurements_id is a plain nullable integer with no foreign key, so readings can
+            // outlive their measurement and nothing cascades on delete.
             migrationBuilder.CreateTable(
                 name: "thermistor_measurements",
                 columns: table => new
                 {
                     id = table.Column<long>(type: "INTEGER", nullable: false)
                         .Annotation("Sqlite:Autoincrement", true),
-                    datetime = table.Column<DateTime>(type: "datetime", nullable: true),
-                    datetime_from = table.Column<DateTime>(type: "datetime", nullable: true),
-                    datetime_to = table.Column<DateTime>(type: "datetime", nullable: true),
-                    car_id = table.Column<long>(type: "INTEGER", nullable: true),
-                    temp_place_1 = table.Column<double>(type: "REAL", nullable: true),
-                    temp_place_2 = table.Column<double>(type: "REAL", nullable: true),
-                    temp_place_3 = table.Column<double>(type: "REAL", nullable: true),
-                    temp_place_4 = table.Column<double>(type: "REAL", nullable: true),
-                    temp_place_5 = table.Column<double>(type: "REAL", nullable: true)
+                    created_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    deleted_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    measurements_id = table.Column<long>(type: "INTEGER", nullable: true),
+                    th1_temperature = table.Column<double>(type: "REAL", nullable: true),
+                    th2_temperature = table.Column<double>(type: "REAL", nullable: true),
+                    th3_temperature = table.Column<double>(type: "REAL", nullable: true),
+                    th4_temperature = table.Column<double>(type: "REAL", nullable: true),
+                    th5_temperature = table.Column<double>(type: "REAL", nullable: true),
+                    updated_at = table.Column<DateTime>(type: "datetime", nullable: true)
                 },
                 constraints: table =>
                 {
-                    // With Sqlite:Autoincrement, ids of deleted rows are never reused.
                     table.PrimaryKey("PK_thermistor_measurements", x => x.id);
                 });
         }

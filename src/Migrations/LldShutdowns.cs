@@ -16,28 +16,26 @@ namespace Valdelio.Migrations
         protected override void Up(MigrationBuilder migrationBuilder)
         {
             // Every column except id is nullable, so a shutdown row can be inserted with only its
-            // key; the application must tolerate missing times, line and users. User and line
-            // columns are plain integers with no foreign keys, so deleting a user or line leaves
-            // these values dangling.
+            // key. lld_id is a plain integer with no foreign key, so deleting a line leak detector
+            // leaves its value dangling.
             migrationBuilder.CreateTable(
                 name: "lld_shutdowns",
                 columns: table => new
                 {
-                    id = table.Column<long>(nullable: false)
+                    id = table.Column<long>(type: "INTEGER", nullable: false)
                         .Annotation("Sqlite:Autoincrement", true),
-                    OfflineFromDateTime = table.Column<DateTime>(type: "datetime", nullable: true),
-                    OfflineToDateTime = table.Column<DateTime>(type: "datetime", nullable: true),
-                    ActualOfflineToDateTime = table.Column<DateTime>(type: "datetime", nullable: true),
-                    ConnectUser = table.Column<long>(nullable: true),
-                    DisconnectUser = table.Column<long>(nullable: true),
-                    Line = table.Column<long>(nullable: true),
-                    CreatedUser = table.Column<long>(nullable: true),
-                    EditedUser = table.Column<long>(nullable: true),
-                    CreatedTimestamp = table.Column<long>(nullable: true)
+                    action_delay = table.Column<long>(type: "INTEGER", nullable: true),
+                    action_type = table.Column<long>(type: "INTEGER", nullable: true),
+                    created_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    deleted_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    device_number = table.Column<long>(type: "INTEGER", nullable: true),
+                    device_type = table.Column<long>(type: "INTEGER", nullable: true),
+                    lld_id = table.Column<long>(type: "INTEGER", nullable: true),
+                    trigger_status = table.Column<long>(type: "INTEGER", nullable: true),
+                    updated_at = table.Column<DateTime>(type: "datetime", nullable: true)
                 },
                 constraints: table =>
                 {
-                    // The id uses SQLite autoincrement, so deleted ids are not reused.
                     table.PrimaryKey("PK_lld_shutdowns", x => x.id);
                 });
         }

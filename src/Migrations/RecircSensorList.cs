@@ -15,19 +15,17 @@ namespace Valdelio.Migrations
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // status, level and ph are nullable timestamps, so a row can exist before any reading
-            // is recorded.
             migrationBuilder.CreateTable(
                 name: "recirculation_sensors",
                 columns: table => new
                 {
                     id = table.Column<long>(type: "INTEGER", nullable: false)
                         .Annotation("Sqlite:Autoincrement", true),
-                    status = table.Column<DateTime>(type: "datetime", nullable: true),
-                    level = table.Column<DateTime>(type: "datetime", nullable: true),
-                    ph = table.Column<DateTime>(type: "datetime", nullable: true),
+                    created_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    updated_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    deleted_at = table.Column<DateTime>(type: "datetime", nullable: true),
                     tank_id = table.Column<long>(type: "INTEGER", nullable: true),
-                    sensor_id = table.Column<long>(type: "INTEGER", nullable: true)
+                    recirculation_sensors_address = table.Column<long>(type: "INTEGER", nullable: true)
                 },
                 constraints: table =>
                 {

@@ -25,7 +25,7 @@ namespace Valdelio.Migrations
                         .Annotation("Sqlite:Autoincrement", true),
                     created_at = table.Column<DateTime>(type: "datetime", nullable: true),
                     updated_at = table.Column<DateTime>(type: "datetime", nullable: true),
-                    removed_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    deleted_at = table.Column<DateTime>(type: "datetime", nullable: true),
                     relay_number = table.Column<long>(nullable: false),
                     @internal = table.Column<bool>(type: "bool", name: "internal", nullable: false),
                     external_OM4 = table.Column<bool>(type: "bool", nullable: false),

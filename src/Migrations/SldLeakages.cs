@@ -21,75 +21,70 @@ namespace Valdelio.Migrations
                 table: "leakages",
                 nullable: true);
 
-            // Sessions are kept only as a plain sess_id value, and snapshot_id and node_id are
-            // plain values too, with no foreign keys, so nothing here stops a row from pointing at
-            // a missing record.
+            // tank_number is a plain value with no foreign key, so nothing here stops a row from
+            // pointing at a missing tank.
             migrationBuilder.CreateTable(
                 name: "sld_counters",
                 columns: table => new
                 {
-                    id = table.Column<long>(nullable: false)
+                    id = table.Column<long>(type: "INTEGER", nullable: false)
                         .Annotation("Sqlite:Autoincrement", true),
-                    datetime = table.Column<DateTime>(type: "datetime", nullable: true),
-                    datetime_start = table.Column<DateTime>(type: "datetime", nullable: true),
-                    datetime_stop = table.Column<DateTime>(type: "datetime", nullable: true),
-                    type = table.Column<long>(nullable: true),
-                    snapshot_id = table.Column<long>(nullable: true),
-                    node_id = table.Column<long>(nullable: true),
-                    sess_id = table.Column<long>(nullable: true)
+                    created_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    deleted_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    tank_number = table.Column<long>(type: "INTEGER", nullable: true),
+                    time = table.Column<long>(type: "INTEGER", nullable: true),
+                    type = table.Column<long>(type: "INTEGER", nullable: true),
+                    updated_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    value = table.Column<long>(type: "INTEGER", nullable: true)
                 },
                 constraints: table =>
                 {
-                    // The id is the only key and there is no unique index, so two rows with the
-                    // same snapshot_id, node_id and type are both accepted.
                     table.PrimaryKey("PK_sld_counters", x => x.id);
                 });
 
-            // Holds eight per-stage columns each for dP and S plus their average and maximum, and
-            // average and maximum for L; adding a stage means adding columns here, since the
-            // stages are not stored as rows.
+            // leakages_id is a plain value with no foreign key; the statistics of one test are
+            // columns, not rows.
             migrationBuilder.CreateTable(
                 name: "sld_leakages_details",
                 columns: table => new
                 {
-                    id = table.Column<long>(nullable: false)
+                    id = table.Column<long>(type: "INTEGER", nullable: false)
                         .Annotation("Sqlite:Autoincrement", true),
-                    datetime = table.Column<DateTime>(type: "datetime", nullable: true),
-                    datetime_start = table.Column<DateTime>(type: "datetime", nullable: true),
-                    datetime_stop = table.Column<DateTime>(type: "datetime", nullable: true),
-                    type = table.Column<long>(nullable: true),
-                    snapshot_id = table.Column<long>(nullable: true),
-                    node_id = table.Column<long>(nullable: true),
-                    sess_ids = table.Column<long>(nullable: true),
-                    n_phases = table.Column<long>(nullable: true),
-                    n_ps = table.Column<long>(nullable: true),
-                    n_pu = table.Column<long>(nullable: true),
-                    dP_st1 = table.Column<double>(nullable: true),
-                    dP_st2 = table.Column<double>(nullable: true),
-                    dP_st3 = table.Column<double>(nullable: true),
-                    dP_st4 = table.Column<double>(nullable: true),
-                    dP_st5 = table.Column<double>(nullable: true),
-                    dP_st6 = table.Column<double>(nullable: true),
-                    dP_st7 = table.Column<double>(nullable: true),
-                    dP_st8 = table.Column<double>(nullable: true),
-                    dP_av = table.Column<double>(nullable: true),
-                    dP_max = table.Column<double>(nullable: true),
-                    S_st1 = table.Column<double>(nullable: true),
-                    S_st2 = table.Column<double>(nullable: true),
-                    S_st3 = table.Column<double>(nullable: true),
-                    S_st4 = table.Column<double>(nullable: true),
-                    S_st5 = table.Column<double>(nullable: true),
-                    S_st6 = table.Column<double>(nullable: true),
-                    S_st7 = table.Column<double>(nullable: true),
-                    S_st8 = table.Column<double>(nullable: true),
-                    S_av = table.Column<double>(nullable: true),
-                    S_max = table.Column<double>(nullable: true),
-                    L_av = table.Column<double>(nullable: true),
-                    L_max = table.Column<double>(nullable: true)
+                    avr_height = table.Column<double>(type: "REAL", nullable: true),
+                    avr_ht = table.Column<double>(type: "REAL", nullable: true),
+                    avr_mn = table.Column<double>(type: "REAL", nullable: true),
+                    avr_temp = table.Column<double>(type: "REAL", nullable: true),
+                    avr_temp_seg = table.Column<double>(type: "REAL", nullable: true),
+                    created_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    daily_throughput = table.Column<double>(type: "REAL", nullable: true),
+                    deleted_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    delivery_ratio = table.Column<double>(type: "REAL", nullable: true),
+                    evaporation = table.Column<double>(type: "REAL", nullable: true),
+                    invalid_segments = table.Column<long>(type: "INTEGER", nullable: true),
+                    leakages_id = table.Column<long>(type: "INTEGER", nullable: true),
+                    max_height = table.Column<double>(type: "REAL", nullable: true),
+                    max_ht = table.Column<double>(type: "REAL", nullable: true),
+                    max_length = table.Column<long>(type: "INTEGER", nullable: true),
+                    max_mn = table.Column<double>(type: "REAL", nullable: true),
+                    max_temp = table.Column<double>(type: "REAL", nullable: true),
+                    max_temp_seg = table.Column<double>(type: "REAL", nullable: true),
+                    min_height = table.Column<double>(type: "REAL", nullable: true),
+                    min_ht = table.Column<double>(type: "REAL", nullable: true),
+                    min_length = table.Column<long>(type: "INTEGER", nullable: true),
+                    min_mn = table.Column<double>(type: "REAL", nullable: true),
+                    min_temp = table.Column<double>(type: "REAL", nullable: true),
+                    min_temp_seg = table.Column<double>(type: "REAL", nullable: true),
+                    tank_number = table.Column<long>(type: "INTEGER", nullable: true),
+                    total_time = table.Column<long>(type: "INTEGER", nullable: true),
+                    updated_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    valid_segments = table.Column<long>(type: "INTEGER", nullable: true),
+                    var_ht = table.Column<double>(type: "REAL", nullable: true),
+                    var_mn = table.Column<double>(type: "REAL", nullable: true),
+                    var_temp = table.Column<double>(type: "REAL", nullable: true),
+                    var_temp_seg = table.Column<double>(type: "REAL", nullable: true)
                 },
                 constraints: table =>
                 {
-                    // As in sld_counters, only id is unique.
                     table.PrimaryKey("PK_sld_leakages_details", x => x.id);
                 });
 

@@ -17,59 +17,52 @@ namespace Valdelio.Migrations
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // Creates the table only; this class has no Down override here, so rolling back past
-            // this step depends on the base Migration's Down, which drops nothing. All three
-            // timestamp columns are nullable, so a record can exist with no time recorded.
+            // Creates the table only; Down (SldLeakagesDiag.2.cs) drops it. The timestamp columns
+            // are nullable, so a record can exist with no time recorded.
             migrationBuilder.CreateTable(
                 name: "sld_leakages_diagnostics",
                 columns: table => new
                 {
-                    id = table.Column<long>(nullable: false)
+                    id = table.Column<long>(type: "INTEGER", nullable: false)
                         .Annotation("Sqlite:Autoincrement", true),
-                    datetime = table.Column<DateTime>(type: "datetime", nullable: true),
-                    datetime_start = table.Column<DateTime>(type: "datetime", nullable: true),
-                    datetime_end = table.Column<DateTime>(type: "datetime", nullable: true),
-                    sld1_before = table.Column<long>(nullable: true),
-                    sld2_before = table.Column<long>(nullable: true),
-                    sld3_before = table.Column<long>(nullable: true),
-                    sld4_before = table.Column<long>(nullable: true),
-                    sld5_before = table.Column<int>(nullable: true),
-                    sld6_before = table.Column<double>(nullable: true),
-                    sld7_before = table.Column<uint>(nullable: true),
-                    sld8_before = table.Column<int>(nullable: true),
-                    sld9_before = table.Column<int>(nullable: true),
-                    sld10_before = table.Column<double>(nullable: true),
-                    sld11_before = table.Column<double>(nullable: true),
-                    sld12_before = table.Column<int>(nullable: true),
-                    sld13_before = table.Column<int>(nullable: true),
-                    sld14_before = table.Column<double>(nullable: true),
-                    sld15_before = table.Column<double>(nullable: true),
-                    sld16_before = table.Column<double>(nullable: true),
-                    sld17_before = table.Column<double>(nullable: true),
-                    sld18_before = table.Column<double>(nullable: true),
-                    sld19_before = table.Column<double>(nullable: true),
-                    sld20_before = table.Column<double>(nullable: true),
-                    sld21_before = table.Column<double>(nullable: true),
-                    sld22_before = table.Column<double>(nullable: true),
-                    sld23_before = table.Column<double>(nullable: true),
-                    sld24_before = table.Column<double>(nullable: true),
-                    sld25_before = table.Column<double>(nullable: true),
-                    sld26_before = table.Column<double>(nullable: true),
-                    sld27_before = table.Column<double>(nullable: true),
-                    sld28_before = table.Column<double>(nullable: true),
-                    sld29_before = table.Column<double>(nullable: true),
-                    sld30_before = table.Column<double>(nullable: true),
-                    sld31_before = table.Column<double>(nullable: true),
-                    sld32_before = table.Column<double>(nullable: true)
+                    created_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    updated_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    deleted_at = table.Column<DateTime>(type: "datetime", nullable: true),
+                    tank_number = table.Column<long>(type: "INTEGER", nullable: true),
+                    initial_time = table.Column<long>(type: "INTEGER", nullable: true),
+                    end_time = table.Column<long>(type: "INTEGER", nullable: true),
+                    duration = table.Column<long>(type: "INTEGER", nullable: true),
+                    result = table.Column<int>(type: "INTEGER", nullable: true),
+                    calculated_leak_rate = table.Column<double>(type: "REAL", nullable: true),
+                    valid_segments = table.Column<uint>(type: "INTEGER", nullable: true),
+                    invalid_segments = table.Column<int>(type: "INTEGER", nullable: true),
+                    acc_segment_time = table.Column<int>(type: "INTEGER", nullable: true),
+                    throughput = table.Column<double>(type: "REAL", nullable: true),
+                    delivery_frequency = table.Column<double>(type: "REAL", nullable: true),
+                    min_segment_len = table.Column<int>(type: "INTEGER", nullable: true),
+                    max_segment_len = table.Column<int>(type: "INTEGER", nullable: true),
+                    min_product_height = table.Column<double>(type: "REAL", nullable: true),
+                    max_product_height = table.Column<double>(type: "REAL", nullable: true),
+                    avg_product_height = table.Column<double>(type: "REAL", nullable: true),
+                    min_segment_temp = table.Column<double>(type: "REAL", nullable: true),
+                    max_segment_temp = table.Column<double>(type: "REAL", nullable: true),
+                    avg_segment_temp = table.Column<double>(type: "REAL", nullable: true),
+                    var_segment_temp = table.Column<double>(type: "REAL", nullable: true),
+                    min_product_temp = table.Column<double>(type: "REAL", nullable: true),
+                    max_product_temp = table.Column<double>(type: "REAL", nullable: true),
+                    avg_product_temp = table.Column<double>(type: "REAL", nullable: true),
+                    var_product_temp = table.Column<double>(type: "REAL", nullable: true),
+                    min_ht = table.Column<double>(type: "REAL", nullable: true),
+                    max_ht = table.Column<double>(type: "REAL", nullable: true),
+                    avg_ht = table.Column<double>(type: "REAL", nullable: true),
+                    var_ht = table.Column<double>(type: "REAL", nullable: true),
+                    min_mn = table.Column<double>(type: "REAL", nullable: true),
+                    max_mn = table.Column<double>(type: "REAL", nullable: true),
+                    avg_mn = table.Column<double>(type: "REAL", nullable: true),
+                    var_mn = table.Column<double>(type: "REAL", nullable: true)
                 },
                 constraints: table =>
                 {
-                    // The key is the auto-incremented id, so SQLite assigns it on insert and, with
-                    // the Autoincrement annotation, never reuses a value from a deleted row.
-                    // Callers should leave id unset rather than supply their own. No other index
-                    // or uniqueness rule exists, so duplicate readings for the same times are
-                    // accepted. The readings mix long, int, uint and double columns; every one is
-                    // nullable, so a partial diagnostic with only some values is stored as is.
                     table.PrimaryKey("PK_sld_leakages_diagnostics", x => x.id);
                 });
         }
