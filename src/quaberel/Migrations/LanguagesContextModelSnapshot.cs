@@ -196,6 +196,9 @@ namespace quaberel.Migrations
                         .HasColumnName("language")
                     .HasColumnType("varchar(255)");
 
+                b.Property<string>("Password")
+                    .HasColumnType("TEXT");
+
                 b.HasKey("Id");
 
                 b.ToTable("languages");
