@@ -44,8 +44,14 @@ public class ControllersTests
             request.Content = content;
         using var response = await _host.Http.SendAsync(request);
         var text = await response.Content.ReadAsStringAsync();
-        var json = text.Length > 0 && (text[0] == '{' || text[0] == '[') ? JsonDocument.Parse(text).RootElement.Clone() : JsonSerializer.SerializeToElement(text);
-        return (response.StatusCode, json);
+        try
+        {
+            return (response.StatusCode, JsonDocument.Parse(text).RootElement.Clone());
+        }
+        catch (JsonException)
+        {
+            return (response.StatusCode, JsonSerializer.SerializeToElement(text));
+        }
     }
 
     private static MultipartFormDataContent Chunk(string id, string chunk, string chunks, byte[] data, string fileName)
@@ -248,7 +254,7 @@ public class ControllersTests
         Assert.Equal(HttpStatusCode.OK, (await Send(HttpMethod.Post, "api/v1/utility/console_reset/soft")).Status);
         Assert.True(File.Exists(Path.Combine(RunDir("cmd"), "lx4.SOFT_RESET_REQ")));
 
-        var config = JsonSerializer.Serialize(new { CustomerId = 4711, UseDailyPasswords = true });
+        var config = JsonSerializer.Serialize(new { customerId = 4711, useDailyPasswords = true });
         var uploaded = await Send(HttpMethod.Post, "api/v1/utility/configuration_upload", content: Chunk("c", "1", "1", Encoding.UTF8.GetBytes(config), "config.json"));
         Assert.Equal("0", uploaded.Json.GetProperty("code").GetString());
         var customer = await Send(HttpMethod.Get, "api/v1/get_customer_info");
