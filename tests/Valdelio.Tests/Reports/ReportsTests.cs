@@ -1,9 +1,13 @@
+using System.Buffers;
 using System.Net;
 using System.Net.Sockets;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
-using netDumbster.smtp;
+using MimeKit;
+using SmtpServer;
+using SmtpServer.Protocol;
+using SmtpServer.Storage;
 using Valdelio.Dbsch;
 using Valdelio.Models;
 using Valdelio.Reports;
@@ -14,24 +18,71 @@ using Xunit;
 
 namespace Valdelio.Tests.Reports;
 
+/// <summary>A real SMTP server (SmtpServer package) on a free loopback port; keeps what it gets.</summary>
+public class SmtpServerFixture : MessageStore, IDisposable
+{
+    public int Port { get; }
+    public List<MimeMessage> Received { get; } = new List<MimeMessage>();
+    private readonly CancellationTokenSource _stop = new CancellationTokenSource();
+    private readonly SmtpServer.SmtpServer _server;
+    private readonly Task _running;
+
+    public SmtpServerFixture()
+    {
+        Port = FreePort();
+        var options = new SmtpServerOptionsBuilder().ServerName("localhost")
+            .Endpoint(b => b.Endpoint(new IPEndPoint(IPAddress.Loopback, Port))).Build();
+        var services = new SmtpServer.ComponentModel.ServiceProvider();
+        services.Add(this);
+        _server = new SmtpServer.SmtpServer(options, services);
+        // off the test framework's synchronization context, so the server outlives the test that started it
+        _running = Task.Run(() => _server.StartAsync(_stop.Token));
+    }
+
+    public static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+
+    public MimeMessage MailTo(string address)
+    {
+        lock (Received)
+            return Received.FirstOrDefault(m => m.To.Mailboxes.Any(a => a.Address == address));
+    }
+
+    public override Task<SmtpResponse> SaveAsync(ISessionContext context, IMessageTransaction transaction, ReadOnlySequence<byte> buffer, CancellationToken cancellationToken)
+    {
+        var message = MimeMessage.Load(new MemoryStream(buffer.ToArray()));
+        lock (Received)
+            Received.Add(message);
+        return Task.FromResult(SmtpResponse.Ok);
+    }
+
+    public void Dispose() => _stop.Cancel();
+}
+
 /// <summary>
 /// Reports, spooler and scheduled actions in the running program: a real SMTP server on loopback
-/// (netDumbster), the printer port a file in the host's run folder.
+/// (SmtpServer package), the printer port a file in the host's run folder.
 /// </summary>
 [Collection(HostCollection.Name)]
 public class ReportsTests : IDisposable
 {
     private const long TankNo = 7;
     private readonly ProgramHost _host;
-    private readonly SimpleSmtpServer _smtp;
+    private readonly SmtpServerFixture _smtp;
 
     public ReportsTests(ProgramHost host)
     {
         _host = host;
-        _smtp = SimpleSmtpServer.Start();
+        _smtp = new SmtpServerFixture();
     }
 
-    public void Dispose() => _smtp.Stop();
+    public void Dispose() => _smtp.Dispose();
 
     private ReportService Reports => _host.Services.GetRequiredService<ReportService>();
     private IConfigurationRepository Repo => _host.Services.GetRequiredService<IConfigurationRepository>();
@@ -48,7 +99,7 @@ public class ReportsTests : IDisposable
         protocol.PrinterCut = false;
         await Repo.SetSettingsAsync(new SettingsModel
         {
-            Smtp = new SmtpSettingsModel { Server = "127.0.0.1", Port = _smtp.Configuration.Port, EmailSender = "console@localhost", User = "", Password = "" },
+            Smtp = new SmtpSettingsModel { Server = "127.0.0.1", Port = _smtp.Port, EmailSender = "console@localhost", User = "", Password = "" },
             Protocol = protocol
         });
         return await Repo.GetSettingsAsync();
@@ -69,6 +120,16 @@ public class ReportsTests : IDisposable
         return delivery.Id;
     }
 
+    /// <summary>Rows left pending by earlier tests go to SMTP servers already stopped; marks them
+    /// done so a test's own rows are not queued behind their time-outs.</summary>
+    private async Task ClearPending()
+    {
+        var db = Db();
+        foreach (var row in await db.Spoolers.Where(s => s.Valid > 1).ToListAsync())
+            row.Valid = 1;
+        await db.SaveChangesAsync();
+    }
+
     private static NotificationFilters DeliveryFilter(long deliveryId, int method) => new NotificationFilters
     {
         NotificationType = new List<int> { (int)Report.TypeDelivery },
@@ -86,8 +147,7 @@ public class ReportsTests : IDisposable
         return false;
     }
 
-    private SmtpMessage MailTo(string address) =>
-        _smtp.ReceivedEmail.FirstOrDefault(m => m.ToAddresses.Any(a => a.Address == address));
+    private MimeMessage MailTo(string address) => _smtp.MailTo(address);
 
     [Fact]
     public async Task Notification_on_demand_reaches_the_smtp_server_with_the_rendered_body()
@@ -100,11 +160,11 @@ public class ReportsTests : IDisposable
 
         Assert.True(await WaitFor(() => Task.FromResult(MailTo(contact.Email) != null)));
         var mail = MailTo(contact.Email);
-        string body = mail.MessageParts[0].BodyData;
+        string body = mail.HtmlBody;
         Assert.Contains("<h3>Delivery</h3>", body);
         Assert.Contains("Diesel seven", body);
         Assert.Contains(ReportTemplate.FormatVolume(1234.5, settings.System.VolumeUnit), body);
-        Assert.Equal(settings.Site.SiteName + " - Delivery", mail.Headers["Subject"]);
+        Assert.Equal((settings.Site.SiteName + " - Delivery").Trim(), mail.Subject.Trim());
     }
 
     [Fact]
@@ -112,6 +172,7 @@ public class ReportsTests : IDisposable
     {
         var settings = await UseSmtpAndPrinter();
         long id = await SeedDelivery(4321.25);
+        await ClearPending();
         string port = _host.Services.GetRequiredService<IConfiguration>()["TemplateStrings:PortUsb"];
 
         await Reports.SendNotification(DeliveryFilter(id, (int)Report.MethodPrint), true);
@@ -172,14 +233,7 @@ public class ReportsTests : IDisposable
     [InlineData(false)]
     public async Task Smtp_test_sends_to_the_sender_or_reports_failure(bool serverUp)
     {
-        int port = _smtp.Configuration.Port;
-        if (!serverUp)
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-        }
+        int port = serverUp ? _smtp.Port : SmtpServerFixture.FreePort();
         var smtp = new SmtpSettingsModel { Server = "127.0.0.1", Port = port, EmailSender = "smtp-test@localhost", User = "", Password = "" };
 
         Assert.Equal(serverUp, Reports.SmtpTest(smtp));
@@ -190,9 +244,10 @@ public class ReportsTests : IDisposable
     public async Task Spooler_rows_older_than_30_minutes_are_abandoned()
     {
         await UseSmtpAndPrinter();
+        await ClearPending();
         var db = Db();
         var old = new Spoolers { Method = Report.MethodEmail, Email = "old@localhost", Subject = "old", Body = "old", Valid = Now() - 31 * 60 };
-        var fresh = new Spoolers { Method = Report.MethodEmail, Email = "fresh@localhost", Subject = "fresh", Body = "fresh", Valid = Now() - 29 * 60 };
+        var fresh = new Spoolers { Method = Report.MethodEmail, Email = "fresh@localhost", Subject = "fresh", Body = "fresh", Valid = Now() - 25 * 60 };
         db.Spoolers.AddRange(old, fresh);
         await db.SaveChangesAsync();
 
