@@ -106,7 +106,7 @@ namespace Valdelio.Dbsch
         protected override void OnModelCreating(ModelBuilder modelBuilder)
         {
             // Tables and columns are the lower-case names the migrations create. Columns not named
-            // here take the property name in snake_case (TankNumber -> tank_number), see below.
+            // here take the property name in snake_case (TankNumber -> tank_number).
             modelBuilder.Entity<Contacts>().ToTable("contacts");
             modelBuilder.Entity<Countries>().ToTable("countries");
 
@@ -187,6 +187,7 @@ namespace Valdelio.Dbsch
             modelBuilder.Entity<ScheduledTests>(entity =>
             {
                 entity.ToTable("scheduled_tests");
+                // AddScheduledTests created these columns with their property names.
                 entity.Property(e => e.DeviceType).HasColumnName("DeviceType");
                 entity.Property(e => e.Number).HasColumnName("Number");
                 entity.Property(e => e.Type).HasColumnName("Type");
@@ -247,6 +248,7 @@ namespace Valdelio.Dbsch
                 entity.Property(e => e.TanksId).HasColumnName("tank_id");
             });
 
+            // Every column not named above: the property name in snake_case.
             foreach (var entityType in modelBuilder.Model.GetEntityTypes())
             {
                 foreach (var property in entityType.GetProperties())
