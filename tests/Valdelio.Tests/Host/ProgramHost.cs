@@ -113,7 +113,8 @@ public class ProgramHost : IDisposable
         dataContext.SaveChanges();
     }
 
-    private static void WriteContentRoot(string root)
+    /// <summary>appsettings.json (absolute paths under root/run/) and server.pfx in a content root.</summary>
+    public static void WriteContentRoot(string root)
     {
         string Dir(string name)
         {
@@ -181,7 +182,7 @@ public class ProgramHost : IDisposable
     }
 
     /// <summary>A free port p whose neighbour p + 1 is free too.</summary>
-    private static int FreePortPair()
+    public static int FreePortPair()
     {
         for (int i = 0; i < 50; i++)
         {
