@@ -39,7 +39,8 @@ public class MainTests
             using var client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(5) };
 
             HttpStatusCode? local = null;
-            for (int i = 0; i < 120 && local == null && !program.HasExited; i++)
+            var waited = Stopwatch.StartNew();
+            while (local == null && !program.HasExited && waited.Elapsed < TimeSpan.FromSeconds(90))
             {
                 try
                 {
