@@ -29,8 +29,9 @@ public class MainTests
         start.ArgumentList.Add(port.ToString());
 
         using var program = Process.Start(start);
-        program.OutputDataReceived += (_, _) => { };
-        program.ErrorDataReceived += (_, _) => { };
+        var output = new System.Collections.Concurrent.ConcurrentQueue<string>();
+        program.OutputDataReceived += (_, e) => { if (e.Data != null) output.Enqueue(e.Data); };
+        program.ErrorDataReceived += (_, e) => { if (e.Data != null) output.Enqueue(e.Data); };
         program.BeginOutputReadLine();
         program.BeginErrorReadLine();
         try
@@ -51,7 +52,7 @@ public class MainTests
                     await Task.Delay(500);
                 }
             }
-            Assert.Equal(HttpStatusCode.OK, local);
+            Assert.True(local == HttpStatusCode.OK, "no answer on port+1; program output:\n" + string.Join("\n", output.TakeLast(30)));
 
             var https = await client.GetAsync($"https://localhost:{port}/api/v1/Users");
             Assert.Equal(HttpStatusCode.OK, https.StatusCode);
