@@ -11,7 +11,8 @@
 //   back the program's 334 answer.
 // It makes no licence pass: a licence sent to it (99) changes nothing.
 //
-// Usage: dotnet run --project stubs/GaugeEngine -- <state.json> [--pos-port N]
+// Usage: dotnet run --project stubs/GaugeEngine -- <state.json> [--pos-port N] [--parent-pid N]
+// (with --parent-pid it ends when that process has ended, so a test run leaves none behind)
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -57,7 +58,7 @@ class GaugeEngine
     {
         if (args.Length < 1)
         {
-            Console.Error.WriteLine("usage: GaugeEngine <state.json> [--pos-port N]");
+            Console.Error.WriteLine("usage: GaugeEngine <state.json> [--pos-port N] [--parent-pid N]");
             Environment.Exit(2);
         }
         var state = JsonNode.Parse(File.ReadAllText(args[0])).AsObject();
@@ -66,6 +67,11 @@ class GaugeEngine
             if (args[i] == "--pos-port")
             {
                 state["PosPort"] = int.Parse(args[i + 1]);
+            }
+            if (args[i] == "--parent-pid")
+            {
+                var parent = System.Diagnostics.Process.GetProcessById(int.Parse(args[i + 1]));
+                new Thread(() => { parent.WaitForExit(); Environment.Exit(0); }) { IsBackground = true }.Start();
             }
         }
         var engine = new GaugeEngine(state);

@@ -52,6 +52,8 @@ public class GaugeEngineFixture : IDisposable
         start.ArgumentList.Add(_stateFile);
         start.ArgumentList.Add("--pos-port");
         start.ArgumentList.Add(PosPort.ToString());
+        start.ArgumentList.Add("--parent-pid");
+        start.ArgumentList.Add(Environment.ProcessId.ToString());
         _process = Process.Start(start);
         _process.OutputDataReceived += (_, e) => { if (e.Data != null) Output.Enqueue(e.Data); };
         _process.ErrorDataReceived += (_, e) => { if (e.Data != null) Output.Enqueue(e.Data); };

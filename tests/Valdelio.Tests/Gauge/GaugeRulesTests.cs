@@ -1,22 +1,33 @@
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using Microsoft.Extensions.Configuration;
 using Valdelio.AtgNotification;
 using Valdelio.Models;
 using Valdelio.Profiles;
-using Valdelio.Tests.Host;
 using Xunit;
 
 namespace Valdelio.Tests.Gauge;
 
 /// <summary>
-/// Rules the gauge link rests on: how frames are read and typed, and how a device alarm changes.
-/// In the program host collection because the frame test listens on the engine's fixed port.
+/// Rules the gauge link rests on: how frames are typed and how a device alarm changes.
 /// </summary>
-[Collection(HostCollection.Name)]
 public class GaugeRulesTests
 {
-    private static string Frame(int id, string data = null)
+    public GaugeRulesTests()
+    {
+        InitLogger();
+    }
+
+    internal static void InitLogger()
+    {
+        Logger.Initialize(new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string>
+        {
+            ["Logging:LogLevel:AppMinimumLevel"] = "Warning"
+        }).Build());
+    }
+
+    internal static string Frame(int id, string data = null)
     {
         return $"{{\"Dispatch\":1,\"NotifierId\":{id},\"Date\":\"2026-01-01T00:00:00\"" + (data == null ? "}" : $",\"Data\":{data}}}");
     }
@@ -66,51 +77,6 @@ public class GaugeRulesTests
         Assert.Equal(error, notification.IsError());
     }
 
-    [Fact]
-    public void Receive_splits_frames_on_EON_and_keeps_a_partial_frame_for_the_next_read()
-    {
-        var listener = new TcpListener(IPAddress.Loopback, 3901);
-        listener.Start();
-        var accepted = new List<Socket>();
-        var acceptLoop = Task.Run(() =>
-        {
-            try
-            {
-                // The program's own link may connect here too: every connection gets the frames.
-                while (true)
-                {
-                    var s = listener.AcceptSocket();
-                    lock (accepted) accepted.Add(s);
-                    s.Send(Encoding.ASCII.GetBytes(Frame(25) + "<EON>" + Frame(322) + "<EO"));
-                    Thread.Sleep(300);
-                    s.Send(Encoding.ASCII.GetBytes("N>"));
-                }
-            }
-            catch (SocketException) { }
-            catch (ObjectDisposedException) { }
-        });
-        var client = new AtgSocketClient();
-        try
-        {
-            client.StartClient();
-            Assert.True(client.Connected);
-
-            Notification first = client.Receive(3000);
-            Notification second = client.Receive(3000);
-            Notification third = client.Receive(500);
-
-            Assert.True(first.IsValid(eNotifierId.NID_RTC_NEW_MINUTE));
-            Assert.True(second.IsValid(eNotifierId.NID_EVENT_SHIFT_CLOSE));
-            Assert.True(third.IsEmpty());
-        }
-        finally
-        {
-            client.StopClient();
-            listener.Stop();
-            lock (accepted) accepted.ForEach(s => s.Close());
-        }
-    }
-
     private static readonly EventIdentity HighProduct = new EventIdentity(1, 0, 0);
     private static readonly EventIdentity LowProduct = new EventIdentity(2, 0, 0);
 
@@ -156,5 +122,71 @@ public class GaugeRulesTests
         Assert.True(alarm.UpdateAlarmStatus(DeviceConstants.DeviceStatusDisabled, DeviceConstants.DeviceStatusDisabled, 200));
         Assert.Equal(DeviceConstants.DeviceStatusDisabled, alarm.AlarmStatusEx);
         Assert.Equal(0, alarm.AckStatus);
+    }
+}
+
+/// <summary>
+/// The frame test listens on the engine's fixed port 3901, so it runs alone, after the parallel
+/// collections (the program host's link may still connect to it).
+/// </summary>
+[CollectionDefinition(Name, DisableParallelization = true)]
+public class EnginePortCollection
+{
+    public const string Name = "Gauge engine port";
+}
+
+[Collection(EnginePortCollection.Name)]
+public class GaugeFrameTests
+{
+    private static string Frame(int id) => GaugeRulesTests.Frame(id);
+
+    public GaugeFrameTests()
+    {
+        GaugeRulesTests.InitLogger();
+    }
+
+    [Fact]
+    public void Receive_splits_frames_on_EON_and_keeps_a_partial_frame_for_the_next_read()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 3901);
+        listener.Start();
+        var accepted = new List<Socket>();
+        var acceptLoop = Task.Run(() =>
+        {
+            try
+            {
+                // The program's own link may connect here too: every connection gets the frames.
+                while (true)
+                {
+                    var s = listener.AcceptSocket();
+                    lock (accepted) accepted.Add(s);
+                    s.Send(Encoding.ASCII.GetBytes(Frame(25) + "<EON>" + Frame(322) + "<EO"));
+                    Thread.Sleep(300);
+                    s.Send(Encoding.ASCII.GetBytes("N>"));
+                }
+            }
+            catch (SocketException) { }
+            catch (ObjectDisposedException) { }
+        });
+        var client = new AtgSocketClient();
+        try
+        {
+            client.StartClient();
+            Assert.True(client.Connected);
+
+            Notification first = client.Receive(3000);
+            Notification second = client.Receive(3000);
+            Notification third = client.Receive(500);
+
+            Assert.True(first.IsValid(eNotifierId.NID_RTC_NEW_MINUTE));
+            Assert.True(second.IsValid(eNotifierId.NID_EVENT_SHIFT_CLOSE));
+            Assert.True(third.IsEmpty());
+        }
+        finally
+        {
+            client.StopClient();
+            listener.Stop();
+            lock (accepted) accepted.ForEach(s => s.Close());
+        }
     }
 }
