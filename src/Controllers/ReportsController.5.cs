@@ -22,7 +22,7 @@ namespace Valdelio.Controllers
         //Почасовой реконсилиации (HourlyReconciliation) с диапазоном дат (в unix)
         [HttpGet("reports/histreconc/{all}/{FromDay}/{ToDay}")]
         [HttpGet("reports/histreconc/{all}/{number}/{FromDay}/{ToDay}")]   //Почасовой реконсилиации (HourlyReconciliation) по резерв. №, с диапазоном дат (в unix)
-        public async Task<ActionResult<IEnumerable<HourlyReconciliationModel>>> Histreconc(ReportFilters reportFilters)
+        public async Task<ActionResult<IEnumerable<HourlyReconciliationModel>>> Histreconc([FromRoute] ReportFilters reportFilters)
         {
             UnixTimestampFilter Filter = new();
 
@@ -45,7 +45,7 @@ namespace Valdelio.Controllers
         [AllowAnonymous]
         [HttpGet("reports/histleaksas/{all}/{FromDay}/{ToDay}")]
         [HttpGet("reports/histleaksas/{all}/{number}/{FromDay}/{ToDay}")]
-        public async Task<ActionResult<IEnumerable<LeakageModelGroups>>> Histleaksas(ReportFilters reportFilters)
+        public async Task<ActionResult<IEnumerable<LeakageModelGroups>>> Histleaksas([FromRoute] ReportFilters reportFilters)
         {
             UnixTimestampFilter Filter = new();
 

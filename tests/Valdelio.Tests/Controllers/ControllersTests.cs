@@ -141,6 +141,11 @@ public class ControllersTests
         var hourly = await Send(HttpMethod.Post, "api/v1/report_reconciliation_hourly", new { all = true, fromDay = "2024-05-01", timeZoneOffset = 0 });
         Assert.Equal(HttpStatusCode.OK, hourly.Status);
         Assert.Equal(2, hourly.Json.GetArrayLength());
+
+        // The route form of the hourly report reads its filter from the route.
+        var routed = await Send(HttpMethod.Get, $"api/v1/reports/histreconc/false/{ReportTank}/2024-05-01/2024-05-01");
+        Assert.Equal(HttpStatusCode.OK, routed.Status);
+        Assert.Single(routed.Json.EnumerateArray());
     }
 
     // Rules of the report filter: the whole-day inclusive range, the client offset, an empty ToDay
