@@ -5,6 +5,7 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using MimeKit;
+using Quartz.Impl;
 using SmtpServer;
 using SmtpServer.Protocol;
 using SmtpServer.Storage;
@@ -213,15 +214,27 @@ public class ReportsTests : IDisposable
         db.ScheduledActions.Add(action);
         await db.SaveChangesAsync();
 
-        var scheduler = new QuartzSchedulerService(_host.Services.GetRequiredService<IServiceScopeFactory>(), _host.Services.GetRequiredService<AutoMapper.IMapper>());
-        await scheduler.StartAsync();
+        // The program's SimpleSchedulerService starts its scheduler 90 s after start, then reloads on
+        // each change; before that, the same scheduler class is started here and stopped after.
+        bool programScheduler = (await new StdSchedulerFactory().GetAllSchedulers()).Any(s => s.IsStarted && !s.IsShutdown);
+        QuartzSchedulerService own = null;
+        if (programScheduler)
+        {
+            await _host.Services.GetRequiredService<SimpleSchedulerService>().updateEventConfiguration();
+        }
+        else
+        {
+            own = new QuartzSchedulerService(_host.Services.GetRequiredService<IServiceScopeFactory>(), _host.Services.GetRequiredService<AutoMapper.IMapper>());
+            await own.StartAsync();
+        }
         try
         {
             Assert.True(await WaitFor(async () => (await Db().ScheduledActions.FindAsync(action.Id)).ExecutedOn > 0));
         }
         finally
         {
-            await scheduler.StopAsync();
+            if (own != null)
+                await own.StopAsync();
         }
         var queued = await Db().Spoolers.FirstAsync(s => s.Email == contact.Email);
         Assert.Equal(Report.MethodEmail, queued.Method);
