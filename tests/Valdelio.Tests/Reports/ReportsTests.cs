@@ -38,6 +38,19 @@ public class SmtpServerFixture : MessageStore, IDisposable
         _server = new SmtpServer.SmtpServer(options, services);
         // off the test framework's synchronization context, so the server outlives the test that started it
         _running = Task.Run(() => _server.StartAsync(_stop.Token));
+        // listening once a connection is taken (bounded wait)
+        for (var end = DateTime.UtcNow.AddSeconds(10); DateTime.UtcNow < end; Thread.Sleep(50))
+        {
+            try
+            {
+                using var probe = new TcpClient();
+                probe.Connect(IPAddress.Loopback, Port);
+                break;
+            }
+            catch (SocketException)
+            {
+            }
+        }
     }
 
     public static int FreePort()
@@ -106,14 +119,17 @@ public class ReportsTests : IDisposable
         return await Repo.GetSettingsAsync();
     }
 
+    private static async Task EnsureTank(DataContext db)
+    {
+        if (!await db.Tanks.AnyAsync(t => t.Id == TankNo))
+            db.Tanks.Add(new Tanks { Id = TankNo, TankNumber = TankNo, TankDescription = "Diesel seven", Enabled = true, ProbeSerialLabel = "", ProbeModelLabel = "", ProbeVelocity = 0 });
+    }
+
     /// <summary>A tank and a finished delivery into it; returns the delivery id.</summary>
     private async Task<long> SeedDelivery(double volume)
     {
         var db = Db();
-        if (!await db.Tanks.AnyAsync(t => t.Id == TankNo))
-        {
-            db.Tanks.Add(new Tanks { Id = TankNo, TankNumber = TankNo, TankDescription = "Diesel seven", Enabled = true });
-        }
+        await EnsureTank(db);
         var delivery = new Deliveries { TankNumber = TankNo, InitialTime = Now() - 600, FinalTime = Now(), FinalDeliveredVolume = volume };
         db.Deliveries.Add(delivery);
         await db.SaveChangesAsync();
@@ -189,8 +205,7 @@ public class ReportsTests : IDisposable
     public async Task Scheduled_action_fires_and_queues_its_report()
     {
         var db = Db();
-        if (!await db.Tanks.AnyAsync(t => t.Id == TankNo))
-            db.Tanks.Add(new Tanks { Id = TankNo, TankNumber = TankNo, TankDescription = "Diesel seven", Enabled = true });
+        await EnsureTank(db);
         db.Leakages.Add(new Leakages { TankNumber = TankNo, InitialTime = Now() - 7200, FinalTime = Now(), Valid = true, Aborted = false, Passed = true, AutoLeakTestType = 0 });
         var contact = new Contacts { Name = "Scheduled", Email = "ops-scheduled@localhost" };
         db.Contacts.Add(contact);
