@@ -73,7 +73,8 @@ public class AnywhereTests : AnywhereTestsBase
         Assert.Equal("application/json", inventory.Properties["$.ct"]);
         Assert.Equal($"devices/{Serial}/messages", inventory.Properties["$.mqtt.topic"]);
         using var body = JsonDocument.Parse(inventory.Body);
-        Assert.Equal(Serial, body.RootElement.GetProperty("DeviceId").GetString());
+        Assert.Equal(Serial, body.RootElement.GetProperty("deviceId").GetString());
+        Assert.Equal("tanksInventory", body.RootElement.GetProperty("messageType").GetString());
         // the start snapshot: site setup, tank setup, alarms and deliveries go with it
         Assert.Equal(5, hub.Records.Count(r => r.Kind == "message"));
         Assert.Equal(1, task.GetDiagnostic().Inventory.Uploaded);

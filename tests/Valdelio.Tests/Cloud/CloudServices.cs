@@ -86,6 +86,8 @@ public sealed class CloudServices : IDisposable
 public sealed class LoopbackServer : IDisposable
 {
     public int Port { get; }
+    /// <summary>What the server wrote (stdout and stderr), line by line.</summary>
+    public System.Collections.Concurrent.ConcurrentQueue<string> Output { get; } = new();
     private readonly Process _process;
 
     public LoopbackServer(int port, string fileName, params string[] args)
@@ -95,6 +97,8 @@ public sealed class LoopbackServer : IDisposable
         foreach (string arg in args)
             start.ArgumentList.Add(arg);
         _process = Process.Start(start);
+        _process.OutputDataReceived += (_, e) => { if (e.Data != null) Output.Enqueue(e.Data); };
+        _process.ErrorDataReceived += (_, e) => { if (e.Data != null) Output.Enqueue(e.Data); };
         _process.BeginOutputReadLine();
         _process.BeginErrorReadLine();
 

@@ -25,13 +25,16 @@ public class EltanoTests : IDisposable
         _services.Dispose();
     }
 
-    /// <summary>An FTP server whose root is a fresh folder; returns (port, root).</summary>
+    private LoopbackServer _ftp;
+
+    /// <summary>An FTP server (logging each command) whose root is a fresh folder; returns (port, root).</summary>
     private (int port, string root) StartFtp()
     {
         string root = Directory.CreateDirectory(Path.Combine(_services.Root, "ftp")).FullName;
         int port = CloudServices.FreePort();
-        _servers.Add(new LoopbackServer(port, "/usr/bin/python3", "-m", "pyftpdlib", "-i", "127.0.0.1", "-p", port.ToString(),
-            "-w", "-u", "ftpuser", "-P", "ftp-pw", "-d", root));
+        _ftp = new LoopbackServer(port, "/usr/bin/python3", "-m", "pyftpdlib", "-D", "-i", "127.0.0.1", "-p", port.ToString(),
+            "-w", "-u", "ftpuser", "-P", "ftp-pw", "-d", root);
+        _servers.Add(_ftp);
         return (port, root);
     }
 
@@ -86,10 +89,10 @@ public class EltanoTests : IDisposable
         File.ReadAllText(file).Split("\r\n", StringSplitOptions.RemoveEmptyEntries).Skip(1).ToArray();
 
     [Theory]
-    [InlineData(false, 1)]  // FTP, passive
-    [InlineData(false, 0)]  // FTP, active
-    [InlineData(true, 0)]   // SFTP
-    public async Task Export_UploadsEachFileAndMarksOnlyTheUnsentRows(bool sftp, long transferMode)
+    [InlineData(false, 1, "EPSV")]  // FTP, passive
+    [InlineData(false, 0, "EPRT")]  // FTP, active
+    [InlineData(true, 0, null)]     // SFTP
+    public async Task Export_UploadsEachFileAndMarksOnlyTheUnsentRows(bool sftp, long transferMode, string dataCommand)
     {
         long now = CloudServices.Epoch(DateTime.Now);
         _services.Seed(
@@ -112,6 +115,9 @@ public class EltanoTests : IDisposable
             (int port, string root) = StartFtp();
             folder = Path.Combine(root, "out");
             await Export(port, "/out", false, transferMode, "ftpuser", "ftp-pw");
+            // TransferMode 1 is passive (the client connects: EPSV), anything else active (EPRT)
+            string[] dataCommands = _ftp.Output.Where(l => l.Contains("<- EP")).Select(l => l.Substring(l.IndexOf("<- ") + 3, 4)).Distinct().ToArray();
+            Assert.Equal(new[] { dataCommand }, dataCommands);
         }
 
         string[] sales = Rows(Assert.Single(Files(folder, "transactions")));
