@@ -61,6 +61,7 @@ namespace CloudHub
             var options = factory.CreateServerOptionsBuilder()
                 .WithDefaultEndpoint()
                 .WithDefaultEndpointBoundIPAddress(IPAddress.Loopback)
+                .WithDefaultEndpointBoundIPV6Address(IPAddress.IPv6Loopback)
                 .WithDefaultEndpointPort(_port)
                 .Build();
             _server = factory.CreateMqttServer(options);
