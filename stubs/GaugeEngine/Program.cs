@@ -462,6 +462,23 @@ class GaugeEngine
         long end = NowMs() - 60000L * (d["MinutesAgo"]?.GetValue<long>() ?? 0);
         long start = end - 20 * 60000L;
         double endVolume = TankValue(tankId, "GrossProductVolume");
+        double endLevel = TankValue(tankId, "ProductLevel");
+        // the start level in proportion to the volume (the stand-in has no strapping table)
+        double startLevel = endVolume > 0 ? endLevel * (endVolume - volume) / endVolume : 0.0;
+        var tank = new JsonObject
+        {
+            ["TankId"] = tankId,
+            ["ReallyStartTimeDate"] = Timer(start),
+            ["StartProductLevel"] = startLevel,
+            ["StartWaterLevel"] = TankValue(tankId, "WaterLevel"),
+            ["StartAverageTemperature"] = TankValue(tankId, "AverageTemperature"),
+            ["UnstableEndProductLevel"] = endLevel,
+            ["UnstableEndWaterLevel"] = TankValue(tankId, "WaterLevel"),
+            ["UnstableEndAverageTemperature"] = TankValue(tankId, "AverageTemperature"),
+            ["StableEndProductLevel"] = endLevel,
+            ["StableEndWaterLevel"] = TankValue(tankId, "WaterLevel"),
+            ["StableEndAverageTemperature"] = TankValue(tankId, "AverageTemperature")
+        };
         AddRecord(1, 8, tankId, new JsonObject
         {
             ["Status"] = 3,
@@ -474,7 +491,9 @@ class GaugeEngine
             ["ProductVolume"] = volume,
             ["NetProductVolume"] = volume,
             ["WeightedAverageTemperature"] = TankValue(tankId, "AverageTemperature"),
-            ["Tank"] = new JsonArray()
+            ["WeightedStartAverageTemperature"] = TankValue(tankId, "AverageTemperature"),
+            ["WeightedEndAverageTemperature"] = TankValue(tankId, "AverageTemperature"),
+            ["Tank"] = new JsonArray { tank }
         });
     }
 

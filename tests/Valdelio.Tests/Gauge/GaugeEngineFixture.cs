@@ -23,9 +23,9 @@ public class GaugeEngineFixture : IDisposable
           "GrossProductVolume": 12500.0, "NetProductVolume": 12460.0, "Ullage": 17500.0 }
       ],
       "Sensors": [ { "Id": 1, "SensorStatus": 0 } ],
-      "Lines": [ { "Id": 1, "Status": 0 } ],
-      "Devices": [ { "DeviceServer": 0, "DevType": 80, "Serial": 4711, "Capability": 1 } ],
-      "Deliveries": [ { "TankId": 1, "ProductVolume": 5000.0, "MinutesAgo": 30 } ],
+      "Lines": [ { "Id": 1, "Status": 0, "Pressure": { "Timestamp": 0, "Value": 25.0 }, "HookInputState": 0, "StpRelayState": 0 } ],
+      "Devices": [ { "DeviceServer": 0, "DevType": 80, "Serial": 4711, "Type": 1, "Length": 300.0, "Capability": 1, "Model": "DMP", "Description": "probe 4711" } ],
+      "Deliveries": [ { "TankId": 2, "ProductVolume": 3000.0, "MinutesAgo": 90 }, { "TankId": 1, "ProductVolume": 5000.0, "MinutesAgo": 30 } ],
       "Alarms": [ { "DeviceType": 8, "Address": 2, "EventId": 16, "State": 3 } ]
     }
     """;
@@ -68,6 +68,13 @@ public class GaugeEngineFixture : IDisposable
     public List<string> Received(int notifierId)
     {
         return Output.Where(l => l.StartsWith($"<- {notifierId} ")).ToList();
+    }
+
+    /// <summary>How many frames of each id the stand-in received (for failure messages).</summary>
+    public string Summary()
+    {
+        return string.Join(" ", Output.Where(l => l.StartsWith("<- ")).Select(l => l.Split(' ')[1])
+            .GroupBy(id => id).Select(g => g.Key + "x" + g.Count()));
     }
 
     public static bool WaitFor(Func<bool> condition, int seconds)

@@ -1,9 +1,11 @@
 using System.Net.Sockets;
 using System.Text;
+using AutoMapper;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using Valdelio.Dbsch;
 using Valdelio.Models;
+using Valdelio.Repositories;
 using Valdelio.Services;
 using Valdelio.Tests.Host;
 using Xunit;
@@ -43,8 +45,25 @@ public class GaugeJobsTests : IClassFixture<GaugeEngineFixture>
         var db = scope.ServiceProvider.GetRequiredService<DataContext>();
         if (!db.Tanks.Any(t => t.TankNumber == number))
         {
-            db.Tanks.Add(new Tanks { Id = number, TankNumber = number, TankDescription = "Tank " + number, Enabled = true, AutoCalibrationEnabled = true });
+            // a tank row as the tank setup call writes it (TankModel mapped onto Tanks)
+            var tank = new Tanks { Id = number };
+            scope.ServiceProvider.GetRequiredService<IMapper>().Map(new TankModel
+            {
+                TankNumber = number, TankDescription = "Tank " + number, Serial = "", Enabled = true, AutoCalibrationEnabled = true
+            }, tank);
+            // with a strapping table, as every configured tank has
+            tank.Straptable = new Straptables
+            {
+                Filename = "tank " + number, UploadedOn = 0,
+                Details = new List<StraptableDetails>
+                {
+                    new StraptableDetails { LevelMm = 0, VolumeLt = 0 },
+                    new StraptableDetails { LevelMm = 3000, VolumeLt = 30000 }
+                }
+            };
+            db.Tanks.Add(tank);
             db.SaveChanges();
+            scope.ServiceProvider.GetRequiredService<IConfigurationRepository>().ReloadTanks();
         }
     }
 
@@ -63,9 +82,16 @@ public class GaugeJobsTests : IClassFixture<GaugeEngineFixture>
     public void Tank_setup_is_pushed_to_the_engine()
     {
         EnsureTank(1);
+        var repository = _host.Services.GetRequiredService<IConfigurationRepository>();
+        var settings = repository.GetSettingsAsync().Result;
+        if (settings.Site.NumberOfTanks < 2)
+        {
+            settings.Site.NumberOfTanks = 2;
+            repository.SetSettingsAsync(new SettingsModel { Site = settings.Site }).Wait();
+        }
         _atg.UpdateTankConfig();
 
-        Assert.True(GaugeEngineFixture.WaitFor(() => _engine.Received(37).Any(l => l.Contains("\"Id\":1,")), Wait));
+        Assert.True(GaugeEngineFixture.WaitFor(() => _engine.Received(37).Any(l => l.Contains("\"Id\":1,")), Wait), _engine.Summary());
         Assert.True(GaugeEngineFixture.WaitFor(() => _engine.Received(40).Any(l => l.Contains("\"TankId\":1")), Wait));
     }
 
@@ -94,12 +120,15 @@ public class GaugeJobsTests : IClassFixture<GaugeEngineFixture>
         Assert.True(GaugeEngineFixture.WaitFor(() => Db(db => db.Deliveries.Any(d => d.TankNumber == 1)), Wait));
         Assert.True(GaugeEngineFixture.WaitFor(() => Db(db => db.TankAlarms.Any(a => a.TankNumber == 2)), Wait));
 
-        // the minute frames make the program list every buffer again; the record read is not read twice
+        Assert.True(GaugeEngineFixture.WaitFor(() => Db(db => db.FileRecords.Count(r => r.FileType == 1 && r.Updated)) == 2, Wait));
+
+        // the minute frames make the program list every buffer again; a record marked read is not read again
+        int reads = _engine.Received(70).Count(l => l.Contains("\"Type\":1,"));
         int lists = _engine.Received(74).Count(l => l.Contains("\"Type\":1,"));
-        Assert.True(GaugeEngineFixture.WaitFor(() => _engine.Received(74).Count(l => l.Contains("\"Type\":1,")) > lists, Wait));
-        Assert.Single(_engine.Received(70).Where(l => l.Contains("\"Type\":1,")));
+        Assert.True(GaugeEngineFixture.WaitFor(() => _engine.Received(74).Count(l => l.Contains("\"Type\":1,")) > lists + 1, Wait));
+        Assert.Equal(reads, _engine.Received(70).Count(l => l.Contains("\"Type\":1,")));
         Assert.Equal(1, Db(db => db.Deliveries.Count(d => d.TankNumber == 1)));
-        Assert.Equal(1, Db(db => db.FileRecords.Count(r => r.FileType == 1)));
+        Assert.Equal(2, Db(db => db.FileRecords.Count(r => r.FileType == 1)));
     }
 
     [Fact]
@@ -117,7 +146,8 @@ public class GaugeJobsTests : IClassFixture<GaugeEngineFixture>
     {
         ProbeCommand sent = _atg.SendProbeCommand("00001", "VER");
 
-        Assert.True(GaugeEngineFixture.WaitFor(() => _atg.GetProbeCommand("00001", sent.Token)?.ExecutedOn > 0, Wait));
+        Assert.True(GaugeEngineFixture.WaitFor(() => _atg.GetProbeCommand("00001", sent.Token)?.ExecutedOn > 0, Wait),
+            string.Join("\n", _engine.Output.Where(l => l.StartsWith("<- 248"))) + " " + System.Text.Json.JsonSerializer.Serialize(_atg.GetProbeCommand("00001", sent.Token)));
         var answer = _atg.GetProbeCommand("00001", sent.Token);
         Assert.True(answer.Completed);
         Assert.Contains("VER", answer.Response);
@@ -138,8 +168,8 @@ public class GaugeJobsTests : IClassFixture<GaugeEngineFixture>
     {
         Assert.True(_atg.LldStartLeakTest(1, 0));
 
-        Assert.True(GaugeEngineFixture.WaitFor(() => _engine.Received(69).Any(l => l.Contains("\"Type\":81")), Wait));
-        Assert.True(GaugeEngineFixture.WaitFor(() => Db(db => db.LldLeakages.Any(l => l.LldNumber == 1)), Wait));
+        Assert.True(GaugeEngineFixture.WaitFor(() => _engine.Received(69).Any(l => l.Contains("\"Type\":81")), Wait), _engine.Summary());
+        Assert.True(GaugeEngineFixture.WaitFor(() => Db(db => db.LldLeakages.Any(l => l.LldNumber == 1)), Wait), _engine.Summary());
         Assert.True(GaugeEngineFixture.WaitFor(() => _atg.GetLineData(1).MeasuredOn > 0, Wait));
     }
 
