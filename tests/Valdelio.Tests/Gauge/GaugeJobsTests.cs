@@ -68,7 +68,7 @@ public class GaugeJobsTests : IClassFixture<GaugeEngineFixture>
     }
 
     [Fact]
-    public void Live_inventory_comes_from_the_engine_tank_data()
+    public async Task Live_inventory_comes_from_the_engine_tank_data()
     {
         var data = _atg.GetTankData(1);
 
@@ -76,6 +76,13 @@ public class GaugeJobsTests : IClassFixture<GaugeEngineFixture>
         Assert.Equal(21000.0, data.ProductVolume);
         Assert.Equal(14.5, data.Temperature);
         Assert.True(data.MeasuredOn > 0);
+
+        // and the GUI tank list shows it for a configured tank
+        EnsureTank(1);
+        string token = await _host.LoginAsync();
+        var response = await _host.Http.SendAsync(_host.Request(HttpMethod.Get, "gui/v1/tanks", token));
+        Assert.Equal(System.Net.HttpStatusCode.OK, response.StatusCode);
+        Assert.Contains("12500", await response.Content.ReadAsStringAsync());
     }
 
     [Fact]
