@@ -133,11 +133,11 @@ public class ConverterTests
     /// is inactive, since the managers read a final time as "ended".
     /// </summary>
     [Theory]
-    [InlineData(eClassIdentity.CLASS_TANK, eEventId.EID_HIGH_WATER, eEventState.EVENT_ACTIVE, 0L, 1L, 0L)]
-    [InlineData(eClassIdentity.CLASS_TANK, eEventId.EID_HIGH_WATER, eEventState.EVENT_INACTIVE, 0L, 1L, 1700000100L)]
-    [InlineData(eClassIdentity.CLASS_SENSOR, eEventId.EID_SENSOR_OPEN, eEventState.EVENT_INDUCED, 1L, -1L, 0L)]
-    [InlineData(eClassIdentity.CLASS_LINE, eEventId.EID_LOW_PRESSURE, eEventState.EVENT_INACTIVE, 4L, -1L, 1700000100L)]
-    public void GaugeAlarmToEvent(eClassIdentity device, eEventId eventId, eEventState state, long deviceType, long mask1, long finalTime)
+    [InlineData(eClassIdentity.CLASS_TANK, eEventId.EID_HIGH_WATER, eEventState.EVENT_ACTIVE, 0L, "tank", 0L)]
+    [InlineData(eClassIdentity.CLASS_TANK, eEventId.EID_HIGH_WATER, eEventState.EVENT_INACTIVE, 0L, "tank", 1700000100L)]
+    [InlineData(eClassIdentity.CLASS_SENSOR, eEventId.EID_SENSOR_OPEN, eEventState.EVENT_INDUCED, 1L, "sensor", 0L)]
+    [InlineData(eClassIdentity.CLASS_LINE, eEventId.EID_LOW_PRESSURE, eEventState.EVENT_INACTIVE, 4L, "line", 1700000100L)]
+    public void GaugeAlarmToEvent(eClassIdentity device, eEventId eventId, eEventState state, long deviceType, string status, long finalTime)
     {
         var alarm = new sAlarmData
         {
@@ -154,11 +154,9 @@ public class ConverterTests
         Assert.Equal(1700000000, model.InitialTime);
         Assert.Equal(finalTime, model.FinalTime);
         Assert.Equal(1.5, model.Overstep);
-        EventIdentity expected = device == eClassIdentity.CLASS_TANK ? TankConstants.MapToMaglinkAlarm(eventId)
-            : device == eClassIdentity.CLASS_SENSOR ? SensorConstants.MapToMaglinkAlarm(eventId) : LldConstants.MapToMaglinkAlarm(eventId);
+        EventIdentity expected = status == "tank" ? TankConstants.ProbeStatusWater
+            : status == "sensor" ? SensorConstants.SensorStatusWireOpen : LldConstants.LineStatusLowPressure;
         Assert.True(model.DeviceStatusEx == expected);
-        if (mask1 >= 0)
-            Assert.Equal(mask1, model.DeviceStatusEx.EventMask1);
     }
 
     /// <summary>The gauge's "down" status bit sets the no-link alarm bit of a sensor and a line, and its absence clears it, keeping the other bits.</summary>
