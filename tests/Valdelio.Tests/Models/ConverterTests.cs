@@ -198,4 +198,26 @@ public class ConverterTests
         Assert.Equal(algorithm, frame.TankDeliveryAlgorithm);
         Assert.Equal(360, frame.EndOfDayTime);
     }
+
+    /// <summary>
+    /// A line shutdown's trigger is read with the alarm table of its device type (0 tank,
+    /// 1 sensor, 4 line); a trigger that names no event of that device is stored as 0.
+    /// </summary>
+    [Theory]
+    [InlineData(4L, "line", 0x00800000L)]
+    [InlineData(0L, "tank", 1L)]
+    [InlineData(1L, "sensor", -1L)]
+    [InlineData(0L, "line", 0L)]
+    [InlineData(3L, "tank", 0L)]
+    public void ShutdownTriggerStoredPerDeviceType(long deviceType, string trigger, long stored)
+    {
+        EventIdentity status = trigger == "tank" ? TankConstants.ProbeStatusWater
+            : trigger == "sensor" ? SensorConstants.SensorStatusWireOpen : LldConstants.LineStatusLowPressure;
+        var model = new LldShutdownModel { DeviceType = deviceType, DeviceNumber = 2, TriggerStatusEx = status, ActionType = 1, ActionDelay = 30 };
+
+        LldShutdowns row = Mapper.Map<LldShutdowns>(model);
+
+        Assert.Equal(stored == -1 ? status.EventMask1 : stored, row.TriggerStatus);
+        Assert.Equal((deviceType, 2L, 1L, 30L), (row.DeviceType ?? -1, row.DeviceNumber ?? -1, row.ActionType ?? -1, row.ActionDelay ?? -1));
+    }
 }
