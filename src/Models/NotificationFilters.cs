@@ -139,8 +139,8 @@ public enum NotificationType
 }
 
 /// <summary>
-/// Codes of the NotificationMethod list: 1 e-mail as above. FTP takes the next code after the three
-/// listed above; no sender handles it, so such a report goes out by the other methods only.
+/// Codes of the NotificationMethod list (1 e-mail, 2 printer, 3 SMS above). FTP takes the next
+/// code; no sender handles it, so such a report goes out by the other listed methods only.
 /// </summary>
 public enum NotificationMethod
 {
