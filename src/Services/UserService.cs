@@ -23,7 +23,7 @@ namespace Valdelio.Services
 
         public Users Authenticate(string username, string password)
         {
-            var user = _dbcontext.Users.SingleOrDefault(x => x.Username == username);
+            var user = _dbcontext.Users.FirstOrDefault(x => x.Username == username);
             if (user == null)
             {
                 return null;
