@@ -203,4 +203,36 @@ public class StartTests
             .Single(s => s.Group == "SMTP" && s.Key == "Password");
         Assert.NotEqual("smtp-pw", row.ValueText);
     }
+
+    // Tanks and leak detectors come with the names callers show (group, product, tank) and the
+    // strapping table; a write shows after the matching Reload.
+    [Fact]
+    public async Task Repository_TanksAndLldsCarryTheirNamesAfterReload()
+    {
+        const long tankNumber = 31;
+        var repository = _host.Services.GetRequiredService<IConfigurationRepository>();
+        string product;
+        using (var scope = _host.Services.CreateScope())
+        {
+            var db = scope.ServiceProvider.GetRequiredService<DataContext>();
+            product = db.ProductTypes.Single(p => p.Key == 17).Name;
+            var strap = new Straptables { Filename = "t31.csv", Details = new List<StraptableDetails> { new StraptableDetails { LevelMm = 100, VolumeLt = 500 } } };
+            db.TankGroups.Add(new TankGroups { GroupNumber = 31, GroupDescription = "Group 31" });
+            db.Tanks.Add(new Tanks { TankNumber = tankNumber, TankDescription = "Tank 31", Enabled = true, TankGroup = 31, ProductFamily = 17,
+                ProbeSerialLabel = "", ProbeModelLabel = "", ProbeVelocity = 0, Straptable = strap });
+            db.Llds.Add(new Llds { LldNumber = tankNumber, TankNumber = tankNumber, LldDescription = "Line 31" });
+            db.SaveChanges();
+        }
+        repository.ReloadTanks();
+        repository.ReloadLlds();
+
+        var tank = await repository.GetTankAsync(tankNumber);
+        Assert.Equal("Group 31", tank.GroupName);
+        Assert.Equal(product, tank.ProductFamilyName);
+        Assert.Equal(500, Assert.Single(tank.Straptable.Details).VolumeLt);
+
+        var lld = await repository.GetLldAsync(tankNumber);
+        Assert.Equal("Tank 31", lld.TankDescription);
+        Assert.Equal(product, lld.ProductFamilyName);
+    }
 }
