@@ -129,6 +129,28 @@ public class ControllersTests
         Assert.Equal(HttpStatusCode.BadRequest, (await Send(HttpMethod.Get, "api/v1/Settings/NoSuchGroup")).Status);
     }
 
+    // Rule: relay settings are kept per location within that location's limit (4 cabinet relays,
+    // external cabinet relays up to the site's count, here 0).
+    [Fact]
+    public async Task Settings_RelaysKeptWithinLocationLimit()
+    {
+        var saved = await Send(HttpMethod.Post, "api/v1/relays_settings", new
+        {
+            relaysSettings = new[]
+            {
+                new { relayNumber = 2, location = 4, offAtEventEnd = true, invertPolarity = false, autoResetTime = 30 },
+                new { relayNumber = 5, location = 4, offAtEventEnd = false, invertPolarity = false, autoResetTime = 0 },
+                new { relayNumber = 1, location = 5, offAtEventEnd = false, invertPolarity = false, autoResetTime = 0 }
+            }
+        });
+        Assert.Equal(HttpStatusCode.OK, saved.Status);
+
+        var relays = (await Send(HttpMethod.Get, "api/v1/relays_settings")).Json.GetProperty("relaysSettings").EnumerateArray().ToList();
+        var cabinet = Assert.Single(relays, r => r.GetProperty("location").GetInt32() == 4 && r.GetProperty("relayNumber").GetInt64() == 2);
+        Assert.Equal(30, cabinet.GetProperty("autoResetTime").GetInt64());
+        Assert.DoesNotContain(relays, r => r.GetProperty("relayNumber").GetInt64() == 5 || r.GetProperty("location").GetInt32() == 5);
+    }
+
     // Job 6: history reports come back as JSON from the database (gui/v1 and api/v1).
     [Fact]
     public async Task Reports_DeliveriesAndHourlyReconciliation()
