@@ -552,10 +552,15 @@ namespace Valdelio.Services
 
         /// <summary>
         /// This is called at startup and again whenever the configuration changes. Whether the load
-        /// counts as the first one decides between a fresh schedule and a diff.
+        /// counts as the first one decides between a fresh schedule and a diff. A change made before
+        /// the scheduler has started is picked up by the load at its start.
         /// </summary>
         public async Task loadScheduledEventConfig()
         {
+            if (_scheduler == null)
+            {
+                return;
+            }
             await getEventConfigurationFromDb();
             await startEvents();
         }

@@ -229,15 +229,13 @@ public class ReportsTests : IDisposable
         db.ScheduledActions.Add(action);
         await db.SaveChangesAsync();
 
-        // The program's SimpleSchedulerService starts its scheduler 90 s after start, then reloads on
-        // each change; before that, the same scheduler class is started here and stopped after.
+        // As SiteController does after a change: the program's SimpleSchedulerService reloads (its
+        // scheduler starts 90 s after start; a change before that waits for it). Before that, the
+        // same scheduler class is started here and stopped after.
         bool programScheduler = (await new StdSchedulerFactory().GetAllSchedulers()).Any(s => s.IsStarted && !s.IsShutdown);
+        await _host.Services.GetRequiredService<SimpleSchedulerService>().updateEventConfiguration();
         QuartzSchedulerService own = null;
-        if (programScheduler)
-        {
-            await _host.Services.GetRequiredService<SimpleSchedulerService>().updateEventConfiguration();
-        }
-        else
+        if (!programScheduler)
         {
             own = new QuartzSchedulerService(_host.Services.GetRequiredService<IServiceScopeFactory>(), _host.Services.GetRequiredService<AutoMapper.IMapper>());
             await own.StartAsync();
