@@ -133,11 +133,11 @@ public class ConverterTests
     /// is inactive, since the managers read a final time as "ended".
     /// </summary>
     [Theory]
-    [InlineData(eClassIdentity.CLASS_TANK, eEventId.EID_HIGH_WATER, eEventState.EVENT_ACTIVE, 0L, 1L, 0L)]
-    [InlineData(eClassIdentity.CLASS_TANK, eEventId.EID_HIGH_WATER, eEventState.EVENT_INACTIVE, 0L, 1L, 1700000100L)]
-    [InlineData(eClassIdentity.CLASS_SENSOR, eEventId.EID_SENSOR_OPEN, eEventState.EVENT_INDUCED, 1L, -1L, 0L)]
-    [InlineData(eClassIdentity.CLASS_LINE, eEventId.EID_LOW_PRESSURE, eEventState.EVENT_INACTIVE, 4L, -1L, 1700000100L)]
-    public void GaugeAlarmToEvent(eClassIdentity device, eEventId eventId, eEventState state, long deviceType, long mask1, long finalTime)
+    [InlineData(eClassIdentity.CLASS_TANK, eEventId.EID_HIGH_WATER, eEventState.EVENT_ACTIVE, 0L, "tank", 0L)]
+    [InlineData(eClassIdentity.CLASS_TANK, eEventId.EID_HIGH_WATER, eEventState.EVENT_INACTIVE, 0L, "tank", 1700000100L)]
+    [InlineData(eClassIdentity.CLASS_SENSOR, eEventId.EID_SENSOR_OPEN, eEventState.EVENT_INDUCED, 1L, "sensor", 0L)]
+    [InlineData(eClassIdentity.CLASS_LINE, eEventId.EID_LOW_PRESSURE, eEventState.EVENT_INACTIVE, 4L, "line", 1700000100L)]
+    public void GaugeAlarmToEvent(eClassIdentity device, eEventId eventId, eEventState state, long deviceType, string status, long finalTime)
     {
         var alarm = new sAlarmData
         {
@@ -154,11 +154,9 @@ public class ConverterTests
         Assert.Equal(1700000000, model.InitialTime);
         Assert.Equal(finalTime, model.FinalTime);
         Assert.Equal(1.5, model.Overstep);
-        EventIdentity expected = device == eClassIdentity.CLASS_TANK ? TankConstants.MapToMaglinkAlarm(eventId)
-            : device == eClassIdentity.CLASS_SENSOR ? SensorConstants.MapToMaglinkAlarm(eventId) : LldConstants.MapToMaglinkAlarm(eventId);
+        EventIdentity expected = status == "tank" ? TankConstants.ProbeStatusWater
+            : status == "sensor" ? SensorConstants.SensorStatusWireOpen : LldConstants.LineStatusLowPressure;
         Assert.True(model.DeviceStatusEx == expected);
-        if (mask1 >= 0)
-            Assert.Equal(mask1, model.DeviceStatusEx.EventMask1);
     }
 
     /// <summary>The gauge's "down" status bit sets the no-link alarm bit of a sensor and a line, and its absence clears it, keeping the other bits.</summary>
@@ -199,5 +197,27 @@ public class ConverterTests
         Assert.Equal(expected, frame.TankReferenceTemperature);
         Assert.Equal(algorithm, frame.TankDeliveryAlgorithm);
         Assert.Equal(360, frame.EndOfDayTime);
+    }
+
+    /// <summary>
+    /// A line shutdown's trigger is read with the alarm table of its device type (0 tank,
+    /// 1 sensor, 4 line); a trigger that names no event of that device is stored as 0.
+    /// </summary>
+    [Theory]
+    [InlineData(4L, "line", 0x00800000L)]
+    [InlineData(0L, "tank", 1L)]
+    [InlineData(1L, "sensor", -1L)]
+    [InlineData(0L, "line", 0L)]
+    [InlineData(3L, "tank", 0L)]
+    public void ShutdownTriggerStoredPerDeviceType(long deviceType, string trigger, long stored)
+    {
+        EventIdentity status = trigger == "tank" ? TankConstants.ProbeStatusWater
+            : trigger == "sensor" ? SensorConstants.SensorStatusWireOpen : LldConstants.LineStatusLowPressure;
+        var model = new LldShutdownModel { DeviceType = deviceType, DeviceNumber = 2, TriggerStatusEx = status, ActionType = 1, ActionDelay = 30 };
+
+        LldShutdowns row = Mapper.Map<LldShutdowns>(model);
+
+        Assert.Equal(stored == -1 ? status.EventMask1 : stored, row.TriggerStatus);
+        Assert.Equal((deviceType, 2L, 1L, 30L), (row.DeviceType ?? -1, row.DeviceNumber ?? -1, row.ActionType ?? -1, row.ActionDelay ?? -1));
     }
 }
