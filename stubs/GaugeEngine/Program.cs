@@ -11,7 +11,8 @@
 //   back the program's 334 answer.
 // It makes no licence pass: a licence sent to it (99) changes nothing.
 //
-// Usage: dotnet run --project stubs/GaugeEngine -- <state.json> [--pos-port N]
+// Usage: dotnet run --project stubs/GaugeEngine -- <state.json> [--pos-port N] [--parent-pid N]
+// (with --parent-pid it ends when that process has ended, so a test run leaves none behind)
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -57,7 +58,7 @@ class GaugeEngine
     {
         if (args.Length < 1)
         {
-            Console.Error.WriteLine("usage: GaugeEngine <state.json> [--pos-port N]");
+            Console.Error.WriteLine("usage: GaugeEngine <state.json> [--pos-port N] [--parent-pid N]");
             Environment.Exit(2);
         }
         var state = JsonNode.Parse(File.ReadAllText(args[0])).AsObject();
@@ -66,6 +67,11 @@ class GaugeEngine
             if (args[i] == "--pos-port")
             {
                 state["PosPort"] = int.Parse(args[i + 1]);
+            }
+            if (args[i] == "--parent-pid")
+            {
+                var parent = System.Diagnostics.Process.GetProcessById(int.Parse(args[i + 1]));
+                new Thread(() => { parent.WaitForExit(); Environment.Exit(0); }) { IsBackground = true }.Start();
             }
         }
         var engine = new GaugeEngine(state);
@@ -456,6 +462,23 @@ class GaugeEngine
         long end = NowMs() - 60000L * (d["MinutesAgo"]?.GetValue<long>() ?? 0);
         long start = end - 20 * 60000L;
         double endVolume = TankValue(tankId, "GrossProductVolume");
+        double endLevel = TankValue(tankId, "ProductLevel");
+        // the start level in proportion to the volume (the stand-in has no strapping table)
+        double startLevel = endVolume > 0 ? endLevel * (endVolume - volume) / endVolume : 0.0;
+        var tank = new JsonObject
+        {
+            ["TankId"] = tankId,
+            ["ReallyStartTimeDate"] = Timer(start),
+            ["StartProductLevel"] = startLevel,
+            ["StartWaterLevel"] = TankValue(tankId, "WaterLevel"),
+            ["StartAverageTemperature"] = TankValue(tankId, "AverageTemperature"),
+            ["UnstableEndProductLevel"] = endLevel,
+            ["UnstableEndWaterLevel"] = TankValue(tankId, "WaterLevel"),
+            ["UnstableEndAverageTemperature"] = TankValue(tankId, "AverageTemperature"),
+            ["StableEndProductLevel"] = endLevel,
+            ["StableEndWaterLevel"] = TankValue(tankId, "WaterLevel"),
+            ["StableEndAverageTemperature"] = TankValue(tankId, "AverageTemperature")
+        };
         AddRecord(1, 8, tankId, new JsonObject
         {
             ["Status"] = 3,
@@ -468,7 +491,9 @@ class GaugeEngine
             ["ProductVolume"] = volume,
             ["NetProductVolume"] = volume,
             ["WeightedAverageTemperature"] = TankValue(tankId, "AverageTemperature"),
-            ["Tank"] = new JsonArray()
+            ["WeightedStartAverageTemperature"] = TankValue(tankId, "AverageTemperature"),
+            ["WeightedEndAverageTemperature"] = TankValue(tankId, "AverageTemperature"),
+            ["Tank"] = new JsonArray { tank }
         });
     }
 
