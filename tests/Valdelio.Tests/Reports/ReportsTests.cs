@@ -86,7 +86,7 @@ public class SmtpServerFixture : MessageStore, IDisposable
 [Collection(HostCollection.Name)]
 public class ReportsTests : IDisposable
 {
-    private const long TankNo = 7;
+    private const long TankNo = 17;
     private readonly ProgramHost _host;
     private readonly SmtpServerFixture _smtp;
 
