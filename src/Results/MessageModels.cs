@@ -1,105 +1,65 @@
 namespace Valdelio.Results
 {
     // The controllers answer with a one-field { message } body under several names; each name is
-    // the same shape.
+    // the same shape, so each is this one class under its own name.
 
-    public class ErrorModel<T>
+    public class MessageModel<T>
     {
         public T Message { get; set; }
 
-        public ErrorModel(T message)
+        public MessageModel(T message)
         {
             Message = message;
         }
     }
 
-    public class SuccessModel<T>
+    public class ErrorModel<T> : MessageModel<T>
     {
-        public T Message { get; set; }
-
-        public SuccessModel(T message)
-        {
-            Message = message;
-        }
+        public ErrorModel(T message) : base(message) { }
     }
 
-    public class ErrorMessage<T>
+    public class SuccessModel<T> : MessageModel<T>
     {
-        public T Message { get; set; }
-
-        public ErrorMessage(T message)
-        {
-            Message = message;
-        }
+        public SuccessModel(T message) : base(message) { }
     }
 
-    public class SuccessMessage<T>
+    public class ErrorMessage<T> : MessageModel<T>
     {
-        public T Message { get; set; }
-
-        public SuccessMessage(T message)
-        {
-            Message = message;
-        }
+        public ErrorMessage(T message) : base(message) { }
     }
 
-    public class JsonErrorResponse<T>
+    public class SuccessMessage<T> : MessageModel<T>
     {
-        public T Message { get; set; }
-
-        public JsonErrorResponse(T message)
-        {
-            Message = message;
-        }
+        public SuccessMessage(T message) : base(message) { }
     }
 
-    public class JsonResponse<T>
+    public class JsonErrorResponse<T> : MessageModel<T>
     {
-        public T Message { get; set; }
-
-        public JsonResponse(T message)
-        {
-            Message = message;
-        }
+        public JsonErrorResponse(T message) : base(message) { }
     }
 
-    public class GenericResponse<T>
+    public class JsonResponse<T> : MessageModel<T>
     {
-        public T Message { get; set; }
-
-        public GenericResponse(T message)
-        {
-            Message = message;
-        }
+        public JsonResponse(T message) : base(message) { }
     }
 
-    public class ErrorRes<T>
+    public class GenericResponse<T> : MessageModel<T>
     {
-        public T Message { get; set; }
-
-        public ErrorRes(T message)
-        {
-            Message = message;
-        }
+        public GenericResponse(T message) : base(message) { }
     }
 
-    public class BadRes<T>
+    public class ErrorRes<T> : MessageModel<T>
     {
-        public T Message { get; set; }
-
-        public BadRes(T message)
-        {
-            Message = message;
-        }
+        public ErrorRes(T message) : base(message) { }
     }
 
-    public class OkRes<T>
+    public class BadRes<T> : MessageModel<T>
     {
-        public T Message { get; set; }
+        public BadRes(T message) : base(message) { }
+    }
 
-        public OkRes(T message)
-        {
-            Message = message;
-        }
+    public class OkRes<T> : MessageModel<T>
+    {
+        public OkRes(T message) : base(message) { }
     }
 }
