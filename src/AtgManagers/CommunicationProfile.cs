@@ -18,7 +18,7 @@ namespace Valdelio.Communication
             Probe_command_ack = (uint)eNotifierId.NID_TANK_PROBE_CMD_DATA,
             Dip_Switch_State_Response = (uint)eNotifierId.NID_DIP_SWITCH_STATE,
             Discovery_devices_list = (uint)eNotifierId.NID_AUTODISCOVERY_LIST_DATA,
-            MaglinkController_data = (uint)eNotifierId.NID_MAGLINK_CONTROLLER_DATA,
+            ValdelioController_data = (uint)eNotifierId.NID_VALDELIO_CONTROLLER_DATA,
             Offline_Process_Data = (uint)eNotifierId.NID_OFFLINE_PROCESS_DATA,
             Sscp_test_result = (uint)eNotifierId.NID_SLD_LEAK_TEST_DATA,
             Manifold_Broken_Data = (uint)eNotifierId.NID_MANIF_BROKEN_DATA,

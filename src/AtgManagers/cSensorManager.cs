@@ -61,7 +61,7 @@ namespace Valdelio.AtgManagers
             result.MeasuredOn = sensor.MeasuredOn;
             // Sensor types 2 and 3 report in a smaller unit, so the value and the first two
             // channels are multiplied by 10. For example, 123 becomes 1230.
-            long sensorType = Profiles.SensorConstants.MapToMaglinkSensorType((eSensorType)sensor.Setup.SensorType);
+            long sensorType = Profiles.SensorConstants.MapToValdelioSensorType((eSensorType)sensor.Setup.SensorType);
             if (sensorType == 2 ||
                 sensorType == 3)  /// USONIC in mm (not in Atg format!)
             {

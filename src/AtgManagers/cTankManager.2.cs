@@ -202,7 +202,7 @@ namespace Valdelio.AtgManagers
 
                 if (updateConfig)
                 {
-                    controllerData = atg.Mapper().Map<sMaglinkControllerData>(settings);
+                    controllerData = atg.Mapper().Map<sValdelioControllerData>(settings);
                     managerData = atg.Mapper().Map<sManagerData>(settings);
                     productLabels.Label = atg.Mapper().Map<sProductLabel[]>(products);
                     ReadyToSendConfig = true;

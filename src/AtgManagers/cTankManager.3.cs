@@ -65,7 +65,7 @@ namespace Valdelio.AtgManagers
 
         private AtgNotification.Notification SubscribeControllerData()
         {
-            var ret = new AtgNotification.Notification<UInt32>(AtgNotification.NotificationDispatchType.Post, AtgNotification.eNotifierId.NID_REMOTE_SUBSCRIBE, (uint)Communication.Profile.E.MaglinkController_data);
+            var ret = new AtgNotification.Notification<UInt32>(AtgNotification.NotificationDispatchType.Post, AtgNotification.eNotifierId.NID_REMOTE_SUBSCRIBE, (uint)Communication.Profile.E.ValdelioController_data);
             return ret;
         }
 
@@ -80,7 +80,7 @@ namespace Valdelio.AtgManagers
             Logger.Log((uint)Messages.MessageType.MT_JOB, Logger.Level.Info, "ATG: send controller data to AtgLib");
             // controllerData is taken from the manager's field at build time. Its contents must be
             // in place before this is called.
-            var ret = new AtgNotification.Notification<AtgNotification.sMaglinkControllerData>(AtgNotification.NotificationDispatchType.Post, AtgNotification.eNotifierId.NID_MAGLINK_CONTROLLER_SETUP, controllerData);
+            var ret = new AtgNotification.Notification<AtgNotification.sValdelioControllerData>(AtgNotification.NotificationDispatchType.Post, AtgNotification.eNotifierId.NID_MAGLINK_CONTROLLER_SETUP, controllerData);
             return ret;
         }
 

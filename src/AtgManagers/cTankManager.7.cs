@@ -340,11 +340,11 @@ namespace Valdelio.AtgManagers
                     }
                 }
 
-                if (notification.IsValid(eNotifierId.NID_MAGLINK_CONTROLLER_DATA))
+                if (notification.IsValid(eNotifierId.NID_VALDELIO_CONTROLLER_DATA))
                 {
                     Logger.Log(eLogSrc.SRC_SLD, "ATG: Received controller data");
 
-                    var data = ((Notification<sMaglinkControllerData>)notification).Data;
+                    var data = ((Notification<sValdelioControllerData>)notification).Data;
                     // Writes only when something changed, to avoid a settings store on every
                     // controller message. The new model carries only Feature, so the other
                     // settings sections are presumably left as they are.

@@ -85,7 +85,7 @@ namespace Valdelio.AtgManagers
 		public DateTime LastStatusTime { get; set; } = DateTime.MinValue;
 
 		private AtgNotification.sManagerData managerData = new AtgNotification.sManagerData();
-		private AtgNotification.sMaglinkControllerData controllerData = new AtgNotification.sMaglinkControllerData();
+		private AtgNotification.sValdelioControllerData controllerData = new AtgNotification.sValdelioControllerData();
 		private AtgNotification.sProductLabels productLabels = new AtgNotification.sProductLabels();
 		private AtgNotification.sSiteMapSetup siteMapSetup = new AtgNotification.sSiteMapSetup();
 		private List<ProbeCommand> probeCommands = new List<ProbeCommand>(); // store all possible ProbeCommands

@@ -198,7 +198,7 @@ namespace Valdelio.AtgNotification
     /// <summary>
     /// Maglink Controller parameters
     /// </summary>
-    public class sMaglinkControllerData
+    public class sValdelioControllerData
     {
         /// <summary>
         /// 0.  Software version

@@ -377,9 +377,9 @@ public class Notification
                         return System.Text.Json.JsonSerializer.Deserialize<Notification<sAutoDiscoveryList>>(fromString);
                     }
 
-                case eNotifierId.NID_MAGLINK_CONTROLLER_DATA:
+                case eNotifierId.NID_VALDELIO_CONTROLLER_DATA:
                     {
-                        return System.Text.Json.JsonSerializer.Deserialize<Notification<sMaglinkControllerData>>(fromString);
+                        return System.Text.Json.JsonSerializer.Deserialize<Notification<sValdelioControllerData>>(fromString);
                     }
 
                 case eNotifierId.NID_LOGICAL_LINE_DATA:

@@ -10,17 +10,17 @@ namespace Valdelio.Profiles
 	{
 		public ControllerProfile()
 		{
-			CreateMap<SettingsModel, sMaglinkControllerData>().ConvertUsing(new ControllerDataConverter());
+			CreateMap<SettingsModel, sValdelioControllerData>().ConvertUsing(new ControllerDataConverter());
 		}
 	}
 
-	public class ControllerDataConverter : ITypeConverter<SettingsModel, sMaglinkControllerData>
+	public class ControllerDataConverter : ITypeConverter<SettingsModel, sValdelioControllerData>
 	{
-		public sMaglinkControllerData Convert(SettingsModel settings, sMaglinkControllerData controllerData, ResolutionContext context)
+		public sValdelioControllerData Convert(SettingsModel settings, sValdelioControllerData controllerData, ResolutionContext context)
 		{
 			if (controllerData == null)
 			{
-				controllerData = new sMaglinkControllerData();
+				controllerData = new sValdelioControllerData();
 			}
 
 			var converter = new UnicodeToLatin();

@@ -55,7 +55,7 @@ namespace Valdelio.Profiles
             // For DevType 83 the raw type is translated through the sensor type table; other
             // devices keep the raw type.
             device.Model = discovery.DevType == 83
-                ? (long)SensorConstants.MapToMaglinkSensorType((eSensorType)discovery.Type)
+                ? (long)SensorConstants.MapToValdelioSensorType((eSensorType)discovery.Type)
                 : discovery.Type;
             
             // Model and Description must be non-null; Trim on null throws.
@@ -113,7 +113,7 @@ namespace Valdelio.Profiles
                 // DevType 83 uses the sensor type table and 80 uses the probe mapping, which takes
                 // the whole discovery record; anything else keeps the raw type.
                 if (discovery.DevType == 83)
-                    device.Model = SensorConstants.MapToMaglinkSensorType((eSensorType)discovery.Type);
+                    device.Model = SensorConstants.MapToValdelioSensorType((eSensorType)discovery.Type);
                 else if (discovery.DevType == 80)
                     device.Model = TankConstants.MapToMaglinkProbeType(discovery);
                 else

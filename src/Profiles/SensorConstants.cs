@@ -144,7 +144,7 @@ namespace Valdelio.Profiles
         /// Inverse of MapFromMaglinkSensorType; unknown protocol types give 0, which is the same
         /// code as SensorWiredNonDiscriminating.
         /// </summary>
-        public static long MapToMaglinkSensorType(eSensorType sensorType)
+        public static long MapToValdelioSensorType(eSensorType sensorType)
         {
             switch(sensorType)
             {

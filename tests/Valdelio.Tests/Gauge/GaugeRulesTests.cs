@@ -44,7 +44,7 @@ public class GaugeRulesTests
     [InlineData(251, "129", typeof(Notification<uint>))]
     [InlineData(56, "{\"TankId\":1,\"Table\":[]}", typeof(Notification<sTankCalibrationStrappingTable>))]
     [InlineData(249, "{\"Address\":1,\"Token\":\"t\"}", typeof(Notification<sTankProbeCmdData>))]
-    [InlineData(278, "{\"Feature\":1}", typeof(Notification<sMaglinkControllerData>))]
+    [InlineData(278, "{\"Feature\":1}", typeof(Notification<sValdelioControllerData>))]
     [InlineData(333, "{\"PosId\":1,\"CommandLen\":6,\"Command\":\"IA6100\"}", typeof(Notification<sPosCommand>))]
     [InlineData(321, "{\"TankData\":[]}", typeof(Notification<sTankStockEodData>))]
     [InlineData(71, "{\"Event\":{\"Id\":{\"Type\":1,\"SequenceId\":3}},\"Data\":{}}", typeof(Notification<sEventRecordDelivery>))]
