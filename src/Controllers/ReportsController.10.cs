@@ -20,10 +20,6 @@ namespace Valdelio.Controllers
     using System.Threading.Tasks;
     #endregion
 
-    [Authorize]
-    [CustomAuthorizeApi]
-    [ApiController]
-    [Route("api/v1")]
     public partial class ReportsController : ControllerBase
     {
         #region "SLD"
@@ -57,7 +53,7 @@ namespace Valdelio.Controllers
                 .Take(1000)
                 .ToListAsync();
 
-            // Only the 1000 highest-Id detail rows are loaded, so a result whose AutoLeakSldId
+            // Only the 1000 highest-Id detail rows are loaded, so a result whose detail row
             // lies outside them gets no detail.
             List<SldLeakagesDetails> sldLeakagesDetails = await _context.SldLeakagesDetails
                 .AsNoTracking()
@@ -68,10 +64,10 @@ namespace Valdelio.Controllers
             List<SldLeakageModel> sldLeakageModels = new List<SldLeakageModel>();
 
             // This is a left join, so a result with no matching detail still yields one row with a
-            // null detail. Duplicate detail Ids would yield one row per match.
+            // null detail. Several detail rows of one LeakagesId would yield one row per match.
             foreach (var group in leakages.GroupJoin(sldLeakagesDetails, 
-                                                oleak => oleak.AutoLeakSldId, 
-                                                sld => sld.Id,
+                                                oleak => oleak.Id, 
+                                                sld => sld.LeakagesId,
                                                 (oleak, sld) => new { oleak, sld }).SelectMany(found => found.sld.DefaultIfEmpty(), (found, sld) => new { dbLeakage = found.oleak, dbSldDetail = sld }).ToList())
             {
                 SldLeakageModel m = _mapper.Map<SldLeakageModel>(group.dbLeakage);

@@ -41,7 +41,7 @@ namespace Valdelio.Controllers
         {
             try
             {
-                return Ok();
+                return await Sld(reportFilters);
             }
             catch (Exception ex)
             {

@@ -91,7 +91,7 @@ public class ControllersTests
         }
     }
 
-    // Job 3: site and system settings are read, written and applied through api/v1 and gui/v1.
+    // Job: site and system settings are read, written and applied through api/v1 and gui/v1.
     [Fact]
     public async Task Settings_ReadWriteApply()
     {
@@ -151,7 +151,7 @@ public class ControllersTests
         Assert.DoesNotContain(relays, r => r.GetProperty("relayNumber").GetInt64() == 5 || r.GetProperty("location").GetInt32() == 5);
     }
 
-    // Job 6: history reports come back as JSON from the database (gui/v1 and api/v1).
+    // Job: history reports come back as JSON from the database (gui/v1 and api/v1).
     [Fact]
     public async Task Reports_DeliveriesAndHourlyReconciliation()
     {
@@ -203,7 +203,7 @@ public class ControllersTests
             Assert.Single(result.Json.GetProperty("reports").EnumerateArray());
     }
 
-    // Job 13: backups are listed, downloaded, uploaded and restored (restore asks the supervisor by request file).
+    // Job: backups are listed, downloaded, uploaded and restored (restore asks the supervisor by request file).
     [Fact]
     public async Task Backup_ListDownloadRestore()
     {
@@ -263,7 +263,7 @@ public class ControllersTests
         Assert.Equal(message, result.Json.GetProperty("message").GetString());
     }
 
-    // Job 14: software update upload and request, reboot, configuration and licence upload, logs, network, time zone.
+    // Job: software update upload and request, reboot, configuration and licence upload, logs, network, time zone.
     [Fact]
     public async Task Utility_UpdateRebootConfigurationLogs()
     {
@@ -304,7 +304,7 @@ public class ControllersTests
         Assert.True(zone.Json.GetProperty("options").GetArrayLength() > 1);
     }
 
-    // Job 15: diagnostics count what waits for upload; offline status, boot info and software version answer.
+    // Job: diagnostics count what waits for upload; offline status, boot info and software version answer.
     [Fact]
     public async Task Diagnostics_PushDataAndVersion()
     {
@@ -322,7 +322,7 @@ public class ControllersTests
         Assert.Equal("test", version.Json.GetProperty("SoftwareVersion").GetString());
     }
 
-    // Job 16: texts are stored and read back per language; the translator password is checked.
+    // Job: texts are stored and read back per language; the translator password is checked.
     [Fact]
     public async Task Languages_TextsAndTranslationPassword()
     {
@@ -365,7 +365,7 @@ public class ControllersTests
         Assert.Equal("1", (await Send(HttpMethod.Post, "api/v1/authenticate_translation", new { langIndex = 99, text = password })).Json.GetProperty("resp").GetString());
     }
 
-    // Job 17: the calendar lists a day's deliveries from the database.
+    // Job: the calendar lists a day's deliveries from the database.
     [Fact]
     public async Task Calendar_DayListsDeliveries()
     {

@@ -20,7 +20,7 @@ public class DataTests
         _host = host;
     }
 
-    // Job 1 (data part): the start migrated a fresh data file and a fresh languages file; every
+    // Job (data part): the start migrated a fresh data file and a fresh languages file; every
     // DbSet of both contexts can be written, read back and deleted.
     [Fact]
     public void Start_MigratesBothDatabases_EveryDbSetWritesAndReads()

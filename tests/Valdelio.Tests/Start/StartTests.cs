@@ -38,7 +38,7 @@ public class StartTests
         return scope.ServiceProvider.GetRequiredService<DataContext>().Users.AsNoTracking().Single(u => u.Id == id).Password;
     }
 
-    // Job 1: the start migrates both databases, encrypts the stored passwords and listens.
+    // Job: the start migrates both databases, encrypts the stored passwords and listens.
     [Fact]
     public async Task Start_MigratesEncryptsAndListens()
     {
@@ -59,7 +59,7 @@ public class StartTests
         Assert.Equal(HttpStatusCode.OK, response.StatusCode);
     }
 
-    // Job 2: log in, then a [CustomAuthorizeApi] endpoint answers with the token and refuses without it.
+    // Job: log in, then a [CustomAuthorizeApi] endpoint answers with the token and refuses without it.
     [Fact]
     public async Task Login_TokenOpensCustomAuthorizeApi()
     {
