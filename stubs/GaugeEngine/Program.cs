@@ -2,11 +2,14 @@
 // src/AtgNotification/AtgSocketClient.cs). The device is not rebuilt: this plain stand-in speaks the
 // frame protocol (ASCII JSON frames ended by <EON>) so that the program's jobs run without it.
 // - answers every request with the frame the program waits for (74->75, 70->71, 214->215, 259->258,
-//   250->251, 51->56, 248->249, the rest {}),
-// - pushes tank (35), sensor (155) and line (289) data of its state every few seconds and the
-//   minute frame (25) every minute,
+//   250->251, 51->56, 248->249, 277->278, 295/296->297, 313->314, 325->326, 310->311, the rest {}),
+// - keeps the controller data the program sets (253) and sends it back with its state's own fields
+//   (278), pushes the modbus diagnostic of its state (340) when the program subscribes to it,
+// - pushes tank (35), sensor (155) and line (289) data of its state every few seconds, each line
+//   with its last pressure samples, and the minute frame (25) every minute,
 // - keeps event buffers: a leak test start (69), a delivery or an alarm of its state file yields the
-//   record the program reads (71), announced with 77,
+//   record the program reads (71), announced with 77; a line leak test start also yields its
+//   status (298),
 // - accepts POS clients on a local TCP port of its own and forwards each command as 333, writing
 //   back the program's 334 answer.
 // It makes no licence pass: a licence sent to it (99) changes nothing.
@@ -36,6 +39,9 @@ class GaugeEngine
     readonly Dictionary<uint, uint> calibrationStatus = new();
     // probe commands posted (248), by token
     readonly Dictionary<string, JsonObject> probeCommands = new();
+    // controller data the program set (253); pressure samples of each line, the last 64
+    JsonObject controllerSetup;
+    readonly Dictionary<uint, List<JsonNode>> lineSamples = new();
     readonly long startMs = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 
     readonly SemaphoreSlim posLock = new SemaphoreSlim(1, 1);
@@ -224,6 +230,7 @@ class GaugeEngine
         Console.WriteLine($"<- {id} {data?.ToJsonString()}");
 
         uint announce = 0;
+        var push = new List<KeyValuePair<uint, JsonNode>>();
         lock (stateLock)
         {
             switch (id)
@@ -287,7 +294,7 @@ class GaugeEngine
                 case 39:    // calibration start (RequestType > 0) or stop (0)
                     {
                         uint tankId = data["TankId"].GetValue<uint>();
-                        calibrationStatus[tankId] = data["RequestType"].GetValue<uint>() > 0 ? 1u : 3u;
+                        calibrationStatus[tankId] = data["RequestType"].GetValue<uint>() > 0 ? 2u : 3u;
                         break;
                     }
                 case 51:    // strapping table data request
@@ -314,8 +321,52 @@ class GaugeEngine
                         else if (cls == 81)
                         {
                             announce = AddLineLeakTest(address);
+                            push.Add(new(298, LineLeakTestStatus(address)));
                         }
                         break;
+                    }
+                case 277:   // controller data request: known once the program has set it
+                    if (controllerSetup != null)
+                    {
+                        Send(278, ControllerData(), 3);
+                        return;
+                    }
+                    break;
+                case 253:   // controller setup: kept, and the controller data goes to the program
+                    controllerSetup = data.DeepClone().AsObject();
+                    push.Add(new(278, ControllerData()));
+                    break;
+                case 33:    // subscription: the modbus diagnostic of the state on subscribing to it
+                    if (data?.GetValue<uint>() == 340 && state["Diagnostic"] != null)
+                    {
+                        push.Add(new(340, state["Diagnostic"].DeepClone()));
+                    }
+                    break;
+                case 295:   // line calibration start: running (14, CD_ACTIVE), first of its cycles
+                    {
+                        uint lineId = data["Id"].GetValue<uint>();
+                        uint cycles = data["CyclesNumber"]?.GetValue<uint>() ?? 0;
+                        Send(297, LineCalibrationStatus(lineId, 14, 1, cycles > 0 ? cycles : 12), 3);
+                        return;
+                    }
+                case 296:   // line calibration stop
+                    Send(297, LineCalibrationStatus(data.GetValue<uint>(), 0, 0, 0), 3);
+                    return;
+                case 313:   // SLD leak status request
+                    Send(314, SldStatus(data["TankId"].GetValue<uint>()), 3);
+                    return;
+                case 325:   // SLD counters request
+                    Send(326, SldCounters(data.GetValue<uint>()), 3);
+                    return;
+                case 310:   // offline process request: the request with the state's offline status over it
+                    {
+                        var offline = data.DeepClone().AsObject();
+                        foreach (var field in state["Offline"] as JsonObject ?? new JsonObject())
+                        {
+                            offline[field.Key] = field.Value?.DeepClone();
+                        }
+                        Send(311, offline, 3);
+                        return;
                     }
                 case 248:   // probe special command: post, then get the answer by token
                     {
@@ -355,6 +406,10 @@ class GaugeEngine
             }
         }
         SendText("{}");
+        foreach (var p in push)
+        {
+            Send(p.Key, p.Value);
+        }
         if (announce != 0)
         {
             lock (stateLock)
@@ -452,6 +507,143 @@ class GaugeEngine
             ["LeakRate"] = 0.0,
             ["Result"] = 2
         });
+    }
+
+    // the controller data (278): what the program set (253) with the state's Controller fields over
+    // it; EngineType goes into the data's engine-type field, the one whose name ends in "Type"
+    JsonObject ControllerData()
+    {
+        var data = (JsonObject)controllerSetup.DeepClone();
+        foreach (var field in state["Controller"] as JsonObject ?? new JsonObject())
+        {
+            string name = field.Key == "EngineType" ? data.Select(f => f.Key).First(k => k.EndsWith("Type")) : field.Key;
+            data[name] = field.Value?.DeepClone();
+        }
+        return data;
+    }
+
+    JsonObject LineData(uint lineId)
+    {
+        foreach (var l in Array("Lines"))
+        {
+            if (l["Id"]?.GetValue<uint>() == lineId)
+            {
+                return l.AsObject();
+            }
+        }
+        return new JsonObject();
+    }
+
+    JsonArray LineSamples(uint lineId)
+    {
+        return new JsonArray(lineSamples.TryGetValue(lineId, out var samples) ? samples.Select(s => s.DeepClone()).ToArray() : System.Array.Empty<JsonNode>());
+    }
+
+    // a line's pressure sample now: the line's pressure of the state, timestamped in ms since the
+    // start on the engine's clock of 300000000 ms; the last 64 are kept as its pressure sequence
+    JsonObject AddLineSample(uint lineId)
+    {
+        var sample = new JsonObject
+        {
+            ["Timestamp"] = (NowMs() - startMs) % 300000000L,
+            ["Value"] = LineData(lineId)["Pressure"]?["Value"]?.GetValue<double>() ?? 0.0,
+            ["Measured"] = Timer(NowMs())
+        };
+        if (!lineSamples.TryGetValue(lineId, out var samples))
+        {
+            lineSamples[lineId] = samples = new List<JsonNode>();
+        }
+        samples.Add(sample);
+        if (samples.Count > 64)
+        {
+            samples.RemoveAt(0);
+        }
+        return sample;
+    }
+
+    JsonObject LineCalibrationStatus(uint lineId, uint calibrationState, uint cycle, uint cycles)
+    {
+        var samples = LineSamples(lineId);
+        return new JsonObject
+        {
+            ["Id"] = lineId,
+            ["CurrentCycle"] = cycle,
+            ["Cycles"] = cycles,
+            ["SequenceDataSize"] = samples.Count,
+            ["SequenceData"] = samples,
+            ["State"] = calibrationState,
+            ["CalibratedBeta"] = 0.0
+        };
+    }
+
+    // the status of a line leak test that ended at once as passed (result 2), at the line's pressure
+    JsonObject LineLeakTestStatus(uint lineId)
+    {
+        var samples = LineSamples(lineId);
+        var sample = samples.Count > 0 ? samples[samples.Count - 1] : new JsonObject { ["Measured"] = Timer(NowMs()) };
+        double pressure = LineData(lineId)["Pressure"]?["Value"]?.GetValue<double>() ?? 0.0;
+        return new JsonObject
+        {
+            ["Id"] = lineId,
+            ["CurrentCycle"] = 1,
+            ["Cycles"] = 1,
+            ["RunningPressure"] = pressure,
+            ["ReferencePressure"] = pressure,
+            ["LeakRate"] = 0.0,
+            ["Result"] = 2,
+            ["StartTimeDate"] = Timer(NowMs()),
+            ["FirstSample"] = sample.DeepClone(),
+            ["LastSample"] = sample.DeepClone()
+        };
+    }
+
+    // the SLD status of a tank (314): its latest test (Sld of the state, without its counters)
+    // over the tank's levels; no Sld: no result yet (status 0)
+    JsonObject SldStatus(uint tankId)
+    {
+        var sld = TankData(tankId)["Sld"] as JsonObject;
+        long now = NowMs();
+        var status = new JsonObject
+        {
+            ["Status"] = sld != null ? 2 : 0,
+            ["TankId"] = tankId,
+            ["StartProductLevel"] = TankValue(tankId, "ProductLevel"),
+            ["EndProductLevel"] = TankValue(tankId, "ProductLevel"),
+            ["StartWaterLevel"] = TankValue(tankId, "WaterLevel"),
+            ["EndWaterLevel"] = TankValue(tankId, "WaterLevel"),
+            ["StartGrossTankVolume"] = TankValue(tankId, "GrossProductVolume"),
+            ["EndGrossTankVolume"] = TankValue(tankId, "GrossProductVolume"),
+            ["StartNetTankVolume"] = TankValue(tankId, "NetProductVolume"),
+            ["EndNetTankVolume"] = TankValue(tankId, "NetProductVolume"),
+            ["StartAverageTemperature"] = TankValue(tankId, "AverageTemperature"),
+            ["EndAverageTemperature"] = TankValue(tankId, "AverageTemperature"),
+            ["StartTimeDate"] = Timer(now - 1000L * (sld?["TotalTime"]?.GetValue<long>() ?? 0)),
+            ["EndTimeDate"] = Timer(now)
+        };
+        foreach (var field in sld ?? new JsonObject())
+        {
+            if (field.Key != "Counters")
+            {
+                status[field.Key] = field.Value?.DeepClone();
+            }
+        }
+        return status;
+    }
+
+    // the SLD counters of a tank (326): each counter of its Sld with the time MinutesAgo, in ms
+    JsonObject SldCounters(uint tankId)
+    {
+        var list = new JsonArray();
+        foreach (var c in TankData(tankId)["Sld"]?["Counters"] as JsonArray ?? new JsonArray())
+        {
+            list.Add(new JsonObject
+            {
+                ["Type"] = c["Type"].GetValue<uint>(),
+                ["Value"] = c["Value"].GetValue<uint>(),
+                ["Time"] = NowMs() - 60000L * (c["MinutesAgo"]?.GetValue<long>() ?? 0)
+            });
+        }
+        return new JsonObject { ["NumberOfItems"] = list.Count, ["TankNumber"] = tankId, ["List"] = list };
     }
 
     // a delivery of the state file: the product volume rose by ProductVolume, ended MinutesAgo
@@ -552,9 +744,16 @@ class GaugeEngine
                 tanks = Array("Tanks").Select(t => t.DeepClone()).ToList();
                 sensors = Array("Sensors").Select(t => t.DeepClone()).ToList();
                 lines = Array("Lines").Select(t => t.DeepClone()).ToList();
+                foreach (var l in lines)
+                {
+                    uint lineId = l["Id"].GetValue<uint>();
+                    l["Pressure"] = AddLineSample(lineId);
+                    l["PressureSequence"] = new JsonObject { ["Status"] = 0, ["Samples"] = LineSamples(lineId) };
+                }
             }
             foreach (var t in tanks)
             {
+                t.AsObject().Remove("Sld");
                 t["Status"] ??= 0;
                 Send(35, t);
             }
