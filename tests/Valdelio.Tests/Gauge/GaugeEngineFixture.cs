@@ -16,17 +16,20 @@ public class GaugeEngineFixture : IDisposable
     {
       "PushSeconds": 1,
       "MinuteSeconds": 2,
+      "Controller": { "EngineType": 2, "SerialNumber": "0000004711" },
       "Tanks": [
         { "Id": 1, "ProductLevel": 1250.0, "FineProductLevel": 1250.0, "WaterLevel": 12.0, "AverageTemperature": 14.5,
           "GrossProductVolume": 21000.0, "NetProductVolume": 20890.0, "Ullage": 9000.0 },
         { "Id": 2, "ProductLevel": 800.0, "FineProductLevel": 800.0, "AverageTemperature": 15.2,
-          "GrossProductVolume": 12500.0, "NetProductVolume": 12460.0, "Ullage": 17500.0 }
+          "GrossProductVolume": 12500.0, "NetProductVolume": 12460.0, "Ullage": 17500.0,
+          "Sld": { "Result": 0, "TotalTime": 86400, "Counters": [ { "Type": 0, "Value": 12, "MinutesAgo": 60 }, { "Type": 29, "Value": 3, "MinutesAgo": 1440 } ] } }
       ],
       "Sensors": [ { "Id": 1, "SensorStatus": 0 } ],
       "Lines": [ { "Id": 1, "Status": 0, "Pressure": { "Timestamp": 0, "Value": 25.0 }, "HookInputState": 0, "StpRelayState": 0 } ],
       "Devices": [ { "DeviceServer": 0, "DevType": 80, "Serial": 4711, "Type": 1, "Length": 300.0, "Capability": 1, "Model": "DMP", "Description": "probe 4711" } ],
       "Deliveries": [ { "TankId": 2, "ProductVolume": 3000.0, "MinutesAgo": 90 }, { "TankId": 1, "ProductVolume": 5000.0, "MinutesAgo": 30 } ],
-      "Alarms": [ { "DeviceType": 8, "Address": 2, "EventId": 16, "State": 3 } ]
+      "Alarms": [ { "DeviceType": 8, "Address": 2, "EventId": 16, "State": 3 } ],
+      "Offline": { "RecordsCount": 250, "CurrentRecordIdx": 40 }
     }
     """;
 
