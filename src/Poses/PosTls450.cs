@@ -631,11 +631,11 @@ namespace Valdelio.Poses
 				crc = "&&" + checksum.ToString("X").PadLeft(4, '0');
 
                 if (response.Length > 0)
-					response = packet.Substring(0, 6) + response + crc;
+					response = packet.Substring(0, Math.Min(6, packet.Length)) + response + crc;
             }
             else if (response.Length > 0)
             {
-                response = NewLine + packet.Substring(0, 6) + response;
+                response = NewLine + packet.Substring(0, Math.Min(6, packet.Length)) + response;
             }
 
             if (response.Length <= 0)
