@@ -264,18 +264,17 @@ public class Report
 
                         if (filters.EventId != 0)
                         {
-                            // Tanks are looked up by Id here although the value compared is a tank
-                            // number or event id, so the lookup depends on Id and tank number
-                            // being equal.
-                            TankRepositoryModel? eventTank = tanks.FirstOrDefault(r => r.Id == filters.EventId);
-                            if (eventTank.TankGroup != 0)
+                            var dbLeakage = await _context.Leakages.Where(r => r.Id == filters.EventId).FirstOrDefaultAsync();
+                            TankRepositoryModel? eventTank = tanks.FirstOrDefault(r => r.Id == dbLeakage?.TankNumber);
+                            long firstTank = eventTank == null ? 0 : TankGroupUtil.FirstTankInGroup(eventTank.TankNumber, eventTank.TankGroup, tanks);
+                            if (eventTank != null && firstTank != eventTank.TankNumber)
                             {
                                 // A leak test on a tank group is stored under the group's first
-                                // tank, so the event id is redirected to that tank before the
-                                // leakage row is read.
-                                filters.EventId = TankGroupUtil.FirstTankInGroup(eventTank.TankNumber, eventTank.TankGroup, tanks);
+                                // tank, so a member's test is redirected to that tank's test of
+                                // the same start before it is reported.
+                                long? initialTime = dbLeakage!.InitialTime;
+                                dbLeakage = await _context.Leakages.Where(r => r.TankNumber == firstTank && r.InitialTime == initialTime).FirstOrDefaultAsync();
                             }
-                            var dbLeakage = await _context.Leakages.Where(r => r.Id == filters.EventId).FirstOrDefaultAsync();
 
                             if (dbLeakage != null)
                             {
