@@ -29,8 +29,9 @@ public class GaugeJobsTests : IClassFixture<GaugeEngineFixture>
         _host = host;
         _engine = engine;
         _atg = host.Services.GetRequiredService<AtgService>();
-        // tank data pushed by the engine shows the program is linked
-        Assert.True(GaugeEngineFixture.WaitFor(() => _atg.GetTankData(1).ProductLevel > 0, Wait), "no tank data from the engine");
+        // tank data pushed by the engine shows the program is linked (to this stand-in: it has had a frame from the
+        // program, as tank data may be left from another test class's stand-in)
+        Assert.True(GaugeEngineFixture.WaitFor(() => engine.Output.Any(l => l.StartsWith("<- ")) && _atg.GetTankData(1).ProductLevel > 0, Wait), "no tank data from the engine");
     }
 
     private T Db<T>(Func<DataContext, T> query)

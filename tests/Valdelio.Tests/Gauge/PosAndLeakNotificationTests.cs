@@ -13,23 +13,18 @@ using Xunit;
 
 namespace Valdelio.Tests.Gauge;
 
-/// <summary>
-/// A 4-character POS command through the stand-in's POS port, and the leak-test notification as
-/// the event buffer sends it, in the running program.
-/// </summary>
+/// <summary>A 4-character POS command through the stand-in's POS port, in the running program.</summary>
 [Collection(HostCollection.Name)]
-public class PosAndLeakNotificationTests : IClassFixture<GaugeEngineFixture>
+public class PosCommandTests : IClassFixture<GaugeEngineFixture>
 {
     private const int Wait = 60;
-    private readonly ProgramHost _host;
     private readonly GaugeEngineFixture _engine;
 
-    public PosAndLeakNotificationTests(ProgramHost host, GaugeEngineFixture engine)
+    public PosCommandTests(ProgramHost host, GaugeEngineFixture engine)
     {
-        _host = host;
         _engine = engine;
-        var atg = host.Services.GetRequiredService<AtgService>();
-        Assert.True(GaugeEngineFixture.WaitFor(() => atg.GetTankData(1).ProductLevel > 0, Wait), "no tank data from the engine");
+        // the program is linked to this stand-in once it has sent it a frame
+        Assert.True(GaugeEngineFixture.WaitFor(() => engine.Output.Any(l => l.StartsWith("<- ")), Wait), "no frame from the program");
     }
 
     private static string Answer(NetworkStream stream, string command)
@@ -56,6 +51,18 @@ public class PosAndLeakNotificationTests : IClassFixture<GaugeEngineFixture>
         Assert.StartsWith("\r\nS003", Answer(stream, "S003"));
         Assert.DoesNotContain("9999FF1B", Answer(stream, "IA6100"));
     }
+}
+
+/// <summary>The leak-test notification as the event buffer sends it, in the running program.</summary>
+[Collection(HostCollection.Name)]
+public class LeakNotificationTests
+{
+    private readonly ProgramHost _host;
+
+    public LeakNotificationTests(ProgramHost host)
+    {
+        _host = host;
+    }
 
     [Fact]
     public async Task Stored_leak_test_is_mailed_to_its_leak_notification_contact()
@@ -72,7 +79,7 @@ public class PosAndLeakNotificationTests : IClassFixture<GaugeEngineFixture>
         var db = _host.Services.CreateScope().ServiceProvider.GetRequiredService<DataContext>();
         long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
         // an id no tank has, as leak test ids soon are
-        var leakage = new Leakages { Id = 105, TankNumber = 1, InitialTime = now - 7200, FinalTime = now, Valid = true, Aborted = false, Passed = true, AutoLeakTestType = 0 };
+        var leakage = new Leakages { Id = 105, TankNumber = 16, InitialTime = now - 7200, FinalTime = now, Valid = true, Aborted = false, Passed = true, AutoLeakTestType = 0 };
         db.Leakages.Add(leakage);
         var notification = await db.Notifications.FirstAsync(n => n.Key == Report.DbNotificationTypeKey(Report.TypeLeakage));
         notification.Email = true;
@@ -82,15 +89,26 @@ public class PosAndLeakNotificationTests : IClassFixture<GaugeEngineFixture>
         db.NotificationsContacts.Add(new NotificationsContacts { NotificationsId = notification.Id, ContactsId = contact.Id });
         await db.SaveChangesAsync();
 
-        // as cEventBufferManager sends it when a leak test is stored
-        await _host.Services.GetRequiredService<ReportService>().SendNotification(new NotificationFilters
+        try
         {
-            NotificationType = new List<int> { 4 },
-            NotificationMethod = new List<int> { 1, 2 },
-            EventId = leakage.Id
-        });
+            // as cEventBufferManager sends it when a leak test is stored
+            await _host.Services.GetRequiredService<ReportService>().SendNotification(new NotificationFilters
+            {
+                NotificationType = new List<int> { 4 },
+                NotificationMethod = new List<int> { 1, 2 },
+                EventId = leakage.Id
+            });
 
-        Assert.True(GaugeEngineFixture.WaitFor(() => smtp.MailTo(contact.Email) != null, Wait));
-        Assert.Contains("<h3>Tank leak test</h3>", smtp.MailTo(contact.Email).HtmlBody);
+            Assert.True(GaugeEngineFixture.WaitFor(() => smtp.MailTo(contact.Email) != null, 30));
+            string body = smtp.MailTo(contact.Email).HtmlBody;
+            Assert.Contains("<h3>Tank leak test</h3>", body);
+            Assert.Contains("<tr><td>Tank</td><td>16</td></tr>", body);
+        }
+        finally
+        {
+            // later leak tests of other tests mail no one behind this stopped server
+            notification.Email = false;
+            await db.SaveChangesAsync();
+        }
     }
 }
