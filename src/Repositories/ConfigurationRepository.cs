@@ -46,7 +46,9 @@ namespace Valdelio.Repositories
 
 		private List<Settings> _settings;
 		private List<Tanks> _tanks;
+		private Dictionary<long, TankRecords> _tankRecords;
 		private List<Llds> _llds;
+		private Dictionary<long, LldAlarms> _lldAlarms;
 		private OptionsModel _options;
 		private bool _applyNeeded;
 
@@ -64,8 +66,8 @@ namespace Valdelio.Repositories
 
 		public async Task<long> NumberOfLlds()
 		{
-			var settings = await GetSettingsAsync();
-			return settings.Site.NumberOfLlds;
+			var llds = await GetLldsAsync();
+			return llds.Count;
 		}
 
 		#region Settings
@@ -101,6 +103,12 @@ namespace Valdelio.Repositories
 					Row = r.Sequence ?? 0
 				}).ToList();
 
+			// The serial settings of each POS go to the engine as Configuration ("baud,parity,data,stop")
+			foreach (var pos in settings.Protocol.PosProtocols)
+			{
+				pos.Configuration = $"{pos.BaudRate},{pos.Parity},{pos.DataBit},{pos.StopBit}";
+			}
+
 			settings.IsApplyNeeded = _applyNeeded;
 			settings.SofwareVersion = _softwareVersion;
 			return settings;
@@ -118,6 +126,20 @@ namespace Valdelio.Repositories
 				// a section only when the source holds it.
 				var stored = new SettingsRepositoryModel();
 				Mapper().Map(newSettings, stored);
+
+				// Configuration ("4800,O,7,2") is not written to JSON: its parts are kept in the
+				// serial fields of each POS.
+				if (stored.Protocol != null)
+				{
+					foreach (var pos in stored.Protocol.PosProtocols.Where(p => !string.IsNullOrEmpty(p.Configuration)))
+					{
+						string[] parts = pos.Configuration.Split(',');
+						pos.BaudRate = int.Parse(parts[0]);
+						pos.Parity = parts[1];
+						pos.DataBit = int.Parse(parts[2]);
+						pos.StopBit = int.Parse(parts[3]);
+					}
+				}
 
 				foreach (var (group, section) in Sections)
 				{
@@ -301,6 +323,12 @@ namespace Valdelio.Repositories
 			DataContext context = DbContext();
 			var groups = await context.TankGroups.AsNoTracking().Where(g => g.DeletedAt == null).ToListAsync();
 			var products = await context.ProductTypes.AsNoTracking().ToListAsync();
+			var records = _tankRecords;
+			if (records == null)
+			{
+				records = await ReadTankRecords(context, dbTanks);
+				_tankRecords = records;
+			}
 
 			var tanks = new List<TankRepositoryModel>();
 			foreach (var dbTank in dbTanks)
@@ -308,6 +336,23 @@ namespace Valdelio.Repositories
 				var tank = Mapper().Map<TankRepositoryModel>(dbTank);
 				tank.GroupName = groups.FirstOrDefault(g => g.GroupNumber == dbTank.TankGroup)?.GroupDescription ?? "";
 				tank.ProductFamilyName = products.FirstOrDefault(p => p.Key == dbTank.ProductFamily)?.Name ?? "";
+				tank.GroupOrderIdx = TankGroupUtil.TankGroupOrderIdx((uint)tank.TankNumber, (uint)tank.TankGroup, dbTanks);
+
+				if (records.TryGetValue(tank.TankNumber, out var record))
+				{
+					if (record.Alarm != null)
+						tank.TankAlarm = Mapper().Map<TankAlarmModel>(record.Alarm);
+					if (record.Delivery != null)
+						tank.Delivery = Mapper().Map<DeliveryModel>(record.Delivery);
+					if (record.Leakage != null)
+						tank.Leakage = Mapper().Map<LeakageModel>(record.Leakage);
+					if (record.TltLeakage != null)
+						tank.TltLeakage = Mapper().Map<LeakageModel>(record.TltLeakage);
+					if (record.SldLeakage != null)
+						tank.SldLeakageLastReport = Mapper().Map<SldLeakageModel>(record.SldLeakage);
+					if (record.Calibration != null)
+						tank.Calibration = Mapper().Map<AutocalibrationStatusModel>(record.Calibration);
+				}
 				tanks.Add(tank);
 			}
 			return tanks;
@@ -322,6 +367,41 @@ namespace Valdelio.Repositories
 		public void ReloadTanks()
 		{
 			_tanks = null;
+			_tankRecords = null;
+		}
+
+		/// <summary>
+		/// The newest stored records of one tank: alarm, delivery, leak test of any kind, timed
+		/// leak test, SLD leak test and calibration (null where the tank has none).
+		/// </summary>
+		private class TankRecords
+		{
+			public TankAlarms Alarm;
+			public Deliveries Delivery;
+			public Leakages Leakage;
+			public Leakages TltLeakage;
+			public Leakages SldLeakage;
+			public Calibrations Calibration;
+		}
+
+		private static async Task<Dictionary<long, TankRecords>> ReadTankRecords(DataContext context, List<Tanks> dbTanks)
+		{
+			var records = new Dictionary<long, TankRecords>();
+			foreach (var dbTank in dbTanks)
+			{
+				long? number = dbTank.TankNumber;
+				var leakages = context.Leakages.AsNoTracking().Where(r => r.TankNumber == number).OrderByDescending(r => r.InitialTime).ThenByDescending(r => r.Id);
+				records[number ?? 0] = new TankRecords
+				{
+					Alarm = await context.TankAlarms.AsNoTracking().Where(r => r.TankNumber == number).OrderByDescending(r => r.UpdatedAt).ThenByDescending(r => r.Id).FirstOrDefaultAsync(),
+					Delivery = await context.Deliveries.AsNoTracking().Where(r => r.TankNumber == number).OrderByDescending(r => r.InitialTime).ThenByDescending(r => r.Id).FirstOrDefaultAsync(),
+					Leakage = await leakages.FirstOrDefaultAsync(),
+					TltLeakage = await leakages.Where(r => r.AutoLeakTestType != 2).FirstOrDefaultAsync(),
+					SldLeakage = await leakages.Where(r => r.AutoLeakTestType == 2).FirstOrDefaultAsync(),
+					Calibration = await context.Calibrations.AsNoTracking().Where(r => r.TankNumber == number).OrderByDescending(r => r.CalculatedOn).ThenByDescending(r => r.Id).FirstOrDefaultAsync()
+				};
+			}
+			return records;
 		}
 
 		#endregion
@@ -337,10 +417,25 @@ namespace Valdelio.Repositories
 					.Include(l => l.Relays)
 					.Include(l => l.LldShutdowns)
 					.Where(l => l.DeletedAt == null)
-					.OrderBy(l => l.TankNumber)
+					.OrderBy(l => l.LldNumber)
 					.AsNoTracking()
 					.ToListAsync();
 				_llds = dbLlds;
+			}
+
+			var alarms = _lldAlarms;
+			if (alarms == null)
+			{
+				DataContext context = DbContext();
+				alarms = new Dictionary<long, LldAlarms>();
+				foreach (var dbLld in dbLlds)
+				{
+					long number = dbLld.LldNumber ?? 0;
+					var alarm = await context.LldAlarms.AsNoTracking().Where(r => r.LldNumber == number).OrderByDescending(r => r.UpdatedAt).ThenByDescending(r => r.Id).FirstOrDefaultAsync();
+					if (alarm != null)
+						alarms[number] = alarm;
+				}
+				_lldAlarms = alarms;
 			}
 
 			var tanks = await GetTanksAsync();
@@ -348,6 +443,8 @@ namespace Valdelio.Repositories
 			foreach (var dbLld in dbLlds)
 			{
 				var lld = Mapper().Map<LldRepositoryModel>(dbLld);
+				if (alarms.TryGetValue(dbLld.LldNumber ?? 0, out var lldAlarm))
+					lld.LldAlarm = Mapper().Map<LldAlarmModel>(lldAlarm);
 				var tank = tanks.FirstOrDefault(t => t.TankNumber == dbLld.TankNumber);
 				if (tank != null)
 				{
@@ -369,6 +466,7 @@ namespace Valdelio.Repositories
 		public void ReloadLlds()
 		{
 			_llds = null;
+			_lldAlarms = null;
 		}
 
 		#endregion
