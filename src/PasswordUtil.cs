@@ -23,13 +23,9 @@ public class PasswordUtil
             {
                 consoleMissing = true;
             }
-            if (consoleMissing || ((cSettings.ValueText.Length >= 6) && (cSettings.ValueText.Length <= 9)))
+            var sSettingsList = await _dbcontext.Settings.Where(x => x.Key == "Password").ToListAsync();
+            if ((sSettingsList.Count > 0) && (consoleMissing || ((cSettings.ValueText.Length >= 6) && (cSettings.ValueText.Length <= 9))))
             {
-                var sSettingsList = await _dbcontext.Settings.Where(x => x.Key == "Password").ToListAsync();
-                if (sSettingsList.Count == 0)
-                {
-                    return;
-                }
                 foreach (Settings set in sSettingsList)
                 {
                     string val = set.ValueText.ToString();

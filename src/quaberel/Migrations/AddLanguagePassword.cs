@@ -10,7 +10,9 @@ namespace quaberel.Migrations
     {
         /// <summary>
         /// Adds the Password column that Languages.Password maps to, and the English row (id 0)
-        /// that reports and translations fall back on. English starts with no password.
+        /// that reports and translations fall back on. English starts with an 8-character placeholder
+        /// password, plain as seeded, which PasswordUtil.EncryptSystemPasswords takes as the sign to
+        /// encrypt every language password at the first start.
         /// </summary>
         protected override void Up(MigrationBuilder migrationBuilder)
         {
@@ -24,7 +26,7 @@ namespace quaberel.Migrations
                 table: "languages",
                 columns: new[] { "id", "language", "code", "enabled", "Password" },
                 columnTypes: new[] { "INTEGER", "varchar(255)", "varchar(255)", "INTEGER", "TEXT" },
-                values: new object[] { 0L, "English", "en", 1L, "" });
+                values: new object[] { 0L, "English", "en", 1L, "LANG-PWD" });
         }
 
         protected override void Down(MigrationBuilder migrationBuilder)
