@@ -72,7 +72,8 @@ public class RepositoryEngineTests : IClassFixture<GaugeEngineFixture>
         _host = host;
         _engine = engine;
         _atg = host.Services.GetRequiredService<AtgService>();
-        Assert.True(GaugeEngineFixture.WaitFor(() => _atg.GetTankData(1).ProductLevel > 0, Wait), "no tank data from the engine");
+        // the program has linked to this engine: it subscribed to the POS commands (33 with 333)
+        Assert.True(GaugeEngineFixture.WaitFor(() => _engine.Received(33).Any(l => l.EndsWith(" 333")), Wait), _engine.Summary());
     }
 
     private TankAlarms NewestAlarm(long tankNumber)
@@ -85,6 +86,9 @@ public class RepositoryEngineTests : IClassFixture<GaugeEngineFixture>
     [Fact]
     public async Task Stored_alarm_shows_in_the_tank_list_and_the_pos_reset_acknowledges_the_alarms()
     {
+        // the engine's active alarm on tank 2, stored by the program unacknowledged
+        Assert.True(GaugeEngineFixture.WaitFor(() => NewestAlarm(2)?.AckStatus == 1, Wait), _engine.Summary());
+
         // an unacknowledged alarm stored on tank 1, then the tanks reloaded (as SaveTankAlarmToDb does)
         using (var scope = _host.Services.CreateScope())
         {
@@ -102,8 +106,6 @@ public class RepositoryEngineTests : IClassFixture<GaugeEngineFixture>
             Assert.Equal(4, lastAlarm.GetProperty("tankStatus").GetInt64());
             Assert.Equal(1, lastAlarm.GetProperty("ackStatus").GetInt64());
         }
-        // the engine's active alarm on tank 2, stored by the program unacknowledged
-        Assert.True(GaugeEngineFixture.WaitFor(() => NewestAlarm(2)?.AckStatus == 1, Wait), _engine.Summary());
 
         // POS 003 alarm reset
         using (var client = new TcpClient("127.0.0.1", _engine.PosPort))
