@@ -183,6 +183,8 @@ public class GaugeJobsTests : IClassFixture<GaugeEngineFixture>
     [Fact]
     public void Pos_inventory_command_gets_the_program_answer()
     {
+        // the program has linked to this engine (an earlier class's engine may have left tank data)
+        Assert.True(GaugeEngineFixture.WaitFor(() => _engine.Received(33).Any(l => l.EndsWith(" 333")), Wait), _engine.Summary());
         using var client = new TcpClient("127.0.0.1", _engine.PosPort);
         var stream = client.GetStream();
         stream.ReadTimeout = Wait * 1000;
