@@ -48,9 +48,9 @@ public class DataTests
                 property.SetValue(entity, "");
             if (entity is Tanks tank)
                 tank.ProbeVelocity = 0;
-            // a line with no number would stop the running program's line setup: this one is stored deleted
+            // the running program's line setup reads every stored line by its number
             if (entity is Llds lld)
-                lld.DeletedAt = DateTime.UtcNow;
+                lld.LldNumber = 39;
             // Foreign keys point at rows written earlier in the loop (link tables come after both ends).
             foreach (var fk in context.Model.FindEntityType(type).GetForeignKeys().Where(k => saved.ContainsKey(k.PrincipalEntityType.ClrType)))
                 fk.Properties[0].PropertyInfo.SetValue(entity, fk.PrincipalKey.Properties[0].PropertyInfo.GetValue(saved[fk.PrincipalEntityType.ClrType]));
