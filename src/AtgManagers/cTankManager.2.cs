@@ -238,7 +238,10 @@ namespace Valdelio.AtgManagers
                     // Tanks held in memory but absent from the database list are recorded as
                     // removed. Key 0 is excluded.
                     removedTanks = new List<uint>();
-                    foreach (var tank in tanks)
+                    List<KeyValuePair<uint, cTank>> tankList;
+                    lock (this)
+                        tankList = tanks.ToList();
+                    foreach (var tank in tankList)
                     {
                         bool missing = true;
                         foreach (var dbtank in dbtanks)

@@ -386,7 +386,12 @@ namespace Valdelio.AtgManagers
             // example, tanks with statuses 2, 1, 2 give 1, and tanks with 2, 0 give 2. The result
             // is pushed to the action manager after the loop.
             long anyAckStatus = -1;
-                foreach (var item in tanks)
+                // The tanks are walked in a copy taken under the lock: other threads add tanks
+                // (Tank()) while this loop waits for the engine's answers.
+                List<KeyValuePair<uint, cTank>> tankList;
+                lock (this)
+                    tankList = tanks.ToList();
+                foreach (var item in tankList)
                 {
                     if (item.Value.TankAlarm.AckStatus == 1)
                         anyAckStatus = 1;

@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.Net;
 using Microsoft.Extensions.DependencyInjection;
 using Valdelio.Models;
@@ -46,5 +47,27 @@ public class LoopAndUsersTests : IClassFixture<GaugeEngineFixture>
 
         Assert.True(GaugeEngineFixture.WaitFor(() => _engine.Received(37).Any(l => l.Contains("\"Id\":1,") && l.Contains("\"TankEnabled\":true")), Wait),
             _engine.Summary());
+    }
+
+    [Fact]
+    public void Tanks_met_from_other_threads_while_the_loop_walks_its_tanks_leave_the_loop_running()
+    {
+        var atg = _host.Services.GetRequiredService<AtgService>();
+        Assert.True(GaugeEngineFixture.WaitFor(() => _engine.Output.Any(l => l.StartsWith("<- ")), Wait), _engine.Summary());
+
+        // an API call or an event record for a tank the manager has not met yet adds it from its
+        // own thread, while the loop sends the tank setup again
+        var watch = Stopwatch.StartNew();
+        for (uint id = 100; id < 2100 && watch.Elapsed.TotalSeconds < 10; id++)
+        {
+            if (id % 20 == 0)
+                atg.UpdateTankConfig();
+            atg.GetTankData(id);
+            Thread.Sleep(2);
+        }
+
+        // the loop still runs: a CSLD reset of all tanks reaches the engine
+        Assert.True(atg.CsldDataReset(0));
+        Assert.True(GaugeEngineFixture.WaitFor(() => _engine.Received(317).Any(), Wait), _engine.Summary());
     }
 }
