@@ -460,7 +460,7 @@ namespace Valdelio.Repositories
 		public async Task<LldRepositoryModel> GetLldAsync(long tankNumber)
 		{
 			var llds = await GetLldsAsync();
-			return llds.FirstOrDefault(l => l.TankNumber == tankNumber);
+			return llds.FirstOrDefault(l => l.LldNumber == tankNumber);
 		}
 
 		public void ReloadLlds()

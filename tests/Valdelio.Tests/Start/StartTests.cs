@@ -220,7 +220,7 @@ public class StartTests
             db.TankGroups.Add(new TankGroups { GroupNumber = 31, GroupDescription = "Group 31" });
             db.Tanks.Add(new Tanks { TankNumber = tankNumber, TankDescription = "Tank 31", Enabled = true, TankGroup = 31, ProductFamily = 17,
                 ProbeSerialLabel = "", ProbeModelLabel = "", ProbeVelocity = 0, Straptable = strap });
-            db.Llds.Add(new Llds { LldNumber = tankNumber, TankNumber = tankNumber, LldDescription = "Line 31" });
+            db.Llds.Add(new Llds { LldNumber = 32, TankNumber = tankNumber, LldDescription = "Line 31" });
             db.SaveChanges();
         }
         repository.ReloadTanks();
@@ -231,7 +231,7 @@ public class StartTests
         Assert.Equal(product, tank.ProductFamilyName);
         Assert.Equal(500, Assert.Single(tank.Straptable.Details).VolumeLt);
 
-        var lld = await repository.GetLldAsync(tankNumber);
+        var lld = await repository.GetLldAsync(32);
         Assert.Equal("Tank 31", lld.TankDescription);
         Assert.Equal(product, lld.ProductFamilyName);
     }
