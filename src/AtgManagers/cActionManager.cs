@@ -86,8 +86,8 @@ namespace Valdelio.AtgManagers
         }
 
         /// <summary>
-        /// Unlike the tank and sensor updates, this does not restart the speaker timer, so the
-        /// timer keeps running from the last tank, sensor or config event.
+        /// Like the tank and sensor updates, this restarts the speaker timer when the ack state
+        /// changes.
         /// </summary>
         public void LldsAckUpdate(long ackState)
         {
@@ -95,6 +95,7 @@ namespace Valdelio.AtgManagers
             {
                 ReadyToSendSpeaker = true;
                 lastLldsAck = ackState;
+                SpeakerTimeout.Restart();
             }
         }
 
