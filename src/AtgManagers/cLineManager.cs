@@ -213,6 +213,11 @@ namespace Valdelio.AtgManagers
         /// </summary>
         public async void RestoreLldAlarmStatus(long lldNumber)
         {
+            await this.RestoreLldAlarmStatusTask(lldNumber);
+        }
+
+        private async Task RestoreLldAlarmStatusTask(long lldNumber)
+        {
             var dbContext = this.atg.DbContext();
 
             var lldAlarm = await dbContext.LldAlarms.Where(r => r.LldNumber == lldNumber).OrderByDescending(r => r.UpdatedAt).FirstOrDefaultAsync();
@@ -240,7 +245,7 @@ namespace Valdelio.AtgManagers
 
             if (line.LineAlarm.AlarmStatusEx == DeviceConstants.DeviceStatusNotValid)
             {
-                this.RestoreLldAlarmStatus((uint)alarm.DeviceNumber);
+                await this.RestoreLldAlarmStatusTask((uint)alarm.DeviceNumber);
             }
             var eventUpdated = line.LineAlarm.UpdateAlarmStatus(
                 alarm.FinalTime > 0 ? DeviceConstants.DeviceStatusOK : alarm.DeviceStatusEx, 
@@ -463,27 +468,32 @@ namespace Valdelio.AtgManagers
             if (this.ReadyToSendConfig)
             {
                 exchange = true;
+                int subscribed = 0;
                 notification = this.atg.Socket.Send(this.SubscribeLineData());
-                // The flag is cleared after any one subscription succeeds, so a failed later
-                // subscription is not retried.
+                // The flag is cleared only after all three subscriptions succeed, so a failed
+                // subscription is retried on the next call.
                 if (!notification.IsError())
                 {
-                    this.ReadyToSendConfig = false;
+                    subscribed++;
                     this.atg.Received(notification);
                 }
 
                 notification = this.atg.Socket.Send(this.SubscribeCalibrationStatus());
                 if (!notification.IsError())
                 {
-                    this.ReadyToSendConfig = false;
+                    subscribed++;
                     this.atg.Received(notification);
                 }
 
                 notification = this.atg.Socket.Send(this.SubscribeLeakTestStatus());
                 if (!notification.IsError())
                 {
-                    this.ReadyToSendConfig = false;
+                    subscribed++;
                     this.atg.Received(notification);
+                }
+                if (subscribed == 3)
+                {
+                    this.ReadyToSendConfig = false;
                 }
             }
 
@@ -515,12 +525,17 @@ namespace Valdelio.AtgManagers
             long newLldAckStatus = -1;
             // The controller-wide ack state is 1 if any line has ack 1, else 2 if any has ack 2,
             // else -1. For example, acks 0, 2 and 1 give 1.
-            foreach (var line in this.lines)
+            List<KeyValuePair<uint, cLine>> lineList;
+            lock (this)
+            {
+                lineList = this.lines.ToList();
+            }
+            foreach (var line in lineList)
             {
                 if (line.Value.LineAlarm.AckStatus == 1) newLldAckStatus = 1;
                 if (line.Value.LineAlarm.AckStatus == 2 && newLldAckStatus != 1) newLldAckStatus = 2;
 
-                if (this.lines[line.Key].ReadyToSendConfig)
+                if (line.Value.ReadyToSendConfig)
                 {
                     var alarm = line.Value.LineAlarm;
                     EventIdentity d = line.Value.Setup.LineEnabled ? DeviceConstants.DeviceStatusOK : DeviceConstants.DeviceStatusDisabled;
@@ -558,7 +573,7 @@ namespace Valdelio.AtgManagers
                     notification = this.atg.Socket.Send(this.RequestLineData(line.Key));
                     if (notification.IsError()) continue;
                     this.atg.Received(notification);
-                    this.lines[line.Key].ReadyToSendConfig = false;
+                    line.Value.ReadyToSendConfig = false;
                 }
 
                 if (line.Value.ReadyToSendStpActivation)
@@ -670,7 +685,12 @@ namespace Valdelio.AtgManagers
                 if (settings.Feature.MaglinkType > 1)
                 {
                     // remove lines in maglink+ if they are not in llds table,
-                    foreach (var line in this.lines)
+                    List<KeyValuePair<uint, cLine>> lineList;
+                    lock (this)
+                    {
+                        lineList = this.lines.ToList();
+                    }
+                    foreach (var line in lineList)
                     {
                         bool remove = true;
 
