@@ -137,6 +137,11 @@ namespace Valdelio.AtgManagers
         /// </summary>
         public async void RestoreSensorAlarmStatus(long sensorNumber)
         {
+            await RestoreSensorAlarmStatusAsync(sensorNumber);
+        }
+
+        private async Task RestoreSensorAlarmStatusAsync(long sensorNumber)
+        {
             Dbsch.DataContext db = atg.DbContext();
             var lastAlarm = await db.SensorAlarms.Where(r => r.SensorNumber == sensorNumber).OrderByDescending(r => r.UpdatedAt).FirstOrDefaultAsync();
 
@@ -161,7 +166,7 @@ namespace Valdelio.AtgManagers
             cSensor sensor = Sensor((uint)alarm.DeviceNumber);
             if (sensor.SensorAlarm.AlarmStatusEx == Profiles.DeviceConstants.DeviceStatusNotValid)
             {
-                RestoreSensorAlarmStatus((uint)alarm.DeviceNumber);
+                await RestoreSensorAlarmStatusAsync((uint)alarm.DeviceNumber);
             }
             cDeviceAlarm sensorAlarm = sensor.SensorAlarm;
             // A FinalTime above 0 marks the end of the event. The new status is then OK, with the
@@ -398,7 +403,8 @@ namespace Valdelio.AtgManagers
             {
                 sent = true;
                 notification = atg.Socket.Send(SubscribeSensorData(), 2000);
-                if (!notification.IsError())
+                bool dataSubscribed = !notification.IsError();
+                if (dataSubscribed)
                 {
                     ReadyToSendConfig = false;
                     atg.Received(notification);
@@ -407,7 +413,7 @@ namespace Valdelio.AtgManagers
                 notification = atg.Socket.Send(SubscribeSensorEodData(), 2000);
                 if (!notification.IsError())
                 {
-                    ReadyToSendConfig = false;
+                    ReadyToSendConfig = !dataSubscribed;
                     atg.Received(notification);
                 }
 
@@ -429,6 +435,10 @@ namespace Valdelio.AtgManagers
 
                     notification = atg.Socket.Send(DestroySensor(id), 2000);
                     atg.Received(notification);
+                    lock (this)
+                    {
+                        sensors.Remove(id);
+                    }
                 }
                 removedSensors.Clear();
                 LastStatusTime = DateTime.Now;
@@ -437,7 +447,12 @@ namespace Valdelio.AtgManagers
             // -1 means no sensor needs an ack. Any sensor with ack status 1 wins over status 2,
             // whatever the order of the sensors.
             long worstStatus = -1;
-            foreach (KeyValuePair<UInt32, cSensor> pair in sensors)
+            List<KeyValuePair<UInt32, cSensor>> sensorList;
+            lock (this)
+            {
+                sensorList = sensors.ToList();
+            }
+            foreach (KeyValuePair<UInt32, cSensor> pair in sensorList)
             {
                 if (pair.Value.SensorAlarm.AckStatus == 1)
                     worstStatus = 1;
@@ -520,7 +535,12 @@ namespace Valdelio.AtgManagers
                 List<Dbsch.Sensors> sensorInDB = db.Sensors.Include(r => r.Relays).OrderBy(r => r.SensorNumber).ToList();
                 removedSensors = new List<uint>();
 
-                foreach (KeyValuePair<UInt32, cSensor> item in sensors)
+                List<KeyValuePair<UInt32, cSensor>> sensorList;
+                lock (this)
+                {
+                    sensorList = sensors.ToList();
+                }
+                foreach (KeyValuePair<UInt32, cSensor> item in sensorList)
                 {
                     // found stays true only when this key has no row in the database. Such keys
                     // are queued for removal.
