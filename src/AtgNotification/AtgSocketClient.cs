@@ -165,10 +165,17 @@ namespace Valdelio.AtgNotification
                     return notification;
                 }
 
-                int bytesRec = 0;
+                int bytesRec = -1;
                 try
                 {
-                    bytesRec = sender.Receive(bytes, ReceiveBufferSize, SocketFlags.None);
+                    Socket socket = sender;
+                    if (socket == null)
+                        break;
+                    bytesRec = socket.Receive(bytes, ReceiveBufferSize, SocketFlags.None);
+                }
+                catch (ObjectDisposedException)
+                {
+                    break;
                 }
                 catch (SocketException se)
                 {
@@ -186,6 +193,12 @@ namespace Valdelio.AtgNotification
                 }
 
                 if (bytesRec == 0)
+                {
+                    // A completed read of zero bytes means the peer closed the connection.
+                    return Notification.Error;
+                }
+
+                if (bytesRec < 0)
                 {
                     if (watch.Elapsed.TotalMilliseconds > milliSeconds)
                     {
