@@ -43,10 +43,10 @@ namespace Valdelio.Controllers
                 dayStart    = DateTime.Parse(date);
                 dayEnd      = dayStart.AddDays(1);
                 // A day that is still running is cut off at the current time, so the range never
-                // reaches into the future. DateTime.Now is server local time but is compared
-                // before the zone shift, so the cut point moves by the server and caller offsets.
-                if (dayEnd > DateTime.Now) {
-                    dayEnd = DateTime.Now;
+                // reaches into the future. The current time is taken as wall time in the caller's
+                // zone, so after the zone shift below the cut point is the present in UTC.
+                if (dayEnd > DateTime.UtcNow.AddHours(zone)) {
+                    dayEnd = DateTime.UtcNow.AddHours(zone);
                 }
             }
             catch (Exception) {
@@ -233,8 +233,8 @@ namespace Valdelio.Controllers
                 n = (n < 1) ? 1 : (n > 365) ? 365 : n;
                 startDate    = DateTime.Parse(date);
                 endDate      = startDate.AddDays(n);
-                if (endDate > DateTime.Now) {
-                    endDate = DateTime.Now;
+                if (endDate > DateTime.UtcNow.AddHours(zone)) {
+                    endDate = DateTime.UtcNow.AddHours(zone);
                 }
             }
             catch (Exception) {
@@ -350,7 +350,7 @@ namespace Valdelio.Controllers
                                                                       .OrderBy(id => id)
                                                                       .Select(id => id)
                                                                       .ToList(),
-                                                              IsAnyAlarmInActiveState = r.Any(a => a.Result != (int)LldResultState.FAIL)
+                                                              IsAnyAlarmInActiveState = r.Any(a => a.Result == (int)LldResultState.FAIL)
                                                            })
                                                            .ToList()
                                  );
@@ -415,8 +415,8 @@ namespace Valdelio.Controllers
                 d = (d < 1) ? 1 : (d > 365) ? 365 : d;
                 startDate = DateTime.Parse(date);
                 endDate   = startDate.AddDays(d);
-                if (endDate > DateTime.Now) {
-                    endDate = DateTime.Now;
+                if (endDate > DateTime.UtcNow.AddHours(zone)) {
+                    endDate = DateTime.UtcNow.AddHours(zone);
                 }
             }
             catch (Exception) {
