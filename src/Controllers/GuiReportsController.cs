@@ -136,10 +136,10 @@ namespace Valdelio.Controllers
             // Only tests of auto leak test type 2 that finished as valid or aborted are listed; a
             // null type, Valid or Aborted counts as not matching.
             List<Leakages> dbLeakages = await _context.Leakages.OrderByDescending(r => r.FinalTime).Where(r => reportFilters.All ? r.FinalTime >= Filter.FromDay && r.FinalTime <= Filter.ToDay && (r.AutoLeakTestType ?? 0) == 2 && ((r.Valid ?? false) == true || (r.Aborted ?? false) == true) : r.TankNumber == reportFilters.Number && r.FinalTime >= Filter.FromDay && r.FinalTime <= Filter.ToDay && (r.AutoLeakTestType ?? 0) == 2 && ((r.Valid ?? false) == true || (r.Aborted ?? false) == true)).Take(1000).AsNoTracking().ToListAsync();
-            var sldLeakages = await _context.SldLeakagesDetails.OrderByDescending(r => r.Id).AsNoTracking().Take(1000).ToListAsync();
+            var leakageIds = dbLeakages.Select(l => (long?)l.Id).ToList();
+            var sldLeakages = await _context.SldLeakagesDetails.Where(r => leakageIds.Contains(r.LeakagesId)).OrderByDescending(r => r.Id).AsNoTracking().Take(1000).ToListAsync();
             // Left join: every leak test row is kept even without a detail row, in which case
-            // dbSldDetail is null. Only the newest 1000 detail rows by Id are loaded, so an older
-            // test can come back without its details.
+            // dbSldDetail is null. Only detail rows that belong to the loaded tests are fetched.
             var leakages = (from dbLeakage in dbLeakages
                             join dbSldDetail in sldLeakages
                             on dbLeakage.Id equals dbSldDetail.LeakagesId into grouping
