@@ -230,6 +230,7 @@ namespace Valdelio.Controllers
             List<TankStatusModel> tankStatuses = _mapper.Map<List<TankStatusModel>>(tanks.GetRange(first - 1, cnt));
             foreach (var tankStatus in tankStatuses)
             {
+                tankStatus.Measurement = _atgService.GetTankData(tankStatus.TankNumber);
                 TankLeakageModel tankLeakage = new TankLeakageModel();
                 tankLeakage.Leakage = tankStatus.Leakage;
                 tankLeakage.TltLeakage = tankStatus.TltLeakage;
