@@ -82,7 +82,7 @@ namespace Valdelio.Controllers
                 t.MeasuredOn,
                 t.ProductVolume,
             })
-                .Where(t => t.MeasuredOn >= fromDateTimestamp && t.MeasuredOn <= nowTimeInSeconds).ToListAsync();
+                .Where(t => t.MeasuredOn >= fromDateTimestamp && t.MeasuredOn <= nowTimeInSeconds).OrderBy(t => t.MeasuredOn).ToListAsync();
 
             // Each group keeps its readings in the order the query returned them, and the
             // bucketing below takes First and Last as the time span.
@@ -94,13 +94,17 @@ namespace Valdelio.Controllers
             var secondsInWeeks = (long)(7 * (1 * 24 * 60 * 60));
             var secondsInFourWeeks = (long)(4 * secondsInWeeks);
 
-            // graphResolution is the number of buckets wanted. A value of zero makes these
-            // divisions throw DivideByZeroException before any tank is processed.
+            // graphResolution is the number of buckets wanted. A value of zero is rejected
+            // before these divisions.
+            if (graphResolution == 0)
+            {
+                return BadRequest(new { code = "1", message = "Invalid graph resolution" });
+            }
             var twoWeeksInGraphResolutionTime = secondsInFourWeeks / graphResolution;
             // Bucket width for the last week, e.g. 604800 / 100 = 6048 seconds.
-            var weekInGraphResolutionTime = secondsInWeeks / graphResolution;
+            var weekInGraphResolutionTime = Math.Max(1, secondsInWeeks / graphResolution);
             // Bucket width for the last day, e.g. 86400 / 100 = 864 seconds.
-            var dayInGraphResolutionTime = secondsInDay / graphResolution;
+            var dayInGraphResolutionTime = Math.Max(1, secondsInDay / graphResolution);
 
 
 
