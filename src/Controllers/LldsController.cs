@@ -85,10 +85,12 @@ namespace Valdelio.Controllers
         {
             // A single static semaphore serializes every LldConfig call across all requests, so
             // two posts for the same new number cannot both create a row. Every return path after
-            // this wait must release it. An exception not caught below leaves it held and blocks
-            // all later calls.
+            // this wait must release it. Any other exception releases it before propagating.
+            Dbsch.Llds dbLld;
             await _setupSemaphore.WaitAsync();
-            var dbLld = await _context.Llds
+            try
+            {
+            dbLld = await _context.Llds
                 .Where(r => r.LldNumber == lld.LldNumber)
                 .Include(r => r.Relays)
                 .Include(r => r.LldShutdowns)
@@ -185,6 +187,12 @@ namespace Valdelio.Controllers
             {
                 _setupSemaphore.Release();
                 return NotFound();
+            }
+            }
+            catch
+            {
+                _setupSemaphore.Release();
+                throw;
             }
             // The semaphore is released before the reloads, so a concurrent LldConfig may save
             // before this request's reload runs. Each reload reads the database, so the latest
