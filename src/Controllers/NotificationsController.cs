@@ -67,11 +67,12 @@ namespace Valdelio.Controllers
 
                     // Replaces the whole contact link set, so any contact left out of the request
                     // is unlinked from this notification.
+                    var oldContacts = dbNotification.Contacts;
                     dbNotification.Contacts = new List<Dbsch.NotificationsContacts>();
 
                     foreach (var contact in n.Contacts)
                     {
-                        dbNotification.Contacts.Add(new Dbsch.NotificationsContacts
+                        dbNotification.Contacts.Add(oldContacts?.FirstOrDefault(c => c.ContactsId == contact.Id) ?? new Dbsch.NotificationsContacts
                         {
                             ContactsId = contact.Id,
                             NotificationsId = dbNotification.Id
