@@ -175,47 +175,56 @@ public class SensorsController : LxControllerBase
         // and both insert one.
         await _setupSemaphore.WaitAsync();
 
-        Sensors? dbSensor = await _context.Sensors.Include(r => r.Relays).Where(r => r.SensorNumber == sensor.SensorNumber).FirstOrDefaultAsync();
-        if (dbSensor == null)
+        Sensors? dbSensor;
+        try
         {
-            // A new sensor row is saved empty first, then the posted values are mapped onto it and
-            // saved again below.
-            dbSensor = new Sensors();
-            await _context.Sensors.AddAsync(dbSensor);
-            try
+            dbSensor = await _context.Sensors.Include(r => r.Relays).Where(r => r.SensorNumber == sensor.SensorNumber).FirstOrDefaultAsync();
+            if (dbSensor == null)
             {
-                await _context.SaveChangesAsync();
+                // A new sensor row is saved empty first, then the posted values are mapped onto it and
+                // saved again below.
+                dbSensor = new Sensors();
+                await _context.Sensors.AddAsync(dbSensor);
+                try
+                {
+                    await _context.SaveChangesAsync();
+                }
+                catch (Microsoft.Data.Sqlite.SqliteException ex)
+                {
+                    Logger.Log(Logger.Facility.Database, Logger.Level.Info, "Sqlite exception " + ex.Message);
+                    _setupSemaphore.Release();
+                    return StatusCode(StatusCodes.Status500InternalServerError, new ErrorModel<string>("Error adding sensor"));
+                }
+                catch (DbUpdateConcurrencyException)
+                {
+                    _setupSemaphore.Release();
+                    return NotFound();
+                }
             }
-            catch (Microsoft.Data.Sqlite.SqliteException ex)
-            {
-                Logger.Log(Logger.Facility.Database, Logger.Level.Info, "Sqlite exception " + ex.Message);
-                _setupSemaphore.Release();
-                return StatusCode(StatusCodes.Status500InternalServerError, new ErrorModel<string>("Error adding sensor"));
-            }
-            catch (DbUpdateConcurrencyException)
-            {
-                _setupSemaphore.Release();
-                return NotFound();
-            }
-        }
 
-        _mapper.Map(sensor, dbSensor);
-        foreach (SensorRelayModel relay in sensor.Relays)
+            _mapper.Map(sensor, dbSensor);
+            foreach (SensorRelayModel relay in sensor.Relays)
+            {
+                dbSensor.Relays ??= new List<Relays>();
+
+                // A relay is matched on both RelayNumber and Location; a posted pair that matches no
+                // row adds a new relay. Stored relays left out of the post are kept.
+                Relays? to = dbSensor.Relays.Where(r => r.RelayNumber == relay.RelayNumber && r.Location == relay.Location).FirstOrDefault();
+                if (to == null)
+                {
+                    to = new Relays();
+                    dbSensor.Relays.Add(to);
+                }
+                _mapper.Map(relay, to);
+            }
+
+            _context.Update(dbSensor);
+        }
+        catch
         {
-            dbSensor.Relays ??= new List<Relays>();
-
-            // A relay is matched on both RelayNumber and Location; a posted pair that matches no
-            // row adds a new relay. Stored relays left out of the post are kept.
-            Relays? to = dbSensor.Relays.Where(r => r.RelayNumber == relay.RelayNumber && r.Location == relay.Location).FirstOrDefault();
-            if (to == null)
-            {
-                to = new Relays();
-                dbSensor.Relays.Add(to);
-            }
-            _mapper.Map(relay, to);
+            _setupSemaphore.Release();
+            throw;
         }
-
-        _context.Update(dbSensor);
 
         try
         {
@@ -225,6 +234,11 @@ public class SensorsController : LxControllerBase
         {
             _setupSemaphore.Release();
             return NotFound();
+        }
+        catch
+        {
+            _setupSemaphore.Release();
+            throw;
         }
 
         // Released before the gauge reload and timestamp update, so a slow reload does not hold up
