@@ -593,10 +593,11 @@ public class SettingsController : LxControllerBase
             newSettings.Smtp = new SmtpSettingsModel();
             newSettings.Smtp.EmailSender = body.GetProperty("emailSender").GetString();
             newSettings.Smtp.Server = body.GetProperty("server").GetString();
-            // Null user or password is stored as an empty string. Unlike the other groups, an
-            // empty SMTP password replaces the stored one.
+            // Null user is stored as an empty string. As in the other groups, an empty or null
+            // SMTP password keeps the stored one.
             newSettings.Smtp.User = body.GetProperty("user").GetString() ?? "";
-            newSettings.Smtp.Password = body.GetProperty("password").GetString() ?? "";
+            var newSmtpPassword = body.GetProperty("password").GetString() ?? "";
+            newSettings.Smtp.Password = (newSmtpPassword.Length > 0) ? newSmtpPassword : settings.Smtp.Password;
             newSettings.Smtp.Port = body.GetProperty("port").GetInt32();
             newSettings.Smtp.EnableSsl = body.GetProperty("enableSSL").GetBoolean();
             newSettings.Smtp.EnableCredentials = body.GetProperty("enableCredentials").GetBoolean();
