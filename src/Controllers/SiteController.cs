@@ -302,8 +302,11 @@ public class SiteController : ControllerBase
 	{
 		// One process-wide semaphore serialises creation and update of scheduled actions across
 		// all requests; each return path below releases it before leaving.
+		ScheduledActions dbAction;
 		await _setupSemaphore.WaitAsync();
-		var dbAction = await _context.ScheduledActions.Include(n => n.Contacts).ThenInclude(nc => nc.Contact)
+		try
+		{
+		dbAction = await _context.ScheduledActions.Include(n => n.Contacts).ThenInclude(nc => nc.Contact)
 			.Where(r => r.Id == action.Id).FirstOrDefaultAsync();
 		if (dbAction == null)
 		{
@@ -363,6 +366,13 @@ public class SiteController : ControllerBase
 		{
 			_setupSemaphore.Release();
 			return StatusCode(500, new ErrorMessage<string>("Error creating scheduled action."));
+		}
+
+		}
+		catch
+		{
+			_setupSemaphore.Release();
+			throw;
 		}
 
 		// The semaphore is released before the scheduler reload, so the reload runs outside the
