@@ -135,6 +135,8 @@ namespace Valdelio.Controllers
             // One static semaphore serializes map saves across all requests. Every return after
             // this point must release it.
             await _setupSemaphore.WaitAsync();
+            try
+            {
 
             // update hose maps
             var hoses = _mapper.Map<List<HoseMapModel>>(siteMap);
@@ -193,6 +195,13 @@ namespace Valdelio.Controllers
                 Logger.Log(11u, Logger.Level.Info, $"Sqlite exception {ex.Message}");
                 _setupSemaphore.Release();
                 return StatusCode(500, new { error = "Error saving site map data" });
+            }
+
+            }
+            catch
+            {
+                _setupSemaphore.Release();
+                throw;
             }
 
             _setupSemaphore.Release();
