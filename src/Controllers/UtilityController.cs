@@ -439,6 +439,7 @@ namespace Valdelio.Controllers {
                 settings.Site.CustomerId = data.CustomerId;
                 settings.Site.UseDailyPasswords = data.UseDailyPasswords;
 
+                using var transaction = await _context.Database.BeginTransactionAsync();
                 if (data.Products != null) {
                     var productTypes = new List<ProductTypes>();
                     foreach (var product in data.Products) {
@@ -483,6 +484,7 @@ namespace Valdelio.Controllers {
                     }
                 }
                 await _context.SaveChangesAsync();
+                await transaction.CommitAsync();
                 await _configRepository.SetSettingsAsync(settings);
                 _configRepository.ReloadOptions();
                 _atgService.UpdateControllerConfig();
