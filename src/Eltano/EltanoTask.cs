@@ -482,7 +482,7 @@ namespace Valdelio.Eltano {
                 .Where(r => (r.EltanoOn ?? 0) == 0)
                 .Concat(dbContext.LldAlarms
                 .Select(r => new { DeviceType = 4L, r.Id, r.MeasuredOn, DeviceNumber = (long)r.LldNumber, Status = (long)r.LldStatus, Status2 = (long)r.LldStatus2, Status3 = (long)r.LldStatus3, r.EltanoOn }))
-                .Where(r => r.EltanoOn == 0).OrderBy(r => r.MeasuredOn ?? 0)
+                .Where(r => (r.EltanoOn ?? 0) == 0).OrderBy(r => r.MeasuredOn ?? 0)
                 .Take(500).ToListAsync();
 
             Logger.Log(Logger.Subsystems.Cloud, Logger.Level.Debug6, string.Format($"EltanoTask.SendTankAlarmsCsvFiles() rec:{records.Count()}"));
