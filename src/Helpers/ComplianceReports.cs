@@ -227,7 +227,7 @@ namespace Valdelio.Helpers
                 //last 24 hours set count
                 sensorCompliance.Last24hAlarmCount = await _context.SensorAlarms.AsNoTracking().Where(r => r.SensorNumber == SensorNumber && r.MeasuredOn >= last24Date && r.MeasuredOn <= filter.ToDay && r.SensorStatusSet != 0 && (r.SensorStatusSet != 0 || r.SensorStatusClear != 0)).CountAsync();
                 //last 24 hours last alarm
-                SensorAlarms? LastalarmReport = await _context.SensorAlarms.AsNoTracking().Where(r => r.SensorNumber == SensorNumber && r.MeasuredOn >= last24Date && r.MeasuredOn <= filter.ToDay && (r.SensorStatusSet != 0 || r.SensorStatusClear != 0)).OrderByDescending(r => r.MeasuredOn).FirstOrDefaultAsync();
+                SensorAlarms? LastalarmReport = await _context.SensorAlarms.AsNoTracking().Where(r => r.SensorNumber == SensorNumber && r.MeasuredOn < last24Date && (r.SensorStatusSet != 0 || r.SensorStatusClear != 0)).OrderByDescending(r => r.MeasuredOn).FirstOrDefaultAsync();
                 if (LastalarmReport != null) {
                     if (LastalarmReport.SensorStatus != 0) {
                         sensorCompliance.Last24hAlarmCount++;
@@ -244,7 +244,7 @@ namespace Valdelio.Helpers
                 //today set count
                 sensorCompliance.TodayAlarmCount = await _context.SensorAlarms.AsNoTracking().Where(r => r.SensorNumber == SensorNumber && r.MeasuredOn >= lastMidnightDate && r.MeasuredOn <= filter.ToDay && r.SensorStatusSet != 0 && (r.SensorStatusSet != 0 || r.SensorStatusClear != 0)).CountAsync();
                 //today last alarm
-                SensorAlarms? LastalarmReport = await _context.SensorAlarms.AsNoTracking().Where(r => r.SensorNumber == SensorNumber && r.MeasuredOn >= lastMidnightDate && r.MeasuredOn <= filter.ToDay && (r.SensorStatusSet != 0 || r.SensorStatusClear != 0)).OrderByDescending(r => r.MeasuredOn).FirstOrDefaultAsync();
+                SensorAlarms? LastalarmReport = await _context.SensorAlarms.AsNoTracking().Where(r => r.SensorNumber == SensorNumber && r.MeasuredOn < lastMidnightDate && (r.SensorStatusSet != 0 || r.SensorStatusClear != 0)).OrderByDescending(r => r.MeasuredOn).FirstOrDefaultAsync();
                 if (LastalarmReport != null) {
                     if (LastalarmReport.SensorStatus != 0) {
                         sensorCompliance.TodayAlarmCount++;
