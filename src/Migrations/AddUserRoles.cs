@@ -35,7 +35,8 @@ namespace Valdelio.Migrations
         /// <inheritdoc />
         protected override void Down(MigrationBuilder migrationBuilder)
         {
-            // Only the column is dropped. The Technician row inserted by Up is left in place.
+            // The Technician row inserted by Up is deleted, then the column is dropped.
+            migrationBuilder.Sql("DELETE FROM users WHERE id = 4;");
             migrationBuilder.DropColumn(
                 name: "role",
                 table: "users");
