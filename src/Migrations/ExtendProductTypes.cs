@@ -46,6 +46,9 @@ namespace Valdelio.Migrations {
         }
 
         protected override void Down(MigrationBuilder migrationBuilder) {
+            migrationBuilder.Sql(@"DELETE FROM product_types WHERE key IN (19, 20);
+                DELETE FROM options WHERE ""group"" = 'producttype' AND value_int IN (19, 20);");
+
             migrationBuilder.DropColumn(name: "base_density", table: "product_types");
             migrationBuilder.DropColumn(name: "color_key", table: "product_types");
             migrationBuilder.DropColumn(name: "enabled", table: "product_types");
