@@ -97,8 +97,8 @@ namespace Valdelio.Migrations
         }
 
         /// <summary>
-        /// Down drops every column Up added except delivery_starting, delivery_ending and
-        /// auto_calibration_enabled, which it changes back to their earlier types.
+        /// Down drops every column Up added and renames the columns Up renamed back to
+        /// delivery_starting, delivery_ending and auto_calibration_enabled, with their earlier types.
         /// </summary>
         protected override void Down(MigrationBuilder migrationBuilder)
         {
@@ -129,11 +129,15 @@ namespace Valdelio.Migrations
             migrationBuilder.DropColumn(
                 name: "required_calibration_cycles",
                 table: "tanks");
-            // Dropping this column and unstable_delivery_time discards the delivery values Up
-            // carried over under these names.
+            // The columns Up added under the old delivery names are dropped, and the delivery
+            // values Up carried over are renamed back to those names.
             migrationBuilder.DropColumn(
-                name: "stable_delivery_time",
+                name: "delivery_ending",
                 table: "tanks");
+            migrationBuilder.RenameColumn(
+                name: "stable_delivery_time",
+                table: "tanks",
+                newName: "delivery_ending");
             migrationBuilder.DropColumn(
                 name: "test_vend_threshold",
                 table: "tanks");
@@ -147,14 +151,17 @@ namespace Valdelio.Migrations
                 name: "unexpected_sale_threshold",
                 table: "tanks");
             migrationBuilder.DropColumn(
-                name: "unstable_delivery_time",
+                name: "delivery_starting",
                 table: "tanks");
+            migrationBuilder.RenameColumn(
+                name: "unstable_delivery_time",
+                table: "tanks",
+                newName: "delivery_starting");
             migrationBuilder.DropColumn(
                 name: "vapor_recovery_type",
                 table: "tanks");
             
-            // This changes the column's type from REAL back to INTEGER. Values stored as doubles
-            // since Up now sit under the INTEGER type.
+            // This keeps the restored column typed as INTEGER.
             migrationBuilder.AlterColumn<long>(
                 name: "delivery_starting",
                 table: "tanks",
@@ -170,6 +177,14 @@ namespace Valdelio.Migrations
                 nullable: true,
                 oldClrType: typeof(double),
                 oldNullable: true);
+
+            migrationBuilder.DropColumn(
+                name: "auto_calibration_enabled",
+                table: "tanks");
+            migrationBuilder.RenameColumn(
+                name: "dump1",
+                table: "tanks",
+                newName: "auto_calibration_enabled");
 
             // This changes auto_calibration_enabled back to a nullable varchar(255).
             migrationBuilder.AlterColumn<string>(
