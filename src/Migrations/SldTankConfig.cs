@@ -108,6 +108,8 @@ namespace Valdelio.Migrations
             migrationBuilder.DropColumn(
                 name: "sld_retest_limit",
                 table: "tanks");
+
+            migrationBuilder.Sql("DELETE FROM settings WHERE \"group\" = 'System' AND key = 'SldOfflineMode';");
         }
     }
 }
