@@ -617,12 +617,12 @@ namespace Valdelio.Poses
 			{
 				string crc = "";
 
-				// Two's-complement checksum: it starts at 1, adds every reply character plus the
-				// "&&" marker, and is then negated, so the receiver's sum over the whole frame
-				// wraps to zero.
+				// Two's-complement checksum: it starts at 1, adds the echoed header, every reply
+				// character and the "&&" marker, and is then negated, so the receiver's sum over the
+				// whole frame wraps to zero.
 				UInt16 checksum = 1;
 
-				foreach (var c in response)
+				foreach (var c in packet.Substring(0, Math.Min(6, packet.Length)) + response)
 					checksum = (UInt16)(checksum + Convert.ToUInt16(c));
 
 				checksum = (UInt16)(checksum + ('&' + '&'));
