@@ -36,7 +36,7 @@ namespace Valdelio.Profiles
       leakage.HourlyLeakage = tltData.LeakRate;      
       if (leakage.FinalTime > 0 && leakage.InitialTime > 0 && leakage.FinalTime > leakage.InitialTime)
       {
-        leakage.FinalLeakedVolume = leakage.FinalLeakedVolume * (leakage.FinalTime - leakage.InitialTime) / 3600;
+        leakage.FinalLeakedVolume = leakage.HourlyLeakage * (leakage.FinalTime - leakage.InitialTime) / 3600;
       }
       leakage.Passed = tltData.Result==eTimedLeakResult.TLTR_TEST_PASSED;
       // A result of 0, in progress or leak indicated is not aborted. Any other result is.
