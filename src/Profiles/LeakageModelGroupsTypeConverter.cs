@@ -18,7 +18,7 @@ namespace Valdelio.Profiles
             // than a new group.
             if (leakageModelGroup == null) return null;
             // Находим резервуар для барражной группы
-            var tank = tanks.FirstOrDefault(r => r.Id == leakageModelGroup.TankNumber);
+            var tank = tanks.FirstOrDefault(r => r.TankNumber == leakageModelGroup.TankNumber);
             // No matching tank leaves the group fields untouched, not zeroed.
             if (tank != null)
             {
@@ -42,7 +42,7 @@ namespace Valdelio.Profiles
         {
             if (leakageModelGroup == null) return null;
             // Находим резервуар для барражной группы
-            var tank = tanks.FirstOrDefault(r => r.Id == leakageModelGroup.TankNumber);
+            var tank = tanks.FirstOrDefault(r => r.TankNumber == leakageModelGroup.TankNumber);
             if (tank != null)
             {
                 leakageModelGroup.TankGroup = tank.TankGroup;
