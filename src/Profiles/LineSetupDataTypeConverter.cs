@@ -47,7 +47,7 @@ namespace Valdelio.Profiles {
             // A total of 0 leaves the input with no owner.
             if (limAddressInput > 0) {
                 lineSetup.LimInput.Type = eClassIdentity.CLASS_PHYSICAL_PNET_LIM_CHANNEL;
-                lineSetup.LimInput.Address = limAddressInput * 10 + ((uint)(dbLld.LimStpPosition ?? 1) - 1);
+                lineSetup.LimInput.Address = limAddressInput * 10 + (uint)Max(0, (dbLld.LimStpPosition ?? 1) - 1);
             }
 
             // LIM-STP Card 
@@ -59,7 +59,7 @@ namespace Valdelio.Profiles {
             uint limAddressStp = (uint)((dbLld.LimStpAddress ?? 0) + Max(0, (dbLld.LimStpLocation ?? 1) - 1) * 4);
             if (limAddressStp > 0) {
                 lineSetup.LimStp.Type = eClassIdentity.CLASS_PHYSICAL_PNET_LIM_CHANNEL;
-                lineSetup.LimStp.Address = limAddressStp * 10 + ((uint)(dbLld.LimStpPosition ?? 1) - 1);
+                lineSetup.LimStp.Address = limAddressStp * 10 + (uint)Max(0, (dbLld.LimStpPosition ?? 1) - 1);
             }
 
             lineSetup.LineBeta = dbLld.LineBeta ?? 0;
