@@ -111,7 +111,7 @@ namespace Valdelio.Profiles
                  .ForMember(m => m.Description, opt => opt.MapFrom(src => (src.LldStatusSet + src.LldStatusClear +
                  src.LldStatus2Set + src.LldStatus2Clear + src.LldStatus3Set + src.LldStatus3Clear).ToString()))
                  .ForMember(m => m.AckStatus, opt => opt.MapFrom(src => src.AckStatus))
-                 .ForMember(m => m.State, opt => opt.MapFrom(src => (src.LldStatusSet != 0) ? 'b' : src.AckStatus == 1 ? 'n' : 'c'))
+                 .ForMember(m => m.State, opt => opt.MapFrom(src => (src.LldStatusSet != 0 || src.LldStatus2Set != 0 || src.LldStatus3Set != 0) ? 'b' : src.AckStatus == 1 ? 'n' : 'c'))
                  .ForMember(m => m.Time, opt => opt.MapFrom(src => DateTimeOffset.FromUnixTimeSeconds((src.MeasuredOn ?? 0)).UtcDateTime))
                  .ForMember(m => m.Timestamp, opt => opt.MapFrom(src => (src.MeasuredOn ?? 0)))
                 ;
