@@ -44,13 +44,17 @@ namespace Valdelio.Profiles
             // A null sensor type defaults to 0, which is SensorWiredNonDiscriminating.
             long sensorType = dbSensor.SensorType.GetValueOrDefault();
 
-            // An unknown type gives 0 channels, and writing Channel[0] below then throws
-            // IndexOutOfRangeException.
+            // An unknown type gives 0 channels, and the setup is then returned with an empty
+            // channel list.
             long sensorChannels = SensorConstants.SensorNumberOfChannels(sensorType);
             // The -1 turns a 1-based channel position into an input number starting at the base
             // position, e.g. internal base 9 with position 3 gives input 11.
             long sensorInputOffset = (dbSensor.Internal == true ? SensorConstants.SensorInputInternalPosition : SensorConstants.SensorInputExternalPosition) - 1;
             sensorSetup.Channel = new sSensorChannelSetup[sensorChannels];
+            if (sensorChannels == 0)
+            {
+                return sensorSetup;
+            }
 
             sensorSetup.Channel[0] = new sSensorChannelSetup();
             sensorSetup.Channel[0].PhysicalSensor = new sDeviceAddress();
