@@ -37,7 +37,7 @@ namespace Valdelio.Profiles
       sldLeakage.HourlyLeakage = sldData.LeakRate;
       if (sldLeakage.FinalTime > 0 && sldLeakage.InitialTime > 0 && sldLeakage.FinalTime > sldLeakage.InitialTime)
       {
-        sldLeakage.FinalLeakedVolume = sldLeakage.FinalLeakedVolume * (sldLeakage.FinalTime - sldLeakage.InitialTime) / 3600;
+        sldLeakage.FinalLeakedVolume = sldLeakage.HourlyLeakage * (sldLeakage.FinalTime - sldLeakage.InitialTime) / 3600;
       }
       // code mapping : Maglink/SLD
       // TLTR_TEST_PASSED  0 - PASSED
