@@ -265,10 +265,9 @@ namespace Valdelio.Profiles
                 })
                 .ForMember(m => m.State, opt =>
                 {
-                    // The cast throws when Passed is null, so every leak test row mapped here
-                    // needs a result. A failed test shows as 'b', the same state an active alarm
-                    // gets.
-                    opt.MapFrom(src => (bool)src.Passed ? 'n' : 'b');
+                    // A leak test with no result yet shows as 'n'. A failed test shows as 'b', the
+                    // same state an active alarm gets.
+                    opt.MapFrom(src => src.Passed == false ? 'b' : 'n');
                 })
                 .ForMember(m => m.Time, opt =>
                 {
