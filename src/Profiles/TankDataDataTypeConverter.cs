@@ -27,8 +27,8 @@ namespace Valdelio.Profiles
             tank.WaterVolume = tankData.WaterVolume;
             tank.Temperature = tankData.AverageTemperature;
             tank.TemperatureComp = tankData.BaseTemperature;
-            // Only null is checked here, so an empty density level array would throw at index 0.
-            tank.DensityLevel = tankData.MeasuredDensityLevel != null ? tankData.MeasuredDensityLevel[0] * 10 : 0;
+            // A missing or empty density level array gives 0.
+            tank.DensityLevel = (tankData.MeasuredDensityLevel != null && tankData.MeasuredDensityLevel.Length != 0) ? tankData.MeasuredDensityLevel[0] * 10 : 0;
             tank.Density = tankData.ProductDensityForCalculation;
             tank.DensityComp = tankData.ProductBaseDensityForCalculation;
             tank.Ullage = tankData.Ullage;
