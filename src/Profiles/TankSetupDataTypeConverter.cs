@@ -45,10 +45,10 @@ namespace Valdelio.Profiles
             tankSetup.WaterOffset = dbTank.OffsetWater.Value / 10.0;
             // Compensated manual density wins over plain manual density, and 760 is used only when
             // neither is positive.
-            if (dbTank.DensityCompManual.Value > 0)
+            if ((dbTank.DensityCompManual ?? 0) > 0)
                 tankSetup.ProductDensity = dbTank.DensityCompManual.Value;
             else
-                if (dbTank.DensityManual.Value > 0)
+                if ((dbTank.DensityManual ?? 0) > 0)
                 tankSetup.ProductDensity = dbTank.DensityManual.Value;
             else
                 tankSetup.ProductDensity = 760; // to prevent misscalculation, if density is manual and it is not set.
