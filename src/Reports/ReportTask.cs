@@ -108,13 +108,13 @@ namespace Valdelio.Reports
                     }
 
                     // Setting Valid to 0 takes the row out of the "Valid > 1" filter, which is
-                    // what lets this loop end; if the save fails the same rows come back next
-                    // pass.
+                    // what lets this loop end; if the save fails this run ends and the rows are
+                    // tried again on the next run.
                     pack.ForEach(r => { r.Valid = 0; });
 
                     try { await DataContext.SaveChangesAsync(); }
-                    catch (DbUpdateConcurrencyException) { }
-                    catch (SqliteException ex) { Logger.Log((uint)LogReports.ReportTmo, Logger.Level.Info, "Reports: send Sqlite exception " + ex.Message); }
+                    catch (DbUpdateConcurrencyException) { return; }
+                    catch (SqliteException ex) { Logger.Log((uint)LogReports.ReportTmo, Logger.Level.Info, "Reports: send Sqlite exception " + ex.Message); return; }
 
                     if (stoppingToken.IsCancellationRequested) { return; }
 
