@@ -116,7 +116,8 @@ namespace Valdelio.Reports
             // Replacing only the trimmed part keeps the surrounding spaces that templates use for
             // column alignment. For example, "  Tank " keeps its two leading spaces and one
             // trailing space.
-            text = text.Replace(trimmedText, translation);
+            if (trimmedText.Length > 0)
+                text = text.Replace(trimmedText, translation);
 
             if (toTranslate)
                 text = "[" + text + "]";
@@ -882,7 +883,7 @@ namespace Valdelio.Reports
 
         public static string FormatTemperature(double value, long unit)
         {
-            // 0-°C, 1-°K, 2-°F
+            // 0 and 1-°C, 2-°F
             if(unit == 2) value = value * 9.0 / 5.0 + 32.0;
 
             return value.ToString("F2");
