@@ -656,7 +656,7 @@ namespace Valdelio.Services
                 // loop waits 500 ms so it does not spin.
                 if (!_atg.Work())
                 {
-                   await Task.Delay(500, stoppingToken);
+                   try { await Task.Delay(500, stoppingToken); } catch (OperationCanceledException) { }
                 }
 
             }
@@ -747,6 +747,8 @@ namespace Valdelio.Services
         /// </summary>
         public async void AckAlarms()
         {
+            try
+            {
             // Only tanks and lines whose AckStatus is 1 are acknowledged. A null alarm is skipped
             // through the ?. operator.
             foreach (var t in (await _configRepository.GetTanksAsync()).Where(t => t.TankAlarm?.AckStatus == 1))
@@ -769,6 +771,11 @@ namespace Valdelio.Services
                 {
                     await AckSensorAlarms(s.SensorNumber.GetValueOrDefault());
                 }
+            }
+            }
+            catch (Exception ex)
+            {
+                Logger.Log(Logger.Task.AtgService, Logger.Level.Info, $"AckAlarms failed: {ex.Message}");
             }
 
         }
