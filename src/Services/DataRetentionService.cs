@@ -76,11 +76,18 @@ namespace Valdelio.Services
                 // quickly.
                 while (!stoppingToken.IsCancellationRequested)
                 {
-                    if (CheckStartingTime())
+                    try
                     {
-                            await _dataRetention.Work(this, stoppingToken);
+                        if (CheckStartingTime())
+                        {
+                                await _dataRetention.Work(this, stoppingToken);
 
-                            await Task.Delay(20000, stoppingToken);
+                                await Task.Delay(20000, stoppingToken);
+                        }
+                    }
+                    catch (Exception exception) when (!(exception is OperationCanceledException))
+                    {
+                        Logger.Log(Logger.Task.DataRetention, Logger.Level.Info, $"DataRetentionService: Check or purge failed: {exception.Message}");
                     }
                     await Task.Delay(45000, stoppingToken);
                 }
