@@ -53,10 +53,11 @@ namespace Valdelio.Controllers
                 .Take(1000)
                 .ToListAsync();
 
-            // Only the 1000 highest-Id detail rows are loaded, so a result whose detail row
-            // lies outside them gets no detail.
+            // Only detail rows that belong to the loaded results are fetched.
+            var leakageIds = leakages.Select(l => (long?)l.Id).ToList();
             List<SldLeakagesDetails> sldLeakagesDetails = await _context.SldLeakagesDetails
                 .AsNoTracking()
+                .Where(r => leakageIds.Contains(r.LeakagesId))
                 .OrderByDescending(r => r.Id)
                 .Take(1000)
                 .ToListAsync();
