@@ -265,7 +265,7 @@ public class Report
                         if (filters.EventId != 0)
                         {
                             var dbLeakage = await _context.Leakages.Where(r => r.Id == filters.EventId).FirstOrDefaultAsync();
-                            TankRepositoryModel? eventTank = tanks.FirstOrDefault(r => r.Id == dbLeakage?.TankNumber);
+                            TankRepositoryModel? eventTank = tanks.FirstOrDefault(r => r.TankNumber == dbLeakage?.TankNumber);
                             long firstTank = eventTank == null ? 0 : TankGroupUtil.FirstTankInGroup(eventTank.TankNumber, eventTank.TankGroup, tanks);
                             if (eventTank != null && firstTank != eventTank.TankNumber)
                             {
@@ -297,7 +297,7 @@ public class Report
                             foreach (var tank in TankList)
                             {
                                 long id = tank;
-                                TankRepositoryModel? checkTank = tanks.FirstOrDefault(r => r.Id == id);
+                                TankRepositoryModel? checkTank = tanks.FirstOrDefault(r => r.TankNumber == id);
                                 if (checkTank.TankGroup != 0)
                                 {
                                     id = TankGroupUtil.FirstTankInGroup(checkTank.TankNumber, checkTank.TankGroup, tanks);
@@ -309,7 +309,7 @@ public class Report
                                         // we're observing a group and we're gonna skip this tank
                                         if (TankList.Contains(id))
                                             continue;
-                                        checkTank = tanks.FirstOrDefault(r => r.Id == id);
+                                        checkTank = tanks.FirstOrDefault(r => r.TankNumber == id);
                                     }
                                 }
                                 // Only valid, non-aborted tests count, and the most recently
@@ -343,7 +343,7 @@ public class Report
                                 ReportTemplate template = new ReportTemplate(templateLocation, method, _langContext, settings.System.Language, options);
                                 LeakageReportModel mapped = _mapper.Map<LeakageReportModel>(leakModelGroup);
 
-                                var currentTank = tanks.FirstOrDefault(r => r.Id == leakModelGroup.TankNumber);
+                                var currentTank = tanks.FirstOrDefault(r => r.TankNumber == leakModelGroup.TankNumber);
                                 TankModel tankModel = _mapper.Map<TankModel>(currentTank);
                                 // The test's own tank goes first so it leads the tank list; the
                                 // loop below adds the other group members but never repeats it.
@@ -353,7 +353,7 @@ public class Report
                                 {
                                     if(tank != leakModelGroup.TankNumber)
                                     {
-                                        currentTank = tanks.FirstOrDefault(r => r.Id == tank);
+                                        currentTank = tanks.FirstOrDefault(r => r.TankNumber == tank);
                                         tankModel = _mapper.Map<TankModel>(currentTank);
                                         mapped.Tanks.Add(tankModel);
                                     }
@@ -373,7 +373,7 @@ public class Report
                                 ReportTemplate template = new ReportTemplate(templateLocation, method, _langContext, settings.System.Language, options);
                                 SldLeakageReportModel mapped = _mapper.Map<SldLeakageReportModel>(sldLeakage);
 
-                                var currentTank = tanks.FirstOrDefault(r => r.Id == sldLeakage.TankNumber);
+                                var currentTank = tanks.FirstOrDefault(r => r.TankNumber == sldLeakage.TankNumber);
                                 TankModel tankModel = _mapper.Map<TankModel>(currentTank);
                                 mapped.Tanks.Add(tankModel);
 
@@ -381,7 +381,7 @@ public class Report
                                 {
                                     if(tank != sldLeakage.TankNumber)
                                     {
-                                        currentTank = tanks.FirstOrDefault(r => r.Id == tank);
+                                        currentTank = tanks.FirstOrDefault(r => r.TankNumber == tank);
                                         tankModel = _mapper.Map<TankModel>(currentTank);
                                         mapped.Tanks.Add(tankModel);
                                     }
@@ -730,7 +730,7 @@ public class Report
                         foreach (var tank in TankList)
                         {
                             long id = tank;
-                            var giTank = tanks.FirstOrDefault(r => r.Id == id);
+                            var giTank = tanks.FirstOrDefault(r => r.TankNumber == id);
                             // Numbers with no configured tank are skipped rather than reported.
                             if (giTank == null)
                                 continue;
@@ -745,7 +745,7 @@ public class Report
                                     // we're observing a group and we're gonna skip this tank
                                     if (TankList.Contains(id))
                                         continue;
-                                    giTank = tanks.FirstOrDefault(r => r.Id == id);
+                                    giTank = tanks.FirstOrDefault(r => r.TankNumber == id);
                                 }
                             }
 
@@ -769,7 +769,7 @@ public class Report
                                 {
                                     if(idInGroup != compliance.TankNumber)
                                     {
-                                        var currentTank = tanks.FirstOrDefault(r => r.Id == idInGroup);
+                                        var currentTank = tanks.FirstOrDefault(r => r.TankNumber == idInGroup);
                                         tankModel = _mapper.Map<TankModel>(currentTank);
                                         mapped.Tanks.Add(tankModel);
                                     }
