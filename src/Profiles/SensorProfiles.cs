@@ -51,8 +51,11 @@ namespace Valdelio.Profiles
             sensor.PhysicalChannels = new Valdelio.Models.SensorChannelSetup[numberOfChannels];
             sensor.Thresholds = new Valdelio.Models.SensorChannelThreshold[numberOfChannels];
 
-            // Channel 0 is always filled, so SensorNumberOfChannels is assumed to return at least
-            // 1. A result of 0 would throw here.
+            // A type with no channels gives empty channel and threshold lists.
+            if (numberOfChannels == 0)
+            {
+                return sensor;
+            }
             sensor.PhysicalChannels[0] = new Valdelio.Models.SensorChannelSetup();
             sensor.Thresholds[0] = new Valdelio.Models.SensorChannelThreshold();
             // Channel and threshold Ids are 1-based and fixed by position: channel A is 1 and
@@ -113,15 +116,18 @@ namespace Valdelio.Profiles
             sensor.PhysicalChannels = new Valdelio.Models.SensorChannelSetup[numberOfChannels];
             sensor.Thresholds = new Valdelio.Models.SensorChannelThreshold[numberOfChannels];
 
-            sensor.PhysicalChannels[0] = new Valdelio.Models.SensorChannelSetup();
-            sensor.Thresholds[0] = new Valdelio.Models.SensorChannelThreshold();
-            sensor.PhysicalChannels[0].Id = 1;
-            sensor.PhysicalChannels[0].Type = dbSensor.SensorType.GetValueOrDefault();
-            sensor.PhysicalChannels[0].Device = dbSensor.Internal ? 0 : 1;
-            sensor.PhysicalChannels[0].Address = dbSensor.ChannelAPosition.GetValueOrDefault();
-            sensor.PhysicalChannels[0].NormallyClosed = dbSensor.ChannelANormallyClosed;
-            sensor.Thresholds[0].Id = 1;
-            sensor.Thresholds[0].Value = dbSensor.ChannelAThreshold.GetValueOrDefault();
+            if (numberOfChannels > 0)
+            {
+                sensor.PhysicalChannels[0] = new Valdelio.Models.SensorChannelSetup();
+                sensor.Thresholds[0] = new Valdelio.Models.SensorChannelThreshold();
+                sensor.PhysicalChannels[0].Id = 1;
+                sensor.PhysicalChannels[0].Type = dbSensor.SensorType.GetValueOrDefault();
+                sensor.PhysicalChannels[0].Device = dbSensor.Internal ? 0 : 1;
+                sensor.PhysicalChannels[0].Address = dbSensor.ChannelAPosition.GetValueOrDefault();
+                sensor.PhysicalChannels[0].NormallyClosed = dbSensor.ChannelANormallyClosed;
+                sensor.Thresholds[0].Id = 1;
+                sensor.Thresholds[0].Value = dbSensor.ChannelAThreshold.GetValueOrDefault();
+            }
 
             if (numberOfChannels > 1)
             {
@@ -304,6 +310,10 @@ namespace Valdelio.Profiles
             sensor.Thresholds = new Valdelio.Models.SensorChannelThreshold[numberOfChannels];
             // Detection supplies no relays, so the array is empty rather than null.
             sensor.Relays = new SensorRelayModel[0];
+            if (numberOfChannels == 0)
+            {
+                return sensor;
+            }
 
             sensor.PhysicalChannels[0] = new Valdelio.Models.SensorChannelSetup();
             sensor.Thresholds[0] = new Valdelio.Models.SensorChannelThreshold();
