@@ -74,7 +74,7 @@ namespace Valdelio.Profiles
                 .ForMember(m => m.ProbeStatus, opt => opt.MapFrom(src => src.SensorStatus ?? 0))
                 .ForMember(m => m.Description, opt => opt.MapFrom(src => (src.SensorStatusSet +src.SensorStatusClear + src.SensorStatus2Set +src.SensorStatus2Clear +src.SensorStatus3Set +src.SensorStatus3Clear ).ToString() ))
                 .ForMember(m => m.AckStatus, opt => opt.MapFrom(src => src.AckStatus))
-                .ForMember(m => m.State, opt => opt.MapFrom(src => src.SensorStatusSet != 0 ? 'b' : (src.AckStatus == 1L ? 'n':'c')))
+                .ForMember(m => m.State, opt => opt.MapFrom(src => (src.SensorStatusSet != 0 || src.SensorStatus2Set != 0 || src.SensorStatus3Set != 0) ? 'b' : (src.AckStatus == 1L ? 'n':'c')))
                 .ForMember(m => m.Time, opt => opt.MapFrom(src => DateTimeOffset.FromUnixTimeSeconds(src.MeasuredOn ?? 0).UtcDateTime))
                 .ForMember(m => m.Timestamp, opt => opt.MapFrom(src => src.MeasuredOn ?? 0));
 

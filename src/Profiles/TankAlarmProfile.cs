@@ -166,11 +166,9 @@ namespace Valdelio.Profiles
                 })
                 .ForMember(m => m.State, opt =>
                 {
-                    // An alarm with any primary set bits shows as 'b'. Otherwise it shows as 'n'
-                    // when AckStatus is 1 and as 'c' for any other AckStatus, including null. Only
-                    // ProbeStatusSet is checked; the second and third set masks do not affect
-                    // State.
-                    opt.MapFrom(src => src.ProbeStatusSet != 0 ? 'b' : (src.AckStatus == 1 ? 'n' : 'c')
+                    // An alarm with any set bits shows as 'b'. Otherwise it shows as 'n' when
+                    // AckStatus is 1 and as 'c' for any other AckStatus, including null.
+                    opt.MapFrom(src => (src.ProbeStatusSet != 0 || src.ProbeStatus2Set != 0 || src.ProbeStatus3Set != 0) ? 'b' : (src.AckStatus == 1 ? 'n' : 'c')
                     );
                 })
                 .ForMember(m => m.Time, opt =>
