@@ -144,8 +144,14 @@ namespace Valdelio.Services
             // Each pass awaits Work to completion and then sleeps 2 s, so passes never overlap.
             while (!stoppingToken.IsCancellationRequested)
             {
-
-                await _anywhere.Work();
+                try
+                {
+                    await _anywhere.Work();
+                }
+                catch (Exception exception) when (!(exception is OperationCanceledException))
+                {
+                    Logger.Log(Logger.Task.AnywhereService, Logger.Level.Info, $"Anywhere Service: Work failed: {exception.Message}");
+                }
 
                 await Task.Delay(2000, stoppingToken);
             }

@@ -80,7 +80,14 @@ namespace Valdelio.Services
             // with a gap of at least 2 s.
             while (!stoppingToken.IsCancellationRequested)
             {
-                await _eltano.Work(stoppingToken);
+                try
+                {
+                    await _eltano.Work(stoppingToken);
+                }
+                catch (Exception exception) when (!(exception is OperationCanceledException))
+                {
+                    Logger.Log(Logger.Task.EltanoService, Logger.Level.Info, $"EltanoService: Work failed: {exception.Message}");
+                }
 
                 await Task.Delay(2000, stoppingToken);
             }
