@@ -378,5 +378,35 @@ public class ControllersTests
         Assert.Single(day.Json.GetProperty("deliveries").EnumerateArray());
         Assert.Empty((await Send(HttpMethod.Get, "gui/v1/get_calendar_day_data?date=2024-05-11&zone=0&dateFormat=yyyy-MM-dd")).Json.GetProperty("deliveries").EnumerateArray());
         Assert.Equal(HttpStatusCode.BadRequest, (await Send(HttpMethod.Get, "gui/v1/get_calendar_day_data?date=2024-05-10&zone=0")).Status);
+
+        // A delivery a minute ago is on today's page for a caller three hours east of UTC.
+        var justNow = DateTimeOffset.UtcNow.AddMinutes(-1);
+        db.Deliveries.Add(new Deliveries { TankNumber = ReportTank, InitialTime = justNow.ToUnixTimeSeconds(), FinalTime = justNow.ToUnixTimeSeconds(), FinalDeliveredVolume = 50 });
+        await db.SaveChangesAsync();
+        var today = await Send(HttpMethod.Get, $"gui/v1/get_calendar_day_data?date={justNow.ToOffset(TimeSpan.FromHours(3)):yyyy-MM-dd}&zone=3&dateFormat=yyyy-MM-dd");
+        Assert.Contains(today.Json.GetProperty("deliveries").EnumerateArray(), d => d.GetProperty("timestamp").GetInt64() == justNow.ToUnixTimeSeconds());
+    }
+
+    // The history chart buckets readings; a resolution finer than a second per bucket still answers.
+    [Fact]
+    public async Task HistoryChart_FineResolutionAnswers()
+    {
+        var db = Db();
+        var now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        db.Measurements.Add(new Measurements { TankId = 48, MeasuredOn = now - 40 * 3600, ProductVolume = 1000 });
+        db.Measurements.Add(new Measurements { TankId = 48, MeasuredOn = now - 60, ProductVolume = 900 });
+        await db.SaveChangesAsync();
+
+        Assert.Equal(HttpStatusCode.OK, (await Send(HttpMethod.Get, "gui/v1/historychart?hours=48&graphResolution=100000")).Status);
+    }
+
+    // A line post that fails (no relay list) leaves the line setup open to the next post.
+    [Fact]
+    public async Task Lld_FailedPostLeavesSetupOpen()
+    {
+        var line = new { LldNumber = 35, TankNumber = 1, Enabled = true, Relays = new object[0] };
+        Assert.Equal(HttpStatusCode.OK, (await Send(HttpMethod.Post, "api/v1/lld", line)).Status);
+        Assert.Equal(HttpStatusCode.InternalServerError, (await Send(HttpMethod.Post, "api/v1/lld", new { LldNumber = 35, TankNumber = 1, Enabled = true })).Status);
+        Assert.Equal(HttpStatusCode.OK, (await Send(HttpMethod.Post, "api/v1/lld", line)).Status);
     }
 }

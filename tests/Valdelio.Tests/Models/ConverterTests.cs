@@ -220,4 +220,19 @@ public class ConverterTests
         Assert.Equal(stored == -1 ? status.EventMask1 : stored, row.TriggerStatus);
         Assert.Equal((deviceType, 2L, 1L, 30L), (row.DeviceType ?? -1, row.DeviceNumber ?? -1, row.ActionType ?? -1, row.ActionDelay ?? -1));
     }
+
+    /// <summary>
+    /// A timed leak test's leaked volume is its hourly rate times its hours; a stored test with no
+    /// result yet is an event like a passed one, a failed one shows as active.
+    /// </summary>
+    [Fact]
+    public void LeakTestVolumeAndEventState()
+    {
+        var test = new sTankTimedLeakTest { LeakRate = 0.5, Result = eTimedLeakResult.TLTR_TEST_PASSED,
+            StartTimeDate = new sTimerCounter { User = 1_700_000_000_000 }, EndTimeDate = new sTimerCounter { User = 1_700_007_200_000 } };
+        Assert.Equal(1.0, Mapper.Map<LeakageModel>(test).FinalLeakedVolume);
+
+        Assert.Equal('n', Mapper.Map<AlarmEventModel>(new Leakages { TankNumber = 1, Passed = null }).State);
+        Assert.Equal('b', Mapper.Map<AlarmEventModel>(new Leakages { TankNumber = 1, Passed = false }).State);
+    }
 }
