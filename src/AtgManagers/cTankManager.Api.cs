@@ -54,6 +54,11 @@ namespace Valdelio.AtgManagers
         /// </summary>
         public async void RestoreTankAlarmStatus(long tankNumber)
         {
+            await RestoreTankAlarmStatusAsync(tankNumber);
+        }
+
+        private async Task RestoreTankAlarmStatusAsync(long tankNumber)
+        {
             Dbsch.DataContext db = atg.DbContext();
             var lastAlarm = await db.TankAlarms.Where(r => r.TankNumber == tankNumber).OrderByDescending(r => r.UpdatedAt).FirstOrDefaultAsync();
 
@@ -78,7 +83,7 @@ namespace Valdelio.AtgManagers
             cTank tank = Tank((uint)alarm.DeviceNumber);
             if (tank.TankAlarm.AlarmStatusEx == DeviceConstants.DeviceStatusNotValid)
             {
-                RestoreTankAlarmStatus((uint)alarm.DeviceNumber);
+                await RestoreTankAlarmStatusAsync((uint)alarm.DeviceNumber);
             }
             bool somethingChanged = tank.TankAlarm.UpdateAlarmStatus(alarm.FinalTime > 0 ? DeviceConstants.DeviceStatusOK : alarm.DeviceStatusEx, alarm.DeviceStatusEx, alarm.FinalTime > 0 ? alarm.FinalTime : alarm.InitialTime);
 

@@ -47,6 +47,7 @@ namespace Valdelio.Repositories
 		private List<Settings> _settings;
 		private List<Tanks> _tanks;
 		private Dictionary<long, TankRecords> _tankRecords;
+		private int _tankReloads;
 		private List<Llds> _llds;
 		private Dictionary<long, LldAlarms> _lldAlarms;
 		private OptionsModel _options;
@@ -304,6 +305,7 @@ namespace Valdelio.Repositories
 			var tanks = _tanks;
 			if (tanks == null)
 			{
+				int reloads = _tankReloads;
 				tanks = await DbContext().Tanks
 					.Include(t => t.Straptable).ThenInclude(s => s.Details)
 					.Include(t => t.Relays)
@@ -312,7 +314,9 @@ namespace Valdelio.Repositories
 					.OrderBy(t => t.TankNumber)
 					.AsNoTracking()
 					.ToListAsync();
-				_tanks = tanks;
+				// A reload during the read leaves the cache empty, so the next call reads again.
+				if (reloads == _tankReloads)
+					_tanks = tanks;
 			}
 			return tanks;
 		}
@@ -326,8 +330,10 @@ namespace Valdelio.Repositories
 			var records = _tankRecords;
 			if (records == null)
 			{
+				int reloads = _tankReloads;
 				records = await ReadTankRecords(context, dbTanks);
-				_tankRecords = records;
+				if (reloads == _tankReloads)
+					_tankRecords = records;
 			}
 
 			var tanks = new List<TankRepositoryModel>();
@@ -366,6 +372,7 @@ namespace Valdelio.Repositories
 
 		public void ReloadTanks()
 		{
+			_tankReloads++;
 			_tanks = null;
 			_tankRecords = null;
 		}
