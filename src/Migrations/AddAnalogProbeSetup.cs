@@ -43,7 +43,7 @@ namespace Valdelio.Migrations
         /// <inheritdoc />
         protected override void Down(MigrationBuilder migrationBuilder)
         {
-           
+            migrationBuilder.Sql("DELETE FROM options WHERE \"group\" = 'probetype' AND value_int = 14;");
         }
     }
 }

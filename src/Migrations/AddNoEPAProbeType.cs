@@ -13,7 +13,7 @@ namespace Valdelio.Migrations
         {
             // Quotes "group" and "order" because both are SQL keywords. Raw insert with no
             // existence check, so a duplicate probetype row appears if re-run outside migration
-            // history; Down never removes it.
+            // history.
             migrationBuilder.Sql(@"INSERT INTO options (created_at, updated_at, ""group"", ""order"", value_int, description)
                     VALUES('2022-12-15 00:00:00', '2022-12-15 00:00:00', 'probetype', 15, 15, 'DMP One wire, no EPA');");
         }
@@ -21,6 +21,7 @@ namespace Valdelio.Migrations
         /// <inheritdoc />
         protected override void Down(MigrationBuilder migrationBuilder)
         {
+            migrationBuilder.Sql(@"DELETE FROM options WHERE ""group"" = 'probetype' AND value_int = 15;");
         }
     }
 }

@@ -21,7 +21,6 @@ namespace Valdelio.Migrations
             migrationBuilder.Sql(@"INSERT INTO options (created_at, updated_at, ""group"", ""order"", value_int, description)
                     VALUES('2024-04-11 00:00:00', '2024-04-11 00:00:00', 'producttype', 22, 22, 'Chemicals');");
 
-            // Down is empty, so reverting this migration leaves both inserted rows in place.
             migrationBuilder.Sql(@"INSERT INTO product_types (key, name, gilbarco_code, coeff_comp, base_density, thermal_algorithm)
                     VALUES(22, 'Chemicals', 3, 0.0005, 640.0, 1);");
         }
@@ -29,6 +28,8 @@ namespace Valdelio.Migrations
         /// <inheritdoc />
         protected override void Down(MigrationBuilder migrationBuilder)
         {
+            migrationBuilder.Sql(@"DELETE FROM product_types WHERE key = 22;
+                DELETE FROM options WHERE ""group"" = 'producttype' AND value_int = 22;");
         }
     }
 }

@@ -21,11 +21,10 @@ namespace Valdelio.Migrations
                     VALUES(21, 'Solid', 3, 0.0, 1000.0, 1);");
         }
 
-        /// <summary>
-        /// Down is empty, so rolling back keeps both inserted rows.
-        /// </summary>
         protected override void Down(MigrationBuilder migrationBuilder)
         {
+            migrationBuilder.Sql(@"DELETE FROM product_types WHERE key = 21;
+                DELETE FROM options WHERE ""group"" = 'producttype' AND value_int = 21;");
         }
     }
 }

@@ -53,7 +53,10 @@ namespace Valdelio.Migrations
 
         protected override void Down(MigrationBuilder migrationBuilder)
         {
-
+            migrationBuilder.Sql(@"DELETE FROM product_types WHERE key IN (13, 14, 15, 16, 17, 18);
+                DELETE FROM options WHERE ""group"" = 'producttype' AND value_int IN (13, 14, 15, 16, 17, 18);
+                DELETE FROM options WHERE ""group"" = 'temperatureunits' AND value_int IN (1, 2);
+                DELETE FROM settings WHERE ""group"" = 'System' AND key = 'TemperatureUnit';");
         }
 
         protected override void BuildTargetModel(ModelBuilder modelBuilder)

@@ -11,8 +11,7 @@ public partial class AddTls250Pos : Migration
     /// <inheritdoc />
     protected override void Up(MigrationBuilder migrationBuilder)
     {
-        // "group" and "order" are double-quoted because both are SQL keywords. Down is empty, so
-        // rolling this migration back leaves the inserted row in place.
+        // "group" and "order" are double-quoted because both are SQL keywords.
         migrationBuilder.Sql(@"INSERT INTO options (created_at, updated_at, ""group"", ""order"", value_int, description)
                     VALUES('2025-06-02 00:00:00', '2025-05-02 00:00:00', 'protocols', 4, 5, 'TLS250');");
     }
@@ -20,5 +19,6 @@ public partial class AddTls250Pos : Migration
     /// <inheritdoc />
     protected override void Down(MigrationBuilder migrationBuilder)
     {
+        migrationBuilder.Sql(@"DELETE FROM options WHERE ""group"" = 'protocols' AND value_int = 5;");
     }
 }

@@ -36,13 +36,10 @@ namespace Valdelio.Migrations
                     VALUES('2022-03-02 00:00:00', '2022-03-02 00:00:00', 0, 'System',  'AlarmDuration', '', 255, 0, '0001-01-01 00:00:00+00:00', '');", false);
         }
 
-        /// <summary>
-        /// Down is empty, so reverting this migration leaves the AlarmDuration row in settings. Any
-        /// later step that inserts the same key has to allow for a row that is already there.
-        /// </summary>
         protected override void Down(
             MigrationBuilder migrationBuilder)
         {
+            migrationBuilder.Sql(@"DELETE FROM ""settings"" WHERE ""group"" = 'System' AND ""key"" = 'AlarmDuration';");
         }
 
         /// <summary>

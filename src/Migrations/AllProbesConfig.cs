@@ -175,8 +175,9 @@ namespace Valdelio.Migrations
         /// <inheritdoc />
         protected override void Down(MigrationBuilder migrationBuilder)
         {
-            // Down removes only the added columns. The inserted options rows and the rewritten
-            // tank and product values stay as they are.
+            migrationBuilder.Sql(@"DELETE FROM options WHERE ""group"" = 'probetype' AND value_int IN (9, 16, 17, 18, 19);");
+
+            // The rewritten tank and product values stay as they are.
             migrationBuilder.DropColumn(
                 name: "aef_separation_threshold",
                 table: "tanks");

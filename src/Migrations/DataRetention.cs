@@ -91,6 +91,8 @@ namespace Valdelio.Migrations
         /// </summary>
         protected override void Down(MigrationBuilder migrationBuilder)
         {
+            migrationBuilder.Sql(@"DELETE FROM settings WHERE ""group"" = 'DataRetention' AND key IN ('Time', 'Months', 'MonthsCompliance');");
+
             migrationBuilder.DropIndex(
                 name: "idx_straptables_created_at",
                 table: "straptables");

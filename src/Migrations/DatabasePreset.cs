@@ -29,8 +29,8 @@ namespace Valdelio.Migrations
 
         protected override void Down(MigrationBuilder migrationBuilder)
         {
-            // Only the column is removed; the settings rows inserted by Up remain, so a later Up
-            // adds them again.
+            migrationBuilder.Sql(@"DELETE FROM settings WHERE ""group"" = 'SiteInfo' AND key IN ('CustomerId', 'UseDailyPasswords');");
+
             migrationBuilder.DropColumn(
                 name: "product_group",
                 table: "product_types");

@@ -142,11 +142,17 @@ namespace Valdelio.Migrations
         }
 
         /// <summary>
-        /// Down removes only the two columns. The description and order updates, the deleted probe
-        /// types and every row inserted by Up are not touched by this method.
+        /// Down deletes the rows inserted by Up and removes the two columns. The description and
+        /// order updates and the deleted probe types are not touched by this method.
         /// </summary>
         protected override void Down(MigrationBuilder migrationBuilder)
         {
+            migrationBuilder.Sql(@"DELETE FROM ""options"" WHERE ""group"" = 'leakthresholds' AND value_int in (0, 1, 2);
+                  DELETE FROM ""options"" WHERE ""group"" = 'probetype' AND value_int in (11, 12, 13);
+                  DELETE FROM ""options"" WHERE ""group"" = 'producttype' AND value_int in (9, 10, 11, 12);
+                  DELETE FROM ""options"" WHERE ""group"" = 'protocols' AND value_int = 3;
+                  DELETE FROM ""options"" WHERE ""group"" = 'statuses' AND value_int in (2048, 4096, 8192, 16384, 32768, 65536, 131072, 262144);");
+
             // Dropping on_sensor discards which status codes were marked as applying to sensors.
             // That split cannot be recovered from the remaining columns.
             migrationBuilder.DropColumn(

@@ -29,11 +29,9 @@ public class NoLeakWarning : Migration
             );
     }
 
-    /// <summary>
-    /// Does nothing, so rolling back past this step keeps the inserted options row in place.
-    /// </summary>
     protected override void Down(MigrationBuilder migrationBuilder)
     {
+        migrationBuilder.Sql(@"DELETE FROM ""options"" WHERE ""group"" = 'statuses' AND value_int = 524288;");
     }
 
     /// <summary>

@@ -25,11 +25,9 @@ namespace Valdelio.Migrations
             migrationBuilder.Sql("INSERT INTO options (created_at, updated_at, \"group\", \"order\", value_int, description)\n                    VALUES('2026-01-20 00:00:00', '2026-01-20 00:00:00', 'protocols', 5, 6, 'TLS Passport');");
         }
 
-        /// <summary>
-        /// Intentionally empty: rolling back leaves the inserted option row in place.
-        /// </summary>
         protected override void Down(MigrationBuilder migrationBuilder)
         {
+            migrationBuilder.Sql("DELETE FROM options WHERE \"group\" = 'protocols' AND value_int = 6;");
         }
     }
 }

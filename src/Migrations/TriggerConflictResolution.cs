@@ -48,11 +48,12 @@ namespace Valdelio.Migrations
         }
 
         /// <summary>
-        /// Down is empty, so reverting past this migration leaves both status rows in place. It
-        /// also does not restore whatever the deleted 524288 row held before Up ran.
+        /// Deletes both status rows; it does not restore whatever the deleted 524288 row held
+        /// before Up ran.
         /// </summary>
         protected override void Down(MigrationBuilder migrationBuilder)
         {
+            migrationBuilder.Sql(@"DELETE FROM ""options"" WHERE ""group"" = 'statuses' AND value_int IN (524288, 1048576);");
         }
 
         /// <summary>

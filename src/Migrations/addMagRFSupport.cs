@@ -18,7 +18,7 @@ namespace Valdelio.Migrations
         {
             // Adds the probe types with matching order and value_int (21 and 22), so they sort
             // after earlier entries. Both inserts run in one transaction, so a failure leaves
-            // neither row. Down is empty, so rolling back keeps these rows.
+            // neither row.
             migrationBuilder.Sql(@"INSERT INTO options (created_at, updated_at, ""group"", ""order"", value_int, description)
                     VALUES('2026-05-20 00:00:00', '2026-05-20 00:00:00', 'probetype', 21, 21, 'DMP + MAG RF');
                   INSERT INTO options (created_at, updated_at, ""group"", ""order"", value_int, description)
@@ -30,7 +30,7 @@ namespace Valdelio.Migrations
         /// <inheritdoc />
         protected override void Down(MigrationBuilder migrationBuilder)
         {
-
+            migrationBuilder.Sql(@"DELETE FROM options WHERE ""group"" = 'probetype' AND value_int IN (21, 22);");
         }
     }
 }

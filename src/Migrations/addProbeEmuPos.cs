@@ -12,16 +12,14 @@ namespace Valdelio.Migrations
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // Quoted because group and order are SQL reserved words. Rows are only inserted, so
-            // reapplying on a fresh database adds one more; order 3, value 4 are stored verbatim.
+            // Quoted because group and order are SQL reserved words; order 3, value 4 are stored
+            // verbatim.
             migrationBuilder.Sql("INSERT INTO options (created_at, updated_at, \"group\", \"order\", value_int, description)\n                    VALUES('2023-01-02 00:00:00', '2023-01-02 00:00:00', 'protocols', 3, 4, 'Probe emulation');");
         }
 
-        /// <summary>
-        /// Empty: rolling back leaves the inserted options row in place.
-        /// </summary>
         protected override void Down(MigrationBuilder migrationBuilder)
         {
+            migrationBuilder.Sql("DELETE FROM options WHERE \"group\" = 'protocols' AND value_int = 4;");
         }
     }
 }
