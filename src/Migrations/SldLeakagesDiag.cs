@@ -17,7 +17,7 @@ namespace Valdelio.Migrations
         /// <inheritdoc />
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            // Creates the table only; Down (SldLeakagesDiag.2.cs) drops it. The timestamp columns
+            // Creates the table only; Down (SldLeakagesDiag.Down.cs) drops it. The timestamp columns
             // are nullable, so a record can exist with no time recorded.
             migrationBuilder.CreateTable(
                 name: "sld_leakages_diagnostics",

@@ -1,4 +1,4 @@
-// Members of ReportsController.7.cs that read tables, columns or types of another program; moved here unchanged
+// Members of ReportsController.Previews.cs that read tables, columns or types of another program; moved here unchanged
 // and left out of the build (see Valdelio.csproj).
 using System.Threading.Tasks;
 using Valdelio.Dbsch;

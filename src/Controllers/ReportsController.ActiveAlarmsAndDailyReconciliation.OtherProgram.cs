@@ -1,4 +1,4 @@
-// Members of ReportsController.3.cs that read tables, columns or types of another program; moved here unchanged
+// Members of ReportsController.ActiveAlarmsAndDailyReconciliation.cs that read tables, columns or types of another program; moved here unchanged
 // and left out of the build (see Valdelio.csproj).
 using System.Text;
 using Microsoft.AspNetCore.Authorization;

@@ -9,8 +9,8 @@ namespace Valdelio.Migrations
     public partial class AddReconciliation : Migration
     {
         /// <summary>
-        /// Steps run in order: both tables must exist before their indexes are created. No Down
-        /// method is shown, so this migration cannot be rolled back from this file.
+        /// Steps run in order: both tables must exist before their indexes are created. Down is in
+        /// AddReconciliation.cs.
         /// </summary>
         protected override void Up(MigrationBuilder migrationBuilder)
         {

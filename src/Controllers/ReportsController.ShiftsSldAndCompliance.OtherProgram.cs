@@ -1,4 +1,4 @@
-// Members of ReportsController.9.cs that read tables, columns or types of another program; moved here unchanged
+// Members of ReportsController.ShiftsSldAndCompliance.cs that read tables, columns or types of another program; moved here unchanged
 // and left out of the build (see Valdelio.csproj).
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,0 @@
-using Microsoft.EntityFrameworkCore.Migrations;
-namespace Valdelio.Migrations
-{
-    public partial class TlsPassportPosProtocol : Migration
-    {
-    }
-}
