@@ -1,6 +1,6 @@
 // Stand-in for the local gauge engine, the device the program talks to on 127.0.0.1:3901 (see
 // src/AtgNotification/AtgSocketClient.cs). The device is not rebuilt: this plain stand-in speaks the
-// frame protocol (ASCII JSON frames ended by <EON>) so that the program's jobs run without it.
+// frame protocol (ASCII JSON frames ended by <EON>) so that the program runs without it.
 // - answers every request with the frame the program waits for (74->75, 70->71, 214->215, 259->258,
 //   250->251, 51->56, 248->249, 277->278, 295/296->297, 313->314, 325->326, 310->311, the rest {}),
 // - keeps the controller data the program sets (253) and sends it back with its state's own fields

@@ -12,7 +12,7 @@ using Xunit;
 namespace Valdelio.Tests.Controllers;
 
 /// <summary>
-/// The controllers' jobs through the running program's HTTP API (settings, reports, backup,
+/// The controllers' endpoints through the running program's HTTP API (settings, reports, backup,
 /// update, diagnostics, languages, calendar), with the rules they rest on.
 /// </summary>
 [Collection(HostCollection.Name)]
@@ -91,7 +91,7 @@ public class ControllersTests
         }
     }
 
-    // Job: site and system settings are read, written and applied through api/v1 and gui/v1.
+    // Site and system settings are read, written and applied through api/v1 and gui/v1.
     [Fact]
     public async Task Settings_ReadWriteApply()
     {
@@ -151,7 +151,7 @@ public class ControllersTests
         Assert.DoesNotContain(relays, r => r.GetProperty("relayNumber").GetInt64() == 5 || r.GetProperty("location").GetInt32() == 5);
     }
 
-    // Job: history reports come back as JSON from the database (gui/v1 and api/v1).
+    // History reports come back as JSON from the database (gui/v1 and api/v1).
     [Fact]
     public async Task Reports_DeliveriesAndHourlyReconciliation()
     {
@@ -203,7 +203,7 @@ public class ControllersTests
             Assert.Single(result.Json.GetProperty("reports").EnumerateArray());
     }
 
-    // Job: backups are listed, downloaded, uploaded and restored (restore asks the supervisor by request file).
+    // Backups are listed, downloaded, uploaded and restored (restore asks the supervisor by request file).
     [Fact]
     public async Task Backup_ListDownloadRestore()
     {
@@ -263,7 +263,7 @@ public class ControllersTests
         Assert.Equal(message, result.Json.GetProperty("message").GetString());
     }
 
-    // Job: software update upload and request, reboot, configuration and licence upload, logs, network, time zone.
+    // Software update upload and request, reboot, configuration and licence upload, logs, network, time zone.
     [Fact]
     public async Task Utility_UpdateRebootConfigurationLogs()
     {
@@ -304,7 +304,7 @@ public class ControllersTests
         Assert.True(zone.Json.GetProperty("options").GetArrayLength() > 1);
     }
 
-    // Job: diagnostics count what waits for upload; offline status, boot info and software version answer.
+    // Diagnostics count what waits for upload; offline status, boot info and software version answer.
     [Fact]
     public async Task Diagnostics_PushDataAndVersion()
     {
@@ -322,7 +322,7 @@ public class ControllersTests
         Assert.Equal("test", version.Json.GetProperty("SoftwareVersion").GetString());
     }
 
-    // Job: texts are stored and read back per language; the translator password is checked.
+    // Texts are stored and read back per language; the translator password is checked.
     [Fact]
     public async Task Languages_TextsAndTranslationPassword()
     {
@@ -365,7 +365,7 @@ public class ControllersTests
         Assert.Equal("1", (await Send(HttpMethod.Post, "api/v1/authenticate_translation", new { langIndex = 99, text = password })).Json.GetProperty("resp").GetString());
     }
 
-    // Job: the calendar lists a day's deliveries from the database.
+    // The calendar lists a day's deliveries from the database.
     [Fact]
     public async Task Calendar_DayListsDeliveries()
     {

@@ -27,7 +27,7 @@ public class BaseRowsTests
             .AsNoTracking().Single(t => t.TankNumber == 1);
     }
 
-    // Job (data part): on the freshly migrated database the tank setup works as the user does it:
+    // On the freshly migrated database the tank setup works as the user does it:
     // tank 1 is there to configure, and its strapping table is replaced by a new one.
     [Fact]
     public async Task TankSetup_OnFreshDatabase_ConfiguresTank1AndReplacesItsStraptable()

@@ -20,7 +20,7 @@ public class DataTests
         _host = host;
     }
 
-    // Job (data part): the start migrated a fresh data file and a fresh languages file; every
+    // The start migrated a fresh data file and a fresh languages file; every
     // DbSet of both contexts can be written, read back and deleted.
     [Fact]
     public void Start_MigratesBothDatabases_EveryDbSetWritesAndReads()

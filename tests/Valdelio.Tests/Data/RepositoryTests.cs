@@ -56,8 +56,8 @@ public class RepositoryTests
 }
 
 /// <summary>
-/// The repository's newest records and POS settings as the jobs that reach the gauge engine
-/// read them, against the stand-in engine started for this class.
+/// The repository's newest records and POS settings as the code that reaches the gauge engine
+/// reads them, against the stand-in engine started for this class.
 /// </summary>
 [Collection(HostCollection.Name)]
 public class RepositoryEngineTests : IClassFixture<GaugeEngineFixture>

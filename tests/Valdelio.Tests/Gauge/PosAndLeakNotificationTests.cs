@@ -108,7 +108,7 @@ public class LeakNotificationTests
             await _host.Services.GetRequiredService<ReportService>().SendNotification(new NotificationFilters
             {
                 NotificationType = new List<int> { 4 },
-                NotificationMethod = new List<int> { 1, 2 },
+                NotificationMethod = new List<int> { (int)Report.MethodEmail, (int)Report.MethodPrint },
                 EventId = leakage.Id
             });
 

@@ -6,7 +6,7 @@ using Xunit;
 namespace Valdelio.Tests.Start;
 
 /// <summary>
-/// The start job through Program.Main itself: the built program, started in a content root of its own,
+/// The start through Program.Main itself: the built program, started in a content root of its own,
 /// answers on HTTPS (port argument, certificate password from Program.cs) and on localhost port+1.
 /// </summary>
 public class MainTests

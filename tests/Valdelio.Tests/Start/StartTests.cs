@@ -38,7 +38,7 @@ public class StartTests
         return scope.ServiceProvider.GetRequiredService<DataContext>().Users.AsNoTracking().Single(u => u.Id == id).Password;
     }
 
-    // Job: the start migrates both databases, encrypts the stored passwords and listens.
+    // The start migrates both databases, encrypts the stored passwords and listens.
     [Fact]
     public async Task Start_MigratesEncryptsAndListens()
     {
@@ -59,7 +59,7 @@ public class StartTests
         Assert.Equal(HttpStatusCode.OK, response.StatusCode);
     }
 
-    // Job: log in, then a [CustomAuthorizeApi] endpoint answers with the token and refuses without it.
+    // Log in, then a [CustomAuthorizeApi] endpoint answers with the token and refuses without it.
     [Fact]
     public async Task Login_TokenOpensCustomAuthorizeApi()
     {

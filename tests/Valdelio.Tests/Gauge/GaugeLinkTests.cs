@@ -13,18 +13,18 @@ using Xunit;
 namespace Valdelio.Tests.Gauge;
 
 /// <summary>
-/// The gauge link's jobs, each through AtgService as the running program joins it, against the
+/// The gauge link's features, each through AtgService as the running program joins it, against the
 /// stand-in gauge engine started for this class.
 /// </summary>
 [Collection(HostCollection.Name)]
-public class GaugeJobsTests : IClassFixture<GaugeEngineFixture>
+public class GaugeLinkTests : IClassFixture<GaugeEngineFixture>
 {
     private const int Wait = 60;
     private readonly ProgramHost _host;
     private readonly GaugeEngineFixture _engine;
     private readonly AtgService _atg;
 
-    public GaugeJobsTests(ProgramHost host, GaugeEngineFixture engine)
+    public GaugeLinkTests(ProgramHost host, GaugeEngineFixture engine)
     {
         _host = host;
         _engine = engine;

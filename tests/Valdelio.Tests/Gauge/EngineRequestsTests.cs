@@ -11,18 +11,18 @@ using Xunit;
 namespace Valdelio.Tests.Gauge;
 
 /// <summary>
-/// Jobs that wait for the engine's answers (controller data, line, calibration, SLD and offline
+/// Requests that wait for the engine's answers (controller data, line, calibration, SLD and offline
 /// status), through the program's HTTP API against the stand-in gauge engine started for this class.
 /// </summary>
 [Collection(HostCollection.Name)]
-public class EngineJobsTests : IClassFixture<GaugeEngineFixture>
+public class EngineRequestsTests : IClassFixture<GaugeEngineFixture>
 {
     private const int Wait = 60;
     private readonly ProgramHost _host;
     private readonly GaugeEngineFixture _engine;
     private readonly IConfigurationRepository _repository;
 
-    public EngineJobsTests(ProgramHost host, GaugeEngineFixture engine)
+    public EngineRequestsTests(ProgramHost host, GaugeEngineFixture engine)
     {
         _host = host;
         _engine = engine;
