@@ -128,16 +128,15 @@ public static class Logger
 
     public static void Log(uint channel, Level level, params object[] args)
     {
-        uint moduleId = channel;
-        if (!CheckModuleId(moduleId))
+        if (!CheckModuleId(channel))
         {
             return;
         }
-        if (level <= ModulesLevels![moduleId])
+        if (level <= ModulesLevels![channel])
         {
             string log_tstamp = DateTime.Now.ToString("dd/MM HH:mm:ss.fff");
 
-            string msg = $"0x{moduleId:X2}";
+            string msg = $"0x{channel:X2}";
 
             string result = string.Join(" ", Array.ConvertAll(args, arg => arg?.ToString() ?? "null"));
 

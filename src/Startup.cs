@@ -145,8 +145,8 @@ namespace Valdelio
 
             // The version line is logged at Error level, probably so it still appears when the log
             // filters out lower levels.
-            Logger.Log(2, Logger.Level.Error, string.Format("Version: {0} {1} - OS {2} commit {3}", Configuration["Versions:SoftwareVersion"], Configuration["Versions:BuildDate"], HardwareConfig.GetOsVersion(), Configuration["Versions:Commit"]));
-            Logger.Log(2, Logger.Level.Info, string.Format("PB {0} {1}", Configuration["PiggyBack:Status"], Configuration["PiggyBack:Version"]));
+            Logger.Log(Logger.MIdStartup, Logger.Level.Error, string.Format("Version: {0} {1} - OS {2} commit {3}", Configuration["Versions:SoftwareVersion"], Configuration["Versions:BuildDate"], HardwareConfig.GetOsVersion(), Configuration["Versions:Commit"]));
+            Logger.Log(Logger.MIdStartup, Logger.Level.Info, string.Format("PB {0} {1}", Configuration["PiggyBack:Status"], Configuration["PiggyBack:Version"]));
         }
 
         /// <summary>

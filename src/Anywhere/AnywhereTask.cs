@@ -113,7 +113,7 @@ namespace Valdelio.Anywhere
             GlobalDeviceEndpoint = new string(_anywhereService.Config()["Anywhere:ProvisioningEndpoint"]);
             GlobalDevicePort = int.Parse(_anywhereService.Config()["Anywhere:ProvisioningPort"]);
 
-            Logger.Log(25, Logger.Level.Info, $"Anywhere Task created");
+            Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task created");
 
             _qrCode = "";
 
@@ -131,7 +131,7 @@ namespace Valdelio.Anywhere
 
             UpdateConfig();
 
-            Logger.Log(25, Logger.Level.Info, "Anywhere Task  Initialized");
+            Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, "Anywhere Task  Initialized");
         }
 
         /// <summary>
@@ -139,7 +139,7 @@ namespace Valdelio.Anywhere
         /// </summary>
         public void Deinitialize()
         {
-            Logger.Log(25, Logger.Level.Info, "Anywhere Task  Deinitialized");
+            Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, "Anywhere Task  Deinitialized");
         }
 
         /// <summary>
@@ -244,16 +244,16 @@ namespace Valdelio.Anywhere
             // service.
             if (iotHub.Length == 0 || idScope.Length == 0 || deviceKey.Length == 0)
             {
-                Logger.Log(25, Logger.Level.Error, $"Anywhere configuration error");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Error, $"Anywhere configuration error");
                 if (iotHub.Length == 0)
-                    Logger.Log(25, Logger.Level.Error, $"Anywhere Task  iotHub length is zero");
+                    Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Error, $"Anywhere Task  iotHub length is zero");
                 if (idScope.Length == 0)
-                    Logger.Log(25, Logger.Level.Error, $"Anywhere Task  idScope length is zero");
+                    Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Error, $"Anywhere Task  idScope length is zero");
                 if (deviceKey.Length == 0)
-                    Logger.Log(25, Logger.Level.Error, $"Anywhere Task  deviceKey length is zero");
+                    Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Error, $"Anywhere Task  deviceKey length is zero");
             }
 
-            Logger.Log(25, Logger.Level.Info, $"Anywhere Task  IoT Hub: {iotHub}");
+            Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task  IoT Hub: {iotHub}");
 
             if (enabled > 0)
             {
@@ -261,7 +261,7 @@ namespace Valdelio.Anywhere
                 // connection is tried.
                 int port = 8883;
                 SecurityUtil.EnableFirewallOutputPort(port);
-                Logger.Log(25, Logger.Level.Info, $"Anywhere Task Initialize() open port {port}");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task Initialize() open port {port}");
 
                 // Starts the start-delay timer that Work checks against StartDelayInterval.
                 timeout.Start();
@@ -270,7 +270,7 @@ namespace Valdelio.Anywhere
                 // update forces a fresh provisioning run.
                 RegisterDeviceRequest();
 
-                Logger.Log(25, Logger.Level.Info, $"Anywhere Task Enabled");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task Enabled");
 
                 // The counters are reset only on enable. Disabling keeps the last counters for
                 // diagnostics.
@@ -280,7 +280,7 @@ namespace Valdelio.Anywhere
             }
             else
             {
-                Logger.Log(25, Logger.Level.Info, $"Anywhere Task Disabled");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task Disabled");
 
                 diagnostic.Status = _statusDisabled;
             }
@@ -314,10 +314,10 @@ namespace Valdelio.Anywhere
                 if (delay.TotalSeconds < StartDelayInterval)
                     return;
 
-                Logger.Log(25, Logger.Level.Info, $"Anywhere Task  Work() start delay expired. Starting...");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task  Work() start delay expired. Starting...");
                 _bStart = false;
 
-                Logger.Log(25, Logger.Level.Info, $"Anywhere Task  Work()  registering...");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task  Work()  registering...");
                 diagnostic.Status = _statusRegistering;
                 await RegisterDevice();
 
@@ -327,7 +327,7 @@ namespace Valdelio.Anywhere
                     // therefore RegisterDeviceInterval seconds, 120, after this one, not
                     // immediately.
                     registrationWatch.Restart();
-                    Logger.Log(25, Logger.Level.Info, $"Anywhere Task  Work()  start registration timer");
+                    Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task  Work()  start registration timer");
                     diagnostic.Status = _statusDiconnected;
                 }
                 else
@@ -386,7 +386,7 @@ namespace Valdelio.Anywhere
             // Send QR code if new available
             if (_updateQrCode && !_stoppingToken.IsCancellationRequested)
             {
-                Logger.Log(25, Logger.Level.Debug2, $"Anywhere Task  Work()  QR={_qrCode}");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Debug2, $"Anywhere Task  Work()  QR={_qrCode}");
                 // Each flag is cleared before its send. A failed send is therefore not retried,
                 // except for inventory on the next upload interval and the snapshot after the next
                 // enable.
@@ -398,7 +398,7 @@ namespace Valdelio.Anywhere
 
             if (_sendSettings && !_stoppingToken.IsCancellationRequested)
             {
-                Logger.Log(25, Logger.Level.Debug2, $"Anywhere Task  Work()  updateSettings");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Debug2, $"Anywhere Task  Work()  updateSettings");
                 _sendSettings = false;
                 bool result = await SiteSetupSending();
                 if (!result)
@@ -407,7 +407,7 @@ namespace Valdelio.Anywhere
 
             if (_sendTankSetup && !_stoppingToken.IsCancellationRequested)
             {
-                Logger.Log(25, Logger.Level.Debug2, $"Anywhere Task  Work()  updateTankSetup");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Debug2, $"Anywhere Task  Work()  updateTankSetup");
                 _sendTankSetup = false;
                 bool result = await TankSetupSending();
                 if (!result)
@@ -418,7 +418,7 @@ namespace Valdelio.Anywhere
             // setup only mark the status as disconnected on failure.
             if (_sendAlarm && !_stoppingToken.IsCancellationRequested)
             {
-                Logger.Log(25, Logger.Level.Debug2, $"Anywhere Task  Work()  sendAlarm");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Debug2, $"Anywhere Task  Work()  sendAlarm");
                 _sendAlarm = false;
                 bool res = await TankAlarmSending();
                 if (res)
@@ -433,7 +433,7 @@ namespace Valdelio.Anywhere
 
             if (_sendDelivery && !_stoppingToken.IsCancellationRequested)
             {
-                Logger.Log(25, Logger.Level.Debug2, $"Anywhere Task  Work()  sending Delivery");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Debug2, $"Anywhere Task  Work()  sending Delivery");
                 _sendDelivery = false;
                 bool sendRes = await DeliverySending();
                 if (sendRes)
@@ -449,7 +449,7 @@ namespace Valdelio.Anywhere
 
             if (_sendInventory && !_stoppingToken.IsCancellationRequested)
             {
-                Logger.Log(25, Logger.Level.Debug2, $"Anywhere Task  Work()  sending inventory ");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Debug2, $"Anywhere Task  Work()  sending inventory ");
                 _sendInventory = false;
                 bool res = await InventorySending();
 
@@ -491,10 +491,10 @@ namespace Valdelio.Anywhere
 
             // The full pairing JSON, which holds the token, is logged only at module level 4 or
             // higher. Otherwise only an info line is logged.
-            if ((int)Logger.ModuleLevel(25) >= 4)
-                Logger.Log(25, Logger.Level.Debug1, $"Anywhere Task  QrCodeSending() pairingJson={pairingJson}");
+            if ((int)Logger.ModuleLevel(Logger.MIdAnywhereServ) >= 4)
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Debug1, $"Anywhere Task  QrCodeSending() pairingJson={pairingJson}");
             else
-                Logger.Log(25, Logger.Level.Info, $"Anywhere Task is sending QR code");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task is sending QR code");
 
             bool result = await SendMessage(pairingJson, messageType);
 
@@ -531,7 +531,7 @@ namespace Valdelio.Anywhere
             }
 
             string inventoryJson = System.Text.Json.JsonSerializer.Serialize(inventoryMessage, jsonOptions);
-            Logger.Log(25, Logger.Level.Debug, $"Anywhere Task  InventorySending() inventoryJson={inventoryJson}");
+            Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Debug, $"Anywhere Task  InventorySending() inventoryJson={inventoryJson}");
             bool result = await SendMessage(inventoryJson, messageType);
 
             return result;
@@ -564,7 +564,7 @@ namespace Valdelio.Anywhere
 
             string deliveryJson = System.Text.Json.JsonSerializer.Serialize(deliveryMessage, jsonOptions);
 
-            Logger.Log(25, Logger.Level.Debug, $"Anywhere Task  DeliverySending() deliveryJson={deliveryJson}");
+            Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Debug, $"Anywhere Task  DeliverySending() deliveryJson={deliveryJson}");
             bool result = await SendMessage(deliveryJson, messageType);
             return result;
         }
@@ -600,7 +600,7 @@ namespace Valdelio.Anywhere
 
             string tankAlarmJson = System.Text.Json.JsonSerializer.Serialize(tankAlarmsMessage, jsonOptions);
 
-            Logger.Log(25, Logger.Level.Debug, $"Anywhere Task  TankAlarmSending() tankAlarmJson={tankAlarmJson}");
+            Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Debug, $"Anywhere Task  TankAlarmSending() tankAlarmJson={tankAlarmJson}");
             bool result = await SendMessage(tankAlarmJson, messageType);
             return result;
         }
@@ -637,7 +637,7 @@ namespace Valdelio.Anywhere
 
             string siteSetupJson = System.Text.Json.JsonSerializer.Serialize(siteSetupMessage, jsonOptions);
 
-            Logger.Log(25, Logger.Level.Debug, $"Anywhere Task  SiteSetupSending() siteSetupJson={siteSetupJson}");
+            Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Debug, $"Anywhere Task  SiteSetupSending() siteSetupJson={siteSetupJson}");
             bool result = await SendMessage(siteSetupJson, messageType);
 
             return result;
@@ -665,7 +665,7 @@ namespace Valdelio.Anywhere
 
             string tankSetupJson = System.Text.Json.JsonSerializer.Serialize(tankSetupMessage, jsonOptions);
 
-            Logger.Log(25, Logger.Level.Debug, $"Anywhere Task  TankSetupSending() tankSetupJson={tankSetupJson}");
+            Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Debug, $"Anywhere Task  TankSetupSending() tankSetupJson={tankSetupJson}");
             bool result = await SendMessage(tankSetupJson, messageType);
 
             return result;
@@ -734,9 +734,9 @@ namespace Valdelio.Anywhere
 
         private void DisplayRegistrationPramaters(string derivedKey, int port)
         {
-            Logger.Log(25, Logger.Level.Info, $"Anywhere Task        deviceSerialId: {deviceSerialId}");
-            Logger.Log(25, Logger.Level.Info, $"Anywhere Task              id Scope: {idScope}");
-            Logger.Log(25, Logger.Level.Info, $"Anywhere Task    transportMQTT port: {port}");
+            Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task        deviceSerialId: {deviceSerialId}");
+            Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task              id Scope: {idScope}");
+            Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task    transportMQTT port: {port}");
         }
 
         /// <summary>
@@ -758,7 +758,7 @@ namespace Valdelio.Anywhere
 
             if (!isReachable)
             {
-                Logger.Log(25, Logger.Level.Info, $"Anywhere Task  Device Registration skipped. Server {GlobalDeviceEndpoint}:{transport.Port} is not accessible.");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task  Device Registration skipped. Server {GlobalDeviceEndpoint}:{transport.Port} is not accessible.");
                 return false;
             }
 
@@ -771,24 +771,24 @@ namespace Valdelio.Anywhere
             }
             catch (IotHubCommunicationException e)
             {
-                Logger.Log(25, Logger.Level.Info, $"Anywhere Task  RegisterDevice() RegisterAsync IotHubCommunicationException: {e.Message}");
-                Logger.Log(25, Logger.Level.Info, $"Anywhere Task  RegisterDevice() RegisterAsync IotHubCommunicationException details: {e.InnerException?.Message}");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task  RegisterDevice() RegisterAsync IotHubCommunicationException: {e.Message}");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task  RegisterDevice() RegisterAsync IotHubCommunicationException details: {e.InnerException?.Message}");
                 return false;
             }
             catch (ProvisioningTransportException e)
             {
-                Logger.Log(25, Logger.Level.Info, $"Anywhere Task  RegisterDevice() RegisterAsync ProvisioningTransportException: {e.Message}");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task  RegisterDevice() RegisterAsync ProvisioningTransportException: {e.Message}");
                 if (e.InnerException != null)
-                    Logger.Log(25, Logger.Level.Info, $"Anywhere Task  RegisterDevice() RegisterAsync ProvisioningTransportException inner exception: {e.InnerException.Message}");
+                    Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task  RegisterDevice() RegisterAsync ProvisioningTransportException inner exception: {e.InnerException.Message}");
                 DisplayRegistrationPramaters(derivedKey, transport.Port);
                 return false;
             }
             catch (Exception e)
             {
-                Logger.Log(25, Logger.Level.Info, $"Anywhere Task  RegisterDevice() RegisterAsync exception: {e.Message}");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task  RegisterDevice() RegisterAsync exception: {e.Message}");
                 if (e.InnerException != null)
-                    Logger.Log(25, Logger.Level.Info, $"Anywhere Task  RegisterDevice() RegisterAsync inner exception: {e.InnerException}");
-                Logger.Log(25, Logger.Level.Info, $"Anywhere Task  RegisterDevice() RegisterAsync exception fullname: {e.GetType().FullName}");
+                    Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task  RegisterDevice() RegisterAsync inner exception: {e.InnerException}");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task  RegisterDevice() RegisterAsync exception fullname: {e.GetType().FullName}");
                 DisplayRegistrationPramaters(derivedKey, transport.Port);
                 return false;
             }
@@ -800,7 +800,7 @@ namespace Valdelio.Anywhere
             // unregistered, so Work retries after RegisterDeviceInterval.
             if (result.Status != ProvisioningRegistrationStatusType.Assigned)
             {
-                Logger.Log(25, Logger.Level.Info, $"Anywhere Task  RegisterDevice()  RegisterAsync  status {result.Status}");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task  RegisterDevice()  RegisterAsync  status {result.Status}");
                 return false;
             }
 
@@ -808,14 +808,14 @@ namespace Valdelio.Anywhere
             // messages keep using deviceSerialId.
             if (result.DeviceId != deviceSerialId)
             {
-                Logger.Log(25, Logger.Level.Warning, $"Anywhere Task  RegisterDevice() Wrong registered device Id {result.DeviceId} instead of {deviceSerialId}");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Warning, $"Anywhere Task  RegisterDevice() Wrong registered device Id {result.DeviceId} instead of {deviceSerialId}");
             }
 
             // The hub assigned by provisioning replaces the configured one for this instance only.
             // UpdateConfig reads the configured hub again and overwrites it.
             if (result.AssignedHub != iotHub)
             {
-                Logger.Log(25, Logger.Level.Warning, $"Anywhere Task  RegisterDevice() New IoT Hub addres changing {iotHub}->{result.AssignedHub} for device Id {result.DeviceId}");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Warning, $"Anywhere Task  RegisterDevice() New IoT Hub addres changing {iotHub}->{result.AssignedHub} for device Id {result.DeviceId}");
                 iotHub = result.AssignedHub;
             }
 
@@ -823,7 +823,7 @@ namespace Valdelio.Anywhere
             // send failure sets it again through RegisterDeviceRequest().
             RegisterDeviceRequest(false);
 
-            Logger.Log(25, Logger.Level.Info, "Anywhere Task  RegisterDevice()  device REGISTERED ");
+            Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, "Anywhere Task  RegisterDevice()  device REGISTERED ");
             return true;
         }
 
@@ -847,19 +847,19 @@ namespace Valdelio.Anywhere
                         // well.
                         if (client.Connected)
                         {
-                            Logger.Log(25, Logger.Level.Debug, $"Anywhere Task  IsPortOpenAsync() {host}:{port} is accessible");
+                            Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Debug, $"Anywhere Task  IsPortOpenAsync() {host}:{port} is accessible");
                             return true;
                         }
                         else
                         {
-                            Logger.Log(25, Logger.Level.Warning, $"Anywhere Task  IsPortOpenAsync() {host}:{port} is CLOSED");
+                            Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Warning, $"Anywhere Task  IsPortOpenAsync() {host}:{port} is CLOSED");
                             return false;
                         }
                     }
                     else
                     {
                         // Timeout
-                        Logger.Log(25, Logger.Level.Warning, $"Anywhere Task  IsPortOpenAsync() {host}:{port} is CLOSED (Timeout)");
+                        Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Warning, $"Anywhere Task  IsPortOpenAsync() {host}:{port} is CLOSED (Timeout)");
                         return false;
                     }
                 }
@@ -867,18 +867,18 @@ namespace Valdelio.Anywhere
 
             catch (SocketException ex)
             {
-                Logger.Log(25, Logger.Level.Warning, $"Anywhere Task  IsPortOpenAsync() ErrorCode:{ex.ErrorCode} SocketException: {ex.Message} ");
-                Logger.Log(25, Logger.Level.Warning, $"Anywhere Task  IsPortOpenAsync() port: {port}  on {host} is UNAVAILABLE");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Warning, $"Anywhere Task  IsPortOpenAsync() ErrorCode:{ex.ErrorCode} SocketException: {ex.Message} ");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Warning, $"Anywhere Task  IsPortOpenAsync() port: {port}  on {host} is UNAVAILABLE");
                 return false;
             }
             catch (OperationCanceledException)
             {
-                Logger.Log(25, Logger.Level.Warning, $"Anywhere Task  IsPortOpenAsync() port: {port} on {host} is CLOSED (Timeout exception)");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Warning, $"Anywhere Task  IsPortOpenAsync() port: {port} on {host} is CLOSED (Timeout exception)");
                 return false;
             }
             catch (Exception e)
             {
-                Logger.Log(25, Logger.Level.Warning, $"Anywhere Task  IsPortOpenAsync() excpetion: {e.Message}");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Warning, $"Anywhere Task  IsPortOpenAsync() excpetion: {e.Message}");
                 return false;
             }
         }
@@ -895,7 +895,7 @@ namespace Valdelio.Anywhere
                 bool res = await RegisterDevice();
                 if (!res)
                 {
-                    Logger.Log(25, Logger.Level.Info, $"Anywhere Task  SendMessage() type: {messageType} skipped. Device registration failed.");
+                    Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task  SendMessage() type: {messageType} skipped. Device registration failed.");
                     return false;
                 }
             }
@@ -903,7 +903,7 @@ namespace Valdelio.Anywhere
 
             if (messageJson == null)
             {
-                Logger.Log(25, Logger.Level.Warning, $"Anywhere Task  SendMessage() no data to send");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Warning, $"Anywhere Task  SendMessage() no data to send");
                 return false;
             }
 
@@ -920,8 +920,8 @@ namespace Valdelio.Anywhere
             }
             catch (IotHubCommunicationException e)
             {
-                Logger.Log(25, Logger.Level.Info, $"Anywhere Task  SendMessage() OpenAsync IotHubCommunicationException: {e.Message}");
-                Logger.Log(25, Logger.Level.Info, $"Anywhere Task  SendMessage() OpenAsync IotHubCommunicationException details: {e.InnerException?.Message}");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task  SendMessage() OpenAsync IotHubCommunicationException: {e.Message}");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task  SendMessage() OpenAsync IotHubCommunicationException details: {e.InnerException?.Message}");
                 // Any open or send failure forces a new provisioning registration before the next
                 // message, because the hub may have been reassigned.
                 RegisterDeviceRequest();
@@ -929,7 +929,7 @@ namespace Valdelio.Anywhere
             }
             catch (Exception e)
             {
-                Logger.Log(25, Logger.Level.Info, $"Anywhere Task  SendMessage() type: {messageType}  device client open  exception: {e.Message}");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task  SendMessage() type: {messageType}  device client open  exception: {e.Message}");
                 deviceClient.Dispose();
                 RegisterDeviceRequest();
                 return false;
@@ -960,14 +960,14 @@ namespace Valdelio.Anywhere
             }
             catch (IotHubCommunicationException e)
             {
-                Logger.Log(25, Logger.Level.Info, $"Anywhere Task  SendMessage() SendEventAsync IotHubCommunicationException: {e.Message}");
-                Logger.Log(25, Logger.Level.Info, $"Anywhere Task  SendMessage() SendEventAsync IotHubCommunicationException details: {e.InnerException?.Message}");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task  SendMessage() SendEventAsync IotHubCommunicationException: {e.Message}");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task  SendMessage() SendEventAsync IotHubCommunicationException details: {e.InnerException?.Message}");
                 RegisterDeviceRequest();
                 return false;
             }
             catch (Exception e)
             {
-                Logger.Log(25, Logger.Level.Info, $"Anywhere Task  SendMessage() type: {messageType}  event sending exception: {e.Message}");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task  SendMessage() type: {messageType}  event sending exception: {e.Message}");
                 await deviceClient.CloseAsync();
                 deviceClient.Dispose();
                 RegisterDeviceRequest();
@@ -980,7 +980,7 @@ namespace Valdelio.Anywhere
             }
             catch (Exception e)
             {
-                Logger.Log(25, Logger.Level.Info, $"Anywhere Task  SendMessage() type: {messageType} device client close exception: {e.Message}");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Info, $"Anywhere Task  SendMessage() type: {messageType} device client close exception: {e.Message}");
                 deviceClient.Dispose();
                 RegisterDeviceRequest();
                 return false;
@@ -990,10 +990,10 @@ namespace Valdelio.Anywhere
 
             // At module level 4 or higher, the whole message body is logged. At lower levels only
             // the message type is logged.
-            if ((int)Logger.ModuleLevel(25) >= 4)
-                Logger.Log(25, Logger.Level.Debug1, $"Anywhere Task  SendMessage() type: {messageType}  sent message: {messageBody}");
+            if ((int)Logger.ModuleLevel(Logger.MIdAnywhereServ) >= 4)
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Debug1, $"Anywhere Task  SendMessage() type: {messageType}  sent message: {messageBody}");
             else
-                Logger.Log(25, Logger.Level.Debug, $"Anywhere Task  SendMessage() type: {messageType}  sent message");
+                Logger.Log(Logger.MIdAnywhereServ, Logger.Level.Debug, $"Anywhere Task  SendMessage() type: {messageType}  sent message");
 
             return true;
         }

@@ -86,7 +86,7 @@ namespace Valdelio.AtgManagers
                     single.TriggerStatus = trig.EventMask1;
                     single.TriggerStatusEx = trig;
                     retVal.Add(single);
-                    Logger.Log( 0, Logger.Level.Debug6,
+                    Logger.Log( Logger.MIdUnknown, Logger.Level.Debug6,
                         $"cLldRelays::RelaysSingleEvent() send relay #:{relay.RelayNumber} id:{relay.Id} loc:{relay.Location} trig1:{trig.EventMask1} trig2:{trig.EventMask2} trig3:{trig.EventMask3}");
                 }
             }

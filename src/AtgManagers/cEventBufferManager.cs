@@ -1329,7 +1329,7 @@ namespace Valdelio.AtgManagers
         {
             Logger.Log(Logger.Flag.Model, Logger.Level.Info, $"Buff: subscribe list change in AtgLib");
 
-            var httpRequest = new Notification<uint>(NotificationDispatchType.Post, eNotifierId.NID_REMOTE_SUBSCRIBE, 77u);
+            var httpRequest = new Notification<uint>(NotificationDispatchType.Post, eNotifierId.NID_REMOTE_SUBSCRIBE, (uint)eNotifierId.NID_EVENT_LIST_CHANGED);
             return httpRequest;
         }
 

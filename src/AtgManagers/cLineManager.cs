@@ -259,7 +259,7 @@ namespace Valdelio.AtgManagers
                 var nf = new NotificationFilters
                 {
                     NotificationType = new List<int> { 9 },
-                    NotificationMethod = new List<int> { 1,2 },
+                    NotificationMethod = new List<int> { (int)Reports.Report.MethodEmail,(int)Reports.Report.MethodPrint },
                     EventId = id,
                 };
                 atg.ReportService().SendNotification(nf);
@@ -312,7 +312,7 @@ namespace Valdelio.AtgManagers
         public async Task AckLldAlarms(long lldNumber)
         {
             var updated = this.Line((uint)lldNumber).LineAlarm.SetAckStatus(new DateTimeOffset(DateTime.Now).ToUniversalTime().ToUnixTimeSeconds());
-            Logger.Log(7u, Logger.Level.Info, $"ATG: Alarm ACK for lld {lldNumber}, state {(updated ? "" : "not ")}changed");
+            Logger.Log(Logger.MIdLineMng, Logger.Level.Info, $"ATG: Alarm ACK for lld {lldNumber}, state {(updated ? "" : "not ")}changed");
             if (updated)
             {
                 await  this.SaveLldAlarmToDb(lldNumber);
@@ -856,7 +856,7 @@ namespace Valdelio.AtgManagers
 
             try
             {
-                Logger.Log(7u, Logger.Level.Info, $"save alarms for line {dbLldAlarmEntity.LldNumber}: {dbLldAlarmEntity.LldStatus} {dbLldAlarmEntity.LldStatus2} {dbLldAlarmEntity.LldStatus3} {dbLldAlarmEntity.AckStatus}");
+                Logger.Log(Logger.MIdLineMng, Logger.Level.Info, $"save alarms for line {dbLldAlarmEntity.LldNumber}: {dbLldAlarmEntity.LldStatus} {dbLldAlarmEntity.LldStatus2} {dbLldAlarmEntity.LldStatus3} {dbLldAlarmEntity.AckStatus}");
                 await dbContext.SaveChangesAsync();
             }
             catch (DbUpdateConcurrencyException )
@@ -864,7 +864,7 @@ namespace Valdelio.AtgManagers
             }
             catch (SqliteException ex)
             {
-                Logger.Log(7u, Logger.Level.Info, "Sqlite exception " + ex.Message);
+                Logger.Log(Logger.MIdLineMng, Logger.Level.Info, "Sqlite exception " + ex.Message);
             }
 
             // reload instance
@@ -875,7 +875,7 @@ namespace Valdelio.AtgManagers
 
         private Notification CreateLine(cLine line)
         {
-            Logger.Log(7u, Logger.Level.Info, $"ATG: create line {line.Setup.Id} in AtgLib");
+            Logger.Log(Logger.MIdLineMng, Logger.Level.Info, $"ATG: create line {line.Setup.Id} in AtgLib");
             Notification<sLineSetupData> notification = new(
                 NotificationDispatchType.Send, eNotifierId.NID_CREATE_LOGICAL_LINE, line.Setup);
             return notification;
@@ -883,7 +883,7 @@ namespace Valdelio.AtgManagers
 
         private Notification DestroyLine(uint id)
         {
-            Logger.Log(7u, Logger.Level.Info, $"ATG: destroy line {id} in AtgLib");
+            Logger.Log(Logger.MIdLineMng, Logger.Level.Info, $"ATG: destroy line {id} in AtgLib");
 
             Notification<uint> n = new(NotificationDispatchType.Send, eNotifierId.NID_DESTROY_LOGICAL_LINE, id);
             return n;
@@ -891,7 +891,7 @@ namespace Valdelio.AtgManagers
 
         private Notification CreateLineAlarms(cLine line)
         {
-            Logger.Log(7u, Logger.Level.Info, $"ATG: create line alarms {line.Setup.Id} in AtgLib");
+            Logger.Log(Logger.MIdLineMng, Logger.Level.Info, $"ATG: create line alarms {line.Setup.Id} in AtgLib");
 
             Notification<sLineAlarmsSetup> notification = new(
                 NotificationDispatchType.Post, eNotifierId.NID_LINE_ALARMS_SETUP, line.AlarmsSetup);
@@ -911,7 +911,7 @@ namespace Valdelio.AtgManagers
                 Relays = this.atg.Mapper().Map<sDeviceRelaySetup[]>(line.RelaysSetup)
             };
 
-            Logger.Log(7u, Logger.Level.Info, $"Line: send relays of line {line.Setup.Id} to AtgLib");
+            Logger.Log(Logger.MIdLineMng, Logger.Level.Info, $"Line: send relays of line {line.Setup.Id} to AtgLib");
 
             Notification<sDeviceRelaysSetup> notification = new(NotificationDispatchType.Post, eNotifierId.NID_DEVICE_RELAYS_SETUP,
                 relaysConfiguration);
@@ -936,7 +936,7 @@ namespace Valdelio.AtgManagers
                 }
             }
 
-            Logger.Log(7u, Logger.Level.Info, $"Line: send shutdowns of line {line.Setup.Id} to AtgLib");
+            Logger.Log(Logger.MIdLineMng, Logger.Level.Info, $"Line: send shutdowns of line {line.Setup.Id} to AtgLib");
 
             Notification<sDeviceLldsShutdownSetup> notification = new(NotificationDispatchType.Post, eNotifierId.NID_LINE_SHUTDOWNS_SETUP,
                 lldsShutdownConfiguration);
@@ -949,18 +949,18 @@ namespace Valdelio.AtgManagers
         /// </summary>
         private Notification SubscribeLineData()
         {
-            Notification<uint> n = new(NotificationDispatchType.Post, eNotifierId.NID_REMOTE_SUBSCRIBE, 289u);
+            Notification<uint> n = new(NotificationDispatchType.Post, eNotifierId.NID_REMOTE_SUBSCRIBE, (uint)eNotifierId.NID_LOGICAL_LINE_DATA);
             return n;
         }
         private Notification SubscribeCalibrationStatus()
         {
-            Notification<uint> n = new(NotificationDispatchType.Post, eNotifierId.NID_REMOTE_SUBSCRIBE, 297u);
+            Notification<uint> n = new(NotificationDispatchType.Post, eNotifierId.NID_REMOTE_SUBSCRIBE, (uint)eNotifierId.NID_LINE_CALIBRATION_STATUS);
             return n;
         }
 
         private Notification SubscribeLeakTestStatus()
         {
-            Notification<uint> n = new(NotificationDispatchType.Post, eNotifierId.NID_REMOTE_SUBSCRIBE, 298u);
+            Notification<uint> n = new(NotificationDispatchType.Post, eNotifierId.NID_REMOTE_SUBSCRIBE, (uint)eNotifierId.NID_LINE_LEAK_TEST_STATUS);
             return n;
         }
 
@@ -977,7 +977,7 @@ namespace Valdelio.AtgManagers
                 Id = id,
                 Seconds = time
             };
-            Logger.Log(7u, Logger.Level.Info, $"Line: activate STP at line {id} for {time} seconds");
+            Logger.Log(Logger.MIdLineMng, Logger.Level.Info, $"Line: activate STP at line {id} for {time} seconds");
 
             Notification<sLineStpActivation> notification = new(
                 NotificationDispatchType.Post, eNotifierId.NID_LINE_STP_ACTIVATE, r);
@@ -993,7 +993,7 @@ namespace Valdelio.AtgManagers
                 CyclesNumber = (uint)configuration.Cycles,
                 StartImmediately = (byte)(configuration.StartImmediately ? 1 : 0)
             };
-            Logger.Log(7u, Logger.Level.Info, $"Line: start calibration at line {id}");
+            Logger.Log(Logger.MIdLineMng, Logger.Level.Info, $"Line: start calibration at line {id}");
 
             Notification<sLineCalibrationStart> notification = new(
                 NotificationDispatchType.Post, eNotifierId.NID_LINE_CALIBRATION_START, r);
@@ -1002,7 +1002,7 @@ namespace Valdelio.AtgManagers
 
         private Notification StopCalibrationRequest(uint id)
         {
-            Logger.Log(7u, Logger.Level.Info, $"Line: stop calibration at line {id}");
+            Logger.Log(Logger.MIdLineMng, Logger.Level.Info, $"Line: stop calibration at line {id}");
 
             Notification<uint> notification = new(
                 NotificationDispatchType.Post, eNotifierId.NID_LINE_CALIBRATION_STOP, id);
@@ -1015,7 +1015,7 @@ namespace Valdelio.AtgManagers
         /// </summary>
         private async Task<long> SaveCalibratedBetaToDB(long lldId, double calibratedBeta)
         {
-            Logger.Log(7u, Logger.Level.Info, $"Line: save calibrated beta {calibratedBeta:F0} at line {lldId}");
+            Logger.Log(Logger.MIdLineMng, Logger.Level.Info, $"Line: save calibrated beta {calibratedBeta:F0} at line {lldId}");
 
             var dbContext = this.atg.DbContext();
             var dbLld = await dbContext.Llds.Where(r => r.LldNumber == lldId).FirstOrDefaultAsync();
@@ -1033,7 +1033,7 @@ namespace Valdelio.AtgManagers
             }
             catch (SqliteException ex)
             {
-                Logger.Log(7u, Logger.Level.Info, "Sqlite exception " + ex.Message);
+                Logger.Log(Logger.MIdLineMng, Logger.Level.Info, "Sqlite exception " + ex.Message);
             }
 
             return dbLld.LldNumber ?? 0;
@@ -1060,7 +1060,7 @@ namespace Valdelio.AtgManagers
             {
                 r.TestType = 10u;
             }
-            Logger.Log(7u, Logger.Level.Info, $"ATG: start leak {r.TestType} at line {id} in AtgLib");
+            Logger.Log(Logger.MIdLineMng, Logger.Level.Info, $"ATG: start leak {r.TestType} at line {id} in AtgLib");
 
             Notification<sLeakTestStartRequest> notification = new(NotificationDispatchType.Send, eNotifierId.NID_RUN_LEAK_TEST, r);
             return notification;
@@ -1075,7 +1075,7 @@ namespace Valdelio.AtgManagers
                 Type = eClassIdentity.CLASS_LINE,
                  Address = id
             };
-            Logger.Log(7u, Logger.Level.Info, $"ATG: stop leak at line {id} in AtgLib");
+            Logger.Log(Logger.MIdLineMng, Logger.Level.Info, $"ATG: stop leak at line {id} in AtgLib");
 
             Notification<sDeviceAddress> notification = new(
                 NotificationDispatchType.Send, eNotifierId.NID_STOP_LEAK_TEST, r);

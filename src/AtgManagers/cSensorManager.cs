@@ -184,7 +184,7 @@ namespace Valdelio.AtgManagers
                 var notification = new NotificationFilters()
                 {
                     NotificationType = new List<int> { 8 },
-                    NotificationMethod = new List<int> { 1, 2 },
+                    NotificationMethod = new List<int> { (int)Reports.Report.MethodEmail, (int)Reports.Report.MethodPrint },
                     EventId = id
                 };
                 atg.ReportService().SendNotification(notification, false, null);
@@ -233,7 +233,7 @@ namespace Valdelio.AtgManagers
         public async Task AckSensorAlarms(long sensorNumber)
         {
             bool changed = Sensor((uint)sensorNumber).SensorAlarm.SetAckStatus(DateTimeOffset.Now.ToUniversalTime().ToUnixTimeSeconds());
-            Logger.Log(8, Logger.Level.Info, $"ATG: Alarm ACK for sensor {sensorNumber}, state {(changed ? "" : "not ")}changed");
+            Logger.Log(Logger.MIdSensorMng, Logger.Level.Info, $"ATG: Alarm ACK for sensor {sensorNumber}, state {(changed ? "" : "not ")}changed");
             if (changed)
             {
                 await SaveSensorAlarmToDb(sensorNumber);
@@ -263,11 +263,11 @@ namespace Valdelio.AtgManagers
             db.Add(dbSensorAlarm);
             try
             {
-                Logger.Log(8, Logger.Level.Info, $"save alarms for sensor {dbSensorAlarm.SensorNumber}: {dbSensorAlarm.SensorStatus} {dbSensorAlarm.SensorStatus2} {dbSensorAlarm.SensorStatus3}{dbSensorAlarm.AckStatus}");
+                Logger.Log(Logger.MIdSensorMng, Logger.Level.Info, $"save alarms for sensor {dbSensorAlarm.SensorNumber}: {dbSensorAlarm.SensorStatus} {dbSensorAlarm.SensorStatus2} {dbSensorAlarm.SensorStatus3}{dbSensorAlarm.AckStatus}");
                 await db.SaveChangesAsync();
             }
             catch (Microsoft.EntityFrameworkCore.DbUpdateConcurrencyException) { }
-            catch (Microsoft.Data.Sqlite.SqliteException ex) { Logger.Log(8, Logger.Level.Info, "Sqlite exception " + ex.Message); }
+            catch (Microsoft.Data.Sqlite.SqliteException ex) { Logger.Log(Logger.MIdSensorMng, Logger.Level.Info, "Sqlite exception " + ex.Message); }
             return dbSensorAlarm.Id;
         }
 
@@ -315,14 +315,14 @@ namespace Valdelio.AtgManagers
                     // takes entries out of it one by one.
                     sensorEodReport = ((Notification<sSensorEodReport>)notification).Data;
 
-                    Logger.Log(8, Logger.Level.Info, "Print sensor status report " + sensorEodReport.SensorEod.Length);
+                    Logger.Log(Logger.MIdSensorMng, Logger.Level.Info, "Print sensor status report " + sensorEodReport.SensorEod.Length);
 
                     // Type 13 with All set tells the report service to issue the sensor status
                     // report for all sensors.
                     var filter = new NotificationFilters()
                     {
                         NotificationType = new List<int> { 13 },
-                        NotificationMethod = new List<int> { 1, 2 },
+                        NotificationMethod = new List<int> { (int)Reports.Report.MethodEmail, (int)Reports.Report.MethodPrint },
                         All = true
                     };
                     atg.ReportService().SendNotification(filter, false, null);
@@ -332,19 +332,19 @@ namespace Valdelio.AtgManagers
 
         private Valdelio.AtgNotification.Notification CreateSensor(cSensor sensor)
         {
-            Logger.Log(8, Logger.Level.Info, $"ATG: create sensor {sensor.Setup.Id} in AtgLib");
+            Logger.Log(Logger.MIdSensorMng, Logger.Level.Info, $"ATG: create sensor {sensor.Setup.Id} in AtgLib");
             return new AtgNotification.Notification<sSensorSetupData>(AtgNotification.NotificationDispatchType.Send, AtgNotification.eNotifierId.NID_CREATE_LOGICAL_SENSOR, sensor.Setup);
         }
 
         private AtgNotification.Notification DestroySensor(uint id)
         {
-            Logger.Log(8, Logger.Level.Info, $"ATG: destroy sensor {id} in AtgLib");
+            Logger.Log(Logger.MIdSensorMng, Logger.Level.Info, $"ATG: destroy sensor {id} in AtgLib");
             return new AtgNotification.Notification<uint>(AtgNotification.NotificationDispatchType.Send, AtgNotification.eNotifierId.NID_DESTROY_LOGICAL_SENSOR, id);
         }
 
         private AtgNotification.Notification CreateSensorAlarms(cSensor sensor)
         {
-            Logger.Log(8, Logger.Level.Info, $"ATG: create sensor alarms {sensor.Setup.Id} in AtgLib");
+            Logger.Log(Logger.MIdSensorMng, Logger.Level.Info, $"ATG: create sensor alarms {sensor.Setup.Id} in AtgLib");
             return new AtgNotification.Notification<sSensorAlarmsSetup>(AtgNotification.NotificationDispatchType.Post, AtgNotification.eNotifierId.NID_SENSOR_ALARMS_SETUP, sensor.AlarmsSetup);
         }
 
@@ -363,7 +363,7 @@ namespace Valdelio.AtgManagers
             }
 
 
-            Logger.Log(8, Logger.Level.Info, $"ATG: send relays of sensors {sensor.Setup.Id} to AtgLib");
+            Logger.Log(Logger.MIdSensorMng, Logger.Level.Info, $"ATG: send relays of sensors {sensor.Setup.Id} to AtgLib");
             return new AtgNotification.Notification<sDeviceRelaysSetup>(AtgNotification.NotificationDispatchType.Post, AtgNotification.eNotifierId.NID_DEVICE_RELAYS_SETUP, data);
         }
 
@@ -371,7 +371,7 @@ namespace Valdelio.AtgManagers
         {
             // Subscribes to remote notifier 155, the stream that delivers logical sensor data to
             // Received.
-            return new Notification<UInt32>(NotificationDispatchType.Post, eNotifierId.NID_REMOTE_SUBSCRIBE, 155);
+            return new Notification<UInt32>(NotificationDispatchType.Post, eNotifierId.NID_REMOTE_SUBSCRIBE, (uint)eNotifierId.NID_LOGICAL_SENSOR_DATA);
         }
 
         private AtgNotification.Notification RequestSensorData(UInt32 id)
@@ -381,11 +381,11 @@ namespace Valdelio.AtgManagers
 
         private AtgNotification.Notification SubscribeSensorEodData()
         {
-            Logger.Log(8, Logger.Level.Info, "Subscribe NID_SENSOR_EOD_DATA");
+            Logger.Log(Logger.MIdSensorMng, Logger.Level.Info, "Subscribe NID_SENSOR_EOD_DATA");
 
             // Subscribes to remote notifier 320, the stream that delivers end-of-day sensor
             // reports.
-            return new Notification<UInt32>(NotificationDispatchType.Post, eNotifierId.NID_REMOTE_SUBSCRIBE, 320);
+            return new Notification<UInt32>(NotificationDispatchType.Post, eNotifierId.NID_REMOTE_SUBSCRIBE, (uint)eNotifierId.NID_SENSOR_EOD_DATA);
         }
 
         /// <summary>

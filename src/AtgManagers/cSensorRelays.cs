@@ -30,7 +30,7 @@ namespace Valdelio.AtgManagers
                     sr.TriggerStatus = ts.EventMask1;
                     sr.TriggerStatusEx = ts;
                     retVal.Add(sr);
-                    Logger.Log(0u, Logger.Level.Debug6,
+                    Logger.Log(Logger.MIdUnknown, Logger.Level.Debug6,
                            $"cSensorRelays::RelaysSingleEvent() send relay #:{r.RelayNumber} id:{r.Id} loc:{r.Location} trig:{sr.TriggerStatusEx.EventMask1} trig2:{sr.TriggerStatusEx.EventMask2} trig3:{sr.TriggerStatusEx.EventMask3}");
                 }
             }

@@ -14,7 +14,7 @@ namespace Valdelio.AtgManagers
     /// <summary>
     /// Public half of the tank manager: the entry points AtgTask, AtgService and the event buffer
     /// manager call. As in cSensorManager and cLineManager, API members only set request flags or
-    /// queue data; the send loop (ReadCriticalSectionV3) sends them.
+    /// queue data; the send loop (RunSendCycle) sends them.
     /// </summary>
     public partial class cTankManager
     {
@@ -27,7 +27,7 @@ namespace Valdelio.AtgManagers
         public bool SendRequests()
         {
             bSent = false;
-            ReadCriticalSectionV3(CancellationToken.None).GetAwaiter().GetResult();
+            RunSendCycle(CancellationToken.None).GetAwaiter().GetResult();
             return bSent;
         }
 
@@ -102,7 +102,7 @@ namespace Valdelio.AtgManagers
                 var notification = new NotificationFilters()
                 {
                     NotificationType = types,
-                    NotificationMethod = new List<int> { 1, 2 },
+                    NotificationMethod = new List<int> { (int)Reports.Report.MethodEmail, (int)Reports.Report.MethodPrint },
                     EventId = id
                 };
                 atg.ReportService().SendNotification(notification, false, null);
@@ -203,7 +203,7 @@ namespace Valdelio.AtgManagers
                 if (shift > 0 && now >= shift && now - shift < 60)
                 {
                     LastShiftClosed = DateTime.Now;
-                    Logger.Log(9, Logger.Level.Info, $"ATG: shift {shift} closed");
+                    Logger.Log(Logger.MIdTankMng, Logger.Level.Info, $"ATG: shift {shift} closed");
                     return;
                 }
             }

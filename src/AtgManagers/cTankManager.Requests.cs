@@ -424,7 +424,7 @@ namespace Valdelio.AtgManagers
             return ret;
         }
 
-        private AtgNotification.Notification RecirulationDataRequest(uint tankNumber)
+        private AtgNotification.Notification RecirculationDataRequest(uint tankNumber)
         {
             Logger.Log((uint)Messages.MessageType.MT_JOB, Logger.Level.Info, $"ATG: request tank:{tankNumber} recirculation");
             AtgNotification.Notification<UInt32> ret;

@@ -82,7 +82,7 @@ namespace Valdelio.AtgManagers
             }
             catch (SqliteException e)
             {
-                Logger.Log(9, Logger.Level.Info, "Tank sale trans Sqlite exception " + e.Message);
+                Logger.Log(Logger.MIdTankMng, Logger.Level.Info, "Tank sale trans Sqlite exception " + e.Message);
             }
             // Id is the database key, filled in when the save succeeds.
             return f?.Id ?? 0;

@@ -17,7 +17,7 @@ namespace Valdelio.AtgManagers
         /// waits up to 2000 ms. Flags cleared only on a non-error reply are retried next cycle;
         /// flags cleared before or regardless of the send are not.
         /// </summary>
-        private async Task ReadCriticalSectionV3(CancellationToken token)
+        private async Task RunSendCycle(CancellationToken token)
         {
             Notification notification;
 
@@ -340,20 +340,20 @@ namespace Valdelio.AtgManagers
             // a failed send loses that entry. The logged ql is the number left in the queue.
             if (bookstockQueue.Count > 0)
             {
-                sDeliveryTankBookstock ebs = bookstockQueue.Dequeue();
+                sDeliveryTankBookstock bookstock = bookstockQueue.Dequeue();
 
-                Logger.Log(9, Logger.Level.Info, String.Format("ATG: New bookstock set - tank id:{0} st:{1} b:{2} bn:{3} bt:{4} bd:{5} bdt:{6} ql:{7}",
-                                                        ebs.TankId,
-                                                        ebs.DeliveryStartUserTime,
-                                                        ebs.Bookstock,
-                                                        ebs.BookstockNet,
-                                                        ebs.BookstockTemperature,
-                                                        ebs.BookstockDensity,
-                                                        ebs.BookstockDensityTemperature,
+                Logger.Log(Logger.MIdTankMng, Logger.Level.Info, String.Format("ATG: New bookstock set - tank id:{0} st:{1} b:{2} bn:{3} bt:{4} bd:{5} bdt:{6} ql:{7}",
+                                                        bookstock.TankId,
+                                                        bookstock.DeliveryStartUserTime,
+                                                        bookstock.Bookstock,
+                                                        bookstock.BookstockNet,
+                                                        bookstock.BookstockTemperature,
+                                                        bookstock.BookstockDensity,
+                                                        bookstock.BookstockDensityTemperature,
                                                         bookstockQueue.Count
                                     ));
 
-                notification = atg.Socket.Send(BookstockSet(ebs), 2000);
+                notification = atg.Socket.Send(BookstockSet(bookstock), 2000);
                 atg.Received(notification);
             }
 
@@ -581,7 +581,7 @@ namespace Valdelio.AtgManagers
                             notification = atg.Socket.Send(new Notification<sSldLeakTestReq>(NotificationDispatchType.Send, eNotifierId.NID_SLD_LEAK_STATUS_REQUEST, ecDp), 2000);
                             atg.Received(notification);
 
-                            Logger.Log(9, Logger.Level.Info, String.Format("ATG: SLD test status request - tank id {0}", ecDp.TankId));
+                            Logger.Log(Logger.MIdTankMng, Logger.Level.Info, String.Format("ATG: SLD test status request - tank id {0}", ecDp.TankId));
                         }
 
                         item.Value.ReadyToSendSldStatusRequest = false;
@@ -595,7 +595,7 @@ namespace Valdelio.AtgManagers
                             notification = atg.Socket.Send(new Notification<uint>(NotificationDispatchType.Post, eNotifierId.NID_MANIF_BROKEN_REQUEST, item.Key), 2000);
                             atg.Received(notification);
 
-                            Logger.Log(9, Logger.Level.Info, String.Format("ATG: SLD manifold status request - tank id {0}", item.Key));
+                            Logger.Log(Logger.MIdTankMng, Logger.Level.Info, String.Format("ATG: SLD manifold status request - tank id {0}", item.Key));
                         }
 
                         item.Value.ReadyToSendManifBrokenRequest = false;
@@ -608,7 +608,7 @@ namespace Valdelio.AtgManagers
                             notification = atg.Socket.Send(CsldCountersRequest(item.Key), 2000);
                             atg.Received(notification);
 
-                            Logger.Log(9, Logger.Level.Info, String.Format("ATG: SLD counters request - tank id {0}", item.Key));
+                            Logger.Log(Logger.MIdTankMng, Logger.Level.Info, String.Format("ATG: SLD counters request - tank id {0}", item.Key));
                         }
 
                         item.Value.ReadyToSendCsldCountersRequest = false;
@@ -621,7 +621,7 @@ namespace Valdelio.AtgManagers
                             notification = atg.Socket.Send(TestVendPosRequest(item.Key), 2000);
                             atg.Received(notification);
 
-                            Logger.Log(9, Logger.Level.Info, String.Format("ATG: testvend par. request - tank id {0}", item.Key));
+                            Logger.Log(Logger.MIdTankMng, Logger.Level.Info, String.Format("ATG: testvend par. request - tank id {0}", item.Key));
 
                         }
 
@@ -648,7 +648,7 @@ namespace Valdelio.AtgManagers
                             notification = atg.Socket.Send(BookstockPosRequest(item.Key), 2000);
                             atg.Received(notification);
 
-                            Logger.Log(9, Logger.Level.Info, String.Format("ATG: bookstock POS par. request - tank id {0}", item.Key));
+                            Logger.Log(Logger.MIdTankMng, Logger.Level.Info, String.Format("ATG: bookstock POS par. request - tank id {0}", item.Key));
                         }
 
                         item.Value.ReadyToSendBookstockPosRequest = false;
@@ -672,7 +672,7 @@ namespace Valdelio.AtgManagers
                             notification = atg.Socket.Send(CsldSegmentsRequest(item.Key), 2000);
                             atg.Received(notification);
 
-                            Logger.Log(9, Logger.Level.Info, String.Format("ATG: SLD segments request - tank id {0}", item.Key));
+                            Logger.Log(Logger.MIdTankMng, Logger.Level.Info, String.Format("ATG: SLD segments request - tank id {0}", item.Key));
                         }
 
                         item.Value.ReadyToSendCsldSegmentRequest = false;
@@ -682,7 +682,7 @@ namespace Valdelio.AtgManagers
                     {
                         if ((item.Value.Setup.TankEnabled && item.Value.Setup.RecirculationEnabled))
                         {
-                            notification = atg.Socket.Send(RecirulationDataRequest(item.Key), 2000);
+                            notification = atg.Socket.Send(RecirculationDataRequest(item.Key), 2000);
                             atg.Received(notification);
                         }
                         else
@@ -749,7 +749,7 @@ namespace Valdelio.AtgManagers
 
                 foreach (ScheduledTestModel item in scheduledStaticTests)
                 {
-                    sScheduledLeakTestStart sneststart = atg.Mapper().Map<sScheduledLeakTestStart>(item);
+                    sScheduledLeakTestStart scheduledTestStart = atg.Mapper().Map<sScheduledLeakTestStart>(item);
 
                     // Id 0 marks a test to delete. Other tests are created only if their time is
                     // no more than 120 s in the past; for example, with timeNow 1000, Time 881 is
@@ -758,7 +758,7 @@ namespace Valdelio.AtgManagers
                     {
                         if (item.Time + 120 > timeNow)
                         {
-                            notification = atg.Socket.Send(CreateScheduledTest(sneststart), 2000);
+                            notification = atg.Socket.Send(CreateScheduledTest(scheduledTestStart), 2000);
                             if (!notification.IsError())
                             {
                                 atg.Received(notification);
@@ -767,7 +767,7 @@ namespace Valdelio.AtgManagers
                     }
                     else
                     {
-                        notification = atg.Socket.Send(DeleteScheduledTest(sneststart), 2000);
+                        notification = atg.Socket.Send(DeleteScheduledTest(scheduledTestStart), 2000);
                         if (!notification.IsError())
                         {
                             atg.Received(notification);
@@ -782,13 +782,13 @@ namespace Valdelio.AtgManagers
 
                 foreach (ScheduledTestModel item in scheduledLldTests)
                 {
-                    sScheduledLeakTestStart sneststart = atg.Mapper().Map<sScheduledLeakTestStart>(item);
+                    sScheduledLeakTestStart scheduledTestStart = atg.Mapper().Map<sScheduledLeakTestStart>(item);
 
                     if (item.Id != 0)
                     {
                         if (item.Time + 120 > timeNow)
                         {
-                            notification = atg.Socket.Send(CreateScheduledTest(sneststart), 2000);
+                            notification = atg.Socket.Send(CreateScheduledTest(scheduledTestStart), 2000);
                             if (!notification.IsError())
                             {
                                 atg.Received(notification);
@@ -797,7 +797,7 @@ namespace Valdelio.AtgManagers
                     }
                     else
                     {
-                        notification = atg.Socket.Send(DeleteScheduledTest(sneststart), 2000);
+                        notification = atg.Socket.Send(DeleteScheduledTest(scheduledTestStart), 2000);
                         if (!notification.IsError())
                         {
                             atg.Received(notification);
@@ -917,7 +917,7 @@ namespace Valdelio.AtgManagers
                 }
                 else
                 {
-                    Logger.Log(9, Logger.Level.Info, String.Format("Error sending feature set request"));
+                    Logger.Log(Logger.MIdTankMng, Logger.Level.Info, String.Format("Error sending feature set request"));
                 }
             }
 

@@ -17,7 +17,7 @@ namespace Valdelio.AtgManagers
         /// </summary>
         private Notification SetTimeRequest()
         {
-            Logger.Log(9u, Logger.Level.Info, $"Set Time to {timetoSet}");
+            Logger.Log(Logger.MIdTankMng, Logger.Level.Info, $"Set Time to {timetoSet}");
             Notification returnMessage;
             // timetoSet is read for the payload while holding this instance's lock, shared with
             // any other code that locks it.

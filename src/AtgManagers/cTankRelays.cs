@@ -36,7 +36,7 @@ namespace Valdelio.AtgManagers
 
 
                     output.Add(newrel);
-                    Logger.Log(0, Logger.Level.Debug6, $"cTankRelays::RelaysSingleEvent() send relay #:{ch.RelayNumber} id:{ch.Id} loc:{ch.Location} trig:{newrel.TriggerStatusEx.EventMask1} trig2:{newrel.TriggerStatusEx.EventMask2} trig3:{newrel.TriggerStatusEx.EventMask3}");
+                    Logger.Log(Logger.MIdUnknown, Logger.Level.Debug6, $"cTankRelays::RelaysSingleEvent() send relay #:{ch.RelayNumber} id:{ch.Id} loc:{ch.Location} trig:{newrel.TriggerStatusEx.EventMask1} trig2:{newrel.TriggerStatusEx.EventMask2} trig3:{newrel.TriggerStatusEx.EventMask3}");
                 }
             }
 

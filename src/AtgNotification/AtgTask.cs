@@ -59,7 +59,7 @@ namespace Valdelio.AtgNotification
             _atgService.AckAlarms();
         }
 
-        private Stopwatch heartbitTimeout;         // counter for exising heartbit
+        private Stopwatch heartbeatTimeout;        // counter for exising heartbeat
         private Stopwatch healthTimeout;           // elapsed time since last transaction
         private Stopwatch debugTimeout;
 
@@ -81,8 +81,8 @@ namespace Valdelio.AtgNotification
 
         public void Initialize()
         {
-            heartbitTimeout = new Stopwatch();
-            heartbitTimeout.Start();
+            heartbeatTimeout = new Stopwatch();
+            heartbeatTimeout.Start();
             healthTimeout = new Stopwatch();
             healthTimeout.Start();
             debugTimeout = new Stopwatch();
@@ -153,9 +153,9 @@ namespace Valdelio.AtgNotification
             // passed since the last one.
             if (!SendRequests())
             {
-                if (heartbitTimeout.Elapsed.TotalMilliseconds > 3000)
+                if (heartbeatTimeout.Elapsed.TotalMilliseconds > 3000)
                 {
-                    heartbitTimeout.Restart();
+                    heartbeatTimeout.Restart();
                     Socket.Send(Notification.Empty);
                 }
             }

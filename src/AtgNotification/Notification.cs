@@ -486,7 +486,7 @@ public class Notification
         catch (System.Text.Json.JsonException e)
         {
             // A parse failure is logged at Info level and turned into Error rather than thrown.
-            Logger.Log(10u, Logger.Level.Info, "Parse error:" + e.Message);
+            Logger.Log(Logger.MIdNotifMap, Logger.Level.Info, "Parse error:" + e.Message);
         }
         return Notification.Error;
     }
@@ -525,7 +525,7 @@ public class Notification
         }
         catch (System.Text.Json.JsonException e)
         {
-            Logger.Log(0u, Logger.Level.Info, e);
+            Logger.Log(Logger.MIdUnknown, Logger.Level.Info, e);
         }
 
         return Notification.Error;

@@ -120,25 +120,25 @@ namespace Valdelio.Controllers
             model.Email = new();
             // Method 1 rows are reported as e-mail. Valid 1 is counted as sent, above 1 as
             // waiting, and 0 as lost. If there are no sent rows, SendTime keeps its default.
-            ts = await _context.Spoolers.Where(r => r.Method == 1 && r.Valid == 1).MaxAsync(r => (DateTime?)r.CreatedAt);
+            ts = await _context.Spoolers.Where(r => r.Method == Reports.Report.MethodEmail && r.Valid == 1).MaxAsync(r => (DateTime?)r.CreatedAt);
             if (ts.HasValue)
             {
                 model.Email.SendTime = new DateTimeOffset(DateTime.SpecifyKind(ts.Value, DateTimeKind.Utc)).ToUnixTimeSeconds();
             }
-            model.Email.Uploaded = await _context.Spoolers.Where(r => r.Method == 1 && r.Valid == 1).CountAsync();
-            model.Email.Waiting = await _context.Spoolers.Where(r => r.Method == 1 && r.Valid > 1).CountAsync();
-            model.Email.Lost = await _context.Spoolers.Where(r => r.Method == 1 && r.Valid == 0).CountAsync();
+            model.Email.Uploaded = await _context.Spoolers.Where(r => r.Method == Reports.Report.MethodEmail && r.Valid == 1).CountAsync();
+            model.Email.Waiting = await _context.Spoolers.Where(r => r.Method == Reports.Report.MethodEmail && r.Valid > 1).CountAsync();
+            model.Email.Lost = await _context.Spoolers.Where(r => r.Method == Reports.Report.MethodEmail && r.Valid == 0).CountAsync();
 
             model.Print = new();
             // Method 2 rows are reported as print, with the same Valid mapping as e-mail.
-            ts = await _context.Spoolers.Where(r => r.Method == 2 && r.Valid == 1).MaxAsync(r => (DateTime?)r.CreatedAt);
+            ts = await _context.Spoolers.Where(r => r.Method == Reports.Report.MethodPrint && r.Valid == 1).MaxAsync(r => (DateTime?)r.CreatedAt);
             if (ts.HasValue)
             {
                 model.Print.SendTime = new DateTimeOffset(DateTime.SpecifyKind(ts.Value, DateTimeKind.Utc)).ToUnixTimeSeconds();
             }
-            model.Print.Uploaded = await _context.Spoolers.Where(r => r.Method == 2 && r.Valid == 1).CountAsync();
-            model.Print.Waiting = await _context.Spoolers.Where(r => r.Method == 2 && r.Valid > 1).CountAsync();
-            model.Print.Lost = await _context.Spoolers.Where(r => r.Method == 2 && r.Valid == 0).CountAsync();
+            model.Print.Uploaded = await _context.Spoolers.Where(r => r.Method == Reports.Report.MethodPrint && r.Valid == 1).CountAsync();
+            model.Print.Waiting = await _context.Spoolers.Where(r => r.Method == Reports.Report.MethodPrint && r.Valid > 1).CountAsync();
+            model.Print.Lost = await _context.Spoolers.Where(r => r.Method == Reports.Report.MethodPrint && r.Valid == 0).CountAsync();
 
 
 

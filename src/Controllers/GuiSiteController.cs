@@ -164,7 +164,7 @@ namespace Valdelio.Controllers
             }
             catch (Microsoft.Data.Sqlite.SqliteException ex)
             {
-                Logger.Log(12u, Logger.Level.Info, "Sqlite exception " + ex.Message);
+                Logger.Log(Logger.MIdGuiCtrls, Logger.Level.Info, "Sqlite exception " + ex.Message);
                 return StatusCode(StatusCodes.Status500InternalServerError, new JsonErrorResponse<string>("Error deleting scheduled test"));
             }
 
@@ -279,7 +279,7 @@ namespace Valdelio.Controllers
             }
             catch (Microsoft.Data.Sqlite.SqliteException ex)
             {
-                Logger.Log(12u, Logger.Level.Info, "Sqlite exception " + ex.Message);
+                Logger.Log(Logger.MIdGuiCtrls, Logger.Level.Info, "Sqlite exception " + ex.Message);
                 return StatusCode(StatusCodes.Status500InternalServerError, new JsonErrorResponse<string>("Error deleting scheduled test."));
             }
 

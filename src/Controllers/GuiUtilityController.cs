@@ -150,7 +150,7 @@ namespace Valdelio.Controllers
                 // j is not reset per bucket. Each reading is consumed by exactly one bucket, so
                 // the whole pass stays linear.
                 int j = 0;
-                long kount = 0;
+                long totalReadingsTaken = 0;
 
                 bool foundLastWeek = false;
                 bool foundLastDay = false;
@@ -203,7 +203,7 @@ namespace Valdelio.Controllers
                     // zero volumes.
                     if (anyHistoryFound)
                     {
-                        kount += numberOfReadingsTaken;
+                        totalReadingsTaken += numberOfReadingsTaken;
 
                         tankData.HistoryDataPoints!.Add(new HistoryPoint()
                         {

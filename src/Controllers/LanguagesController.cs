@@ -140,7 +140,7 @@ public class LanguagesController(LanguagesContext context) : ControllerBase
             {
                 _context.Add(dict);
                 _context.SaveChanges();
-                Logger.Log(11, Logger.Level.Info, $"Lang: new text {type}, [{text}]");
+                Logger.Log(Logger.MIdCtrls, Logger.Level.Info, $"Lang: new text {type}, [{text}]");
             }
         }
     }

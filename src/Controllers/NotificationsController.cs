@@ -91,7 +91,7 @@ namespace Valdelio.Controllers
 
             catch (Microsoft.Data.Sqlite.SqliteException exc)
             {
-                Logger.Log(11, Logger.Level.Info, $"Sqlite exception {exc.Message}");
+                Logger.Log(Logger.MIdCtrls, Logger.Level.Info, $"Sqlite exception {exc.Message}");
                 return StatusCode(500, new { message = "Error updating notifications" });
             }
             catch (DbUpdateConcurrencyException)
@@ -138,7 +138,7 @@ namespace Valdelio.Controllers
                     }
                     catch (Microsoft.Data.Sqlite.SqliteException exc)
                     {
-                        Logger.Log(11, Logger.Level.Info, $"Sqlite exception {exc.Message}");
+                        Logger.Log(Logger.MIdCtrls, Logger.Level.Info, $"Sqlite exception {exc.Message}");
                         return StatusCode(500, new { message = "Error adding contact" });
                     }
                     catch (DbUpdateConcurrencyException)
@@ -160,7 +160,7 @@ namespace Valdelio.Controllers
 
                 catch (Microsoft.Data.Sqlite.SqliteException exc)
                 {
-                    Logger.Log(11, Logger.Level.Info, $"Sqlite exception {exc.Message}");
+                    Logger.Log(Logger.MIdCtrls, Logger.Level.Info, $"Sqlite exception {exc.Message}");
 
                     return StatusCode(500, new { message = "Error adding contact" });
                 }
@@ -198,7 +198,7 @@ namespace Valdelio.Controllers
                         }
                         catch (Microsoft.Data.Sqlite.SqliteException exc)
                         {
-                            Logger.Log(11, Logger.Level.Info, $"Sqlite exception {exc.Message}");
+                            Logger.Log(Logger.MIdCtrls, Logger.Level.Info, $"Sqlite exception {exc.Message}");
                             return StatusCode(500, new { message = "Error deleting contact" });
                         }
                         catch (DbUpdateConcurrencyException)

@@ -52,28 +52,28 @@ namespace Valdelio.Controllers
             Filter.Convert(reportFilters);
 
 
-            var HourlyReconciliationsList = await _context.Leakages.OrderByDescending(r => r.FinalTime).Where(r =>
+            var leakages = await _context.Leakages.OrderByDescending(r => r.FinalTime).Where(r =>
                             reportFilters.All ?
                             ((r.FinalTime >= Filter.FromDay && r.FinalTime <= Filter.ToDay) && ((r.Valid ?? false) == true || (r.Aborted ?? false) == true)) :
                             (r.TankNumber == (long)reportFilters.Number &&
                             r.FinalTime >= Filter.FromDay && r.FinalTime <= Filter.ToDay &&
                             ((r.Valid ?? false) == true || (r.Aborted ?? false) == true))).AsNoTracking().Take(1000).ToListAsync();
 
-            if (HourlyReconciliationsList == null)
+            if (leakages == null)
             {
-                HourlyReconciliationsList = new List<Leakages>();
+                leakages = new List<Leakages>();
             };
 
-            var fme2 = await _configRepository.GetTanksAsync();
+            var tanks = await _configRepository.GetTanksAsync();
 
-            List<LeakageModelGroups> HistempModels = _mapper.Map<List<LeakageModelGroups>>(HourlyReconciliationsList);
+            List<LeakageModelGroups> leakageGroups = _mapper.Map<List<LeakageModelGroups>>(leakages);
 
-            foreach (var model in HistempModels)
+            foreach (var model in leakageGroups)
             {
-                var modtank = _mapper.Map<List<TankRepositoryModel>, LeakageModelGroups>(fme2, model);
+                _mapper.Map<List<TankRepositoryModel>, LeakageModelGroups>(tanks, model);
 
             };
-            return HistempModels;
+            return leakageGroups;
 
         }
     }

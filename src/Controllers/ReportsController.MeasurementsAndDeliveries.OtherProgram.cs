@@ -39,12 +39,12 @@ namespace Valdelio.Controllers
 
 			// Sorting by ReconHour before Take keeps the newest 1500 reconciliations. AsNoTracking
 			// fits because the rows are only read and mapped.
-			var fltModel = await _context.HourlyReconciliations.OrderByDescending(r => r.ReconHour).AsNoTracking().Where(r => reportFilters.All || (r.TankNumber == Convert.ToInt64(reportFilters.Number) && r.ReconHour >= Filter.FromDay && r.ReconHour <= Filter.ToDay)
+			var hourlyReconciliations = await _context.HourlyReconciliations.OrderByDescending(r => r.ReconHour).AsNoTracking().Where(r => reportFilters.All || (r.TankNumber == Convert.ToInt64(reportFilters.Number) && r.ReconHour >= Filter.FromDay && r.ReconHour <= Filter.ToDay)
 										 || (r.TankNumber == Convert.ToInt64(reportFilters.Number) && r.ReconHour >= Filter.FromDay && r.ReconHour <= Filter.ToDay))
 										 .Take(1500).ToListAsync() ?? new List<HourlyReconciliations>();
 
 			// The result is mapped to HourlyReconciliationModel before it is returned.
-			return _mapper.Map<List<HourlyReconciliationModel>>(fltModel);
+			return _mapper.Map<List<HourlyReconciliationModel>>(hourlyReconciliations);
 		}
 		#endregion HourlyReconciliations
 	}

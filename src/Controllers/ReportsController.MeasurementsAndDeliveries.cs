@@ -41,13 +41,13 @@ namespace Valdelio.Controllers
 			// Sorting before Take keeps the newest 1500 measurements in the range rather than an
 			// arbitrary 1500. Both time bounds are inclusive. When All is set, the tank number is
 			// ignored; otherwise Number is cast to long to compare with TankNumber.
-			var fltModel = await _context.Measurements.OrderByDescending(r => r.MeasuredOn).AsNoTracking().Where(r => reportFilters.All ? (r.MeasuredOn >= Filter.FromDay && r.MeasuredOn <= Filter.ToDay)
+			var measurements = await _context.Measurements.OrderByDescending(r => r.MeasuredOn).AsNoTracking().Where(r => reportFilters.All ? (r.MeasuredOn >= Filter.FromDay && r.MeasuredOn <= Filter.ToDay)
 										 : (r.TankNumber == (long)reportFilters.Number && r.MeasuredOn >= Filter.FromDay && r.MeasuredOn <= Filter.ToDay))
 										 .Take(1500).ToListAsync();
 
 			// The entities are mapped to MeasurementModel so that the response shape is set by the
 			// mapping profile.
-			return _mapper.Map<List<MeasurementModel>>(fltModel);
+			return _mapper.Map<List<MeasurementModel>>(measurements);
 		}
 
 		#endregion Measurements table
@@ -66,11 +66,11 @@ namespace Valdelio.Controllers
 
 			// The cap here is 1000, lower than the other reports, and it keeps the latest
 			// deliveries by FinalTime. The entities are returned as they are, without mapping.
-			var fltModel = await _context.Deliveries.OrderByDescending(r => r.FinalTime).Where(r => reportFilters.All ? (r.FinalTime >= Filter.FromDay && r.FinalTime <= Filter.ToDay)
+			var deliveries = await _context.Deliveries.OrderByDescending(r => r.FinalTime).Where(r => reportFilters.All ? (r.FinalTime >= Filter.FromDay && r.FinalTime <= Filter.ToDay)
 												: (r.TankNumber == (long)reportFilters.Number && r.FinalTime >= Filter.FromDay && r.FinalTime <= Filter.ToDay))
 										 .AsNoTracking().Take(1000).ToListAsync() ?? new List<Deliveries>();
 
-			return fltModel;
+			return deliveries;
 		}
 		#endregion Deliveries table
 	}

@@ -56,9 +56,9 @@ namespace Valdelio.Controllers
             {
                 sales = new List<Sales>();
             }
-            List<SaleModel> sch = _mapper.Map<List<SaleModel>>(sales);
+            List<SaleModel> saleModels = _mapper.Map<List<SaleModel>>(sales);
 
-            return sch;
+            return saleModels;
         }
     }
 }

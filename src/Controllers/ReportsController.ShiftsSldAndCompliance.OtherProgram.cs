@@ -48,8 +48,8 @@ namespace Valdelio.Controllers
                     if (readerData == null)
                         continue;
 
-                    var fu05226 = new Process.FormatUtils();
-                    var leaks = fu05226.Received(readerData);
+                    var formatUtils = new Process.FormatUtils();
+                    var leaks = formatUtils.Received(readerData);
                     if (leaks.Item1 == null)
                     {
                         continue;

@@ -62,7 +62,7 @@ namespace Valdelio.Controllers
                 return NotFound(new { message = "Invalid tank compliance request" });
 
             var complianceReports = new List<TankComplianceModel>();
-            var reportslib = new ComplianceReports();
+            var complianceReporter = new ComplianceReports();
             var allTanks = await _configRepository.GetTanksAsync();
             if (reportFilters.All)
             {
@@ -71,7 +71,7 @@ namespace Valdelio.Controllers
 
                 foreach (var tank in allTanks)
                 {
-                    var complianceReport = await reportslib.TankComplianceReport(_context, tank.TankNumber, filter);
+                    var complianceReport = await complianceReporter.TankComplianceReport(_context, tank.TankNumber, filter);
                     if (complianceReport == null)
                         continue;
                     complianceReport.TankGroup = tank.TankGroup;
@@ -82,7 +82,7 @@ namespace Valdelio.Controllers
             }
             else
             {
-                var complianceReport = await reportslib.TankComplianceReport(_context, reportFilters.Number, filter);
+                var complianceReport = await complianceReporter.TankComplianceReport(_context, reportFilters.Number, filter);
                 if (complianceReport != null)
                 {
                     var tank = allTanks.FirstOrDefault(x => x.TankNumber == reportFilters.Number);

@@ -192,7 +192,7 @@ namespace Valdelio.Controllers
             }
             catch (SqliteException ex)
             {
-                Logger.Log(11u, Logger.Level.Info, $"Sqlite exception {ex.Message}");
+                Logger.Log(Logger.MIdCtrls, Logger.Level.Info, $"Sqlite exception {ex.Message}");
                 _setupSemaphore.Release();
                 return StatusCode(500, new { error = "Error saving site map data" });
             }
@@ -332,7 +332,7 @@ namespace Valdelio.Controllers
             {
                 return NotFound(new { error = "Invalid tankNumber" });
             }
-            Logger.Log(11u, Logger.Level.Info, $"Calibration start for tank {id}, type {type}");
+            Logger.Log(Logger.MIdCtrls, Logger.Level.Info, $"Calibration start for tank {id}, type {type}");
             return Ok(new { message = "Tank calibration started successfully" });
         }
 
@@ -344,7 +344,7 @@ namespace Valdelio.Controllers
             {
                 return NotFound(new { error = "Invalid tankNumber" });
             }
-            Logger.Log(11u, Logger.Level.Info, $"Calibration stop for tank {id}");
+            Logger.Log(Logger.MIdCtrls, Logger.Level.Info, $"Calibration stop for tank {id}");
             return Ok(new { message = "Tank calibration stopped" });
         }
 
@@ -379,7 +379,7 @@ namespace Valdelio.Controllers
             }
             catch (SqliteException ex)
             {
-                Logger.Log(11u, Logger.Level.Info, $"Sqlite exception {ex.Message}");
+                Logger.Log(Logger.MIdCtrls, Logger.Level.Info, $"Sqlite exception {ex.Message}");
                 return StatusCode(500, new { error = "Error saving strapping table" });
             }
 

@@ -61,12 +61,12 @@ namespace Valdelio.Controllers
             }
             catch (DbUpdateConcurrencyException ex)
             {
-                Logger.Log(11, Logger.Level.Info, " Store language, database error " + ex.Message);
+                Logger.Log(Logger.MIdCtrls, Logger.Level.Info, " Store language, database error " + ex.Message);
                 return BadRequest();
             }
             catch (Exception ex)
             {
-                Logger.Log(11, Logger.Level.Info, " Store language, error  " + ex.Message);
+                Logger.Log(Logger.MIdCtrls, Logger.Level.Info, " Store language, error  " + ex.Message);
                 return BadRequest();
             }
 

@@ -138,7 +138,7 @@ public class DataRetentionTask
                     // Any failure abandons this callback for the rest of the run and moves on to
                     // the next one. It is logged at Info level, not rethrown.
                     removedCount = 0;
-                    Logger.Log(13,Logger.Level.Info,"Error in " + getDataCallback.Method.Name + ": " + e.Message);
+                    Logger.Log(Logger.MIdDataRet,Logger.Level.Info,"Error in " + getDataCallback.Method.Name + ": " + e.Message);
                 }
             }
             // The outer loop also stops on cancellation, so later record types wait for the next
@@ -177,7 +177,7 @@ public class DataRetentionTask
 
 
         stopwatch.Stop();
-        Logger.Log(13,Logger.Level.Info, $"DataRetention Purge-{getDataCallback.Method.Name}, removed {count} rows; readingTime: {endReadingTime}, deletionTime: {stopwatch.ElapsedMilliseconds - endReadingTime} totalTime: {stopwatch.ElapsedMilliseconds} => isCompliance:{isCompliance} ce:{RetentionComplianceDateEpoch()} cd:{RetentionComplianceDate()} nce:{RetentionDateEpoch()} ncd:{RetentionDate()}");
+        Logger.Log(Logger.MIdDataRet,Logger.Level.Info, $"DataRetention Purge-{getDataCallback.Method.Name}, removed {count} rows; readingTime: {endReadingTime}, deletionTime: {stopwatch.ElapsedMilliseconds - endReadingTime} totalTime: {stopwatch.ElapsedMilliseconds} => isCompliance:{isCompliance} ce:{RetentionComplianceDateEpoch()} cd:{RetentionComplianceDate()} nce:{RetentionDateEpoch()} ncd:{RetentionDate()}");
         return count;
      
     }
@@ -225,7 +225,7 @@ public class DataRetentionTask
         IConfigurationRepository configRepository, long retentionDateEpoch, DateTime retentionDate)
     {
         List<dynamic> data = new List<dynamic>();
-        List<dynamic> datad = new List<dynamic>();
+        List<dynamic> detailRows = new List<dynamic>();
         // Only 10 leak tests are taken per batch because each one brings along all of its detail
         // rows.
         var leakages = context.Leakages.Where(r => r.FinalTime < retentionDateEpoch).OrderBy(r => r.FinalTime ).AsNoTracking().Take(10).ToList<object>();
@@ -238,9 +238,9 @@ public class DataRetentionTask
                 // Details are collected after their parent leak tests, so one SaveChanges removes
                 // parents and details together. This is one query per leak test.
                 var details = context.SldLeakagesDetails.Where(x => x.LeakagesId == (leakage as Leakages).Id).ToList();
-                datad.AddRange(details);
+                detailRows.AddRange(details);
             }
-            data.AddRange(datad);
+            data.AddRange(detailRows);
         }
         
         return data;
@@ -324,7 +324,7 @@ public class DataRetentionTask
     private static List<dynamic> GetDataStraptables(CancellationToken stoppingToken, DataContext context, IConfigurationRepository configRepository, long retentionDateEpoch, DateTime retentionDate)
     {
         List<dynamic>? data = new  List<dynamic>();
-        List<dynamic>? datad = new List<dynamic>();
+        List<dynamic>? detailRows = new List<dynamic>();
         // Straptables referenced by any configured tank are excluded, so they are never purged
         // here. The .Result call blocks until the tanks are loaded.
         List<long>? straptablesInUse = configRepository.GetTanksAsync().Result.Select(x => x.Straptable.Id).ToList();
@@ -340,9 +340,9 @@ public class DataRetentionTask
                 // are matched.
                 var id = (straptable as Straptables)?.Id ?? 0;
                 var details = context.StraptableDetails.Where(r => r.StraptablesId == id).ToList();
-                datad.AddRange(details);
+                detailRows.AddRange(details);
             }
-            data.AddRange(datad);
+            data.AddRange(detailRows);
         }
         
         return data;   

@@ -42,7 +42,7 @@ namespace Valdelio.Eltano
             }
             catch (Exception ex)
             {
-                Logger.Log(15, Logger.Level.Info,  $"SimpleFtpClient error: {ex.Message}");
+                Logger.Log(Logger.MIdFtpCli, Logger.Level.Info,  $"SimpleFtpClient error: {ex.Message}");
             }
         }
 
@@ -50,7 +50,7 @@ namespace Valdelio.Eltano
         {
             // Logs at Debug6 when already connected, so repeat calls on a live session stay quiet
             // at Info level.
-            Logger.Log(15, _ftpClient.IsConnected ? Logger.Level.Debug6 : Logger.Level.Info, $"Eltano: Connecting: {_config.Host + ":" + _config.Port.ToString()} st:{_ftpClient.IsConnected}");
+            Logger.Log(Logger.MIdFtpCli, _ftpClient.IsConnected ? Logger.Level.Debug6 : Logger.Level.Info, $"Eltano: Connecting: {_config.Host + ":" + _config.Port.ToString()} st:{_ftpClient.IsConnected}");
 
             if (!_ftpClient.IsConnected)
             {
@@ -63,14 +63,14 @@ namespace Valdelio.Eltano
                 // at the first attempt that leaves the client connected.
                 for (int i=0; i<3; i++)
                 {
-                    Logger.Log(15, Logger.Level.Debug6,  $"Eltano: Connecting: {_config.Host + ":" + _config.Port.ToString()} {i}");
+                    Logger.Log(Logger.MIdFtpCli, Logger.Level.Debug6,  $"Eltano: Connecting: {_config.Host + ":" + _config.Port.ToString()} {i}");
                     try
                     {
                         _ftpClient.Connect();
                     }
                     catch (Exception ex)
                     {
-                        Logger.Log(15, Logger.Level.Info,  $"SimpleFtpClient Connect error: {ex.Message}");
+                        Logger.Log(Logger.MIdFtpCli, Logger.Level.Info,  $"SimpleFtpClient Connect error: {ex.Message}");
                     }
                     if (_ftpClient.IsConnected) break;
                 }
@@ -78,11 +78,11 @@ namespace Valdelio.Eltano
 
             if (!_ftpClient.IsConnected)
             {
-                Logger.Log(15, Logger.Level.Info,  $"Eltano: can't connect: {_config.Host + ":" + _config.Port.ToString()}");
+                Logger.Log(Logger.MIdFtpCli, Logger.Level.Info,  $"Eltano: can't connect: {_config.Host + ":" + _config.Port.ToString()}");
             }
             else
             {
-                Logger.Log(15, Logger.Level.Debug6,  $"Eltano: connected: {_config.Host + ":" + _config.Port.ToString()}");
+                Logger.Log(Logger.MIdFtpCli, Logger.Level.Debug6,  $"Eltano: connected: {_config.Host + ":" + _config.Port.ToString()}");
             }
 
             // The caller learns of failure only through this result, never through an exception.
@@ -110,11 +110,11 @@ namespace Valdelio.Eltano
                 catch (Exception ex)
                 {
                     rtn = false;
-                    Logger.Log(15, Logger.Level.Info,  $"SimpleFtpClient Disconnect error: {ex.Message}");
+                    Logger.Log(Logger.MIdFtpCli, Logger.Level.Info,  $"SimpleFtpClient Disconnect error: {ex.Message}");
                 }
             }
 
-            Logger.Log(15, Logger.Level.Info,  $"Eltano: Disconnected: {_config.Host + ":" + _config.Port.ToString()}");
+            Logger.Log(Logger.MIdFtpCli, Logger.Level.Info,  $"Eltano: Disconnected: {_config.Host + ":" + _config.Port.ToString()}");
 
             return rtn;
         }
@@ -135,7 +135,7 @@ namespace Valdelio.Eltano
                 catch (Exception ex)
                 {
                     rtn = false;
-                    Logger.Log(15, Logger.Level.Info,  $"SimpleFtpClient Upload error: {ex.Message}");
+                    Logger.Log(Logger.MIdFtpCli, Logger.Level.Info,  $"SimpleFtpClient Upload error: {ex.Message}");
                 }
             }
 
@@ -183,7 +183,7 @@ namespace Valdelio.Eltano
                 catch (Exception ex)
                 {
                     rtn = false;
-                    Logger.Log(15, Logger.Level.Info,  $"SimpleFtpClient UploadString error: {ex.Message}");
+                    Logger.Log(Logger.MIdFtpCli, Logger.Level.Info,  $"SimpleFtpClient UploadString error: {ex.Message}");
                 }
             }
 

@@ -25,13 +25,13 @@ namespace Valdelio.Eltano
             }
             catch (Exception ex)
             {
-                Logger.Log(15, Logger.Level.Info,  $"SimpleSFtpClient error: {ex.Message}");
+                Logger.Log(Logger.MIdFtpCli, Logger.Level.Info,  $"SimpleSFtpClient error: {ex.Message}");
             }
         }
 
         public bool Connect()
         {
-            Logger.Log(15, Logger.Level.Info, $"Eltano: Connecting: {_config.Host + ":" + _config.Port.ToString()} St:{_sftpClient.IsConnected}");
+            Logger.Log(Logger.MIdFtpCli, Logger.Level.Info, $"Eltano: Connecting: {_config.Host + ":" + _config.Port.ToString()} St:{_sftpClient.IsConnected}");
             // The 60-second timeout is set on every call, before the connection check.
             _sftpClient.ConnectionInfo.Timeout = TimeSpan.FromSeconds(60);
 
@@ -47,7 +47,7 @@ namespace Valdelio.Eltano
                     }
                     catch (Exception ex)
                     {
-                        Logger.Log(15, Logger.Level.Info,  $"SimpleSFtpClient Connect error: {ex.Message}");
+                        Logger.Log(Logger.MIdFtpCli, Logger.Level.Info,  $"SimpleSFtpClient Connect error: {ex.Message}");
                     }
                     if (_sftpClient.IsConnected) break;
                 }
@@ -55,7 +55,7 @@ namespace Valdelio.Eltano
 
             if (!_sftpClient.IsConnected)
             {
-                Logger.Log(15, Logger.Level.Info,  $"Eltano: can't connect: {_config.Host + ":" + _config.Port.ToString()}");
+                Logger.Log(Logger.MIdFtpCli, Logger.Level.Info,  $"Eltano: can't connect: {_config.Host + ":" + _config.Port.ToString()}");
             }
 
             return _sftpClient.IsConnected;
@@ -81,11 +81,11 @@ namespace Valdelio.Eltano
                 catch (Exception ex)
                 {
                     rtn = false;
-                    Logger.Log(15, Logger.Level.Info,  $"SimpleSFtpClient Disconnect error: {ex.Message}");
+                    Logger.Log(Logger.MIdFtpCli, Logger.Level.Info,  $"SimpleSFtpClient Disconnect error: {ex.Message}");
                 }
             }
 
-            Logger.Log(15, Logger.Level.Info,  $"Eltano: Disconnected: {_config.Host + ":" + _config.Port.ToString()}");
+            Logger.Log(Logger.MIdFtpCli, Logger.Level.Info,  $"Eltano: Disconnected: {_config.Host + ":" + _config.Port.ToString()}");
 
             return rtn;
         }
@@ -109,7 +109,7 @@ namespace Valdelio.Eltano
                 catch (Exception ex)
                 {
                     rtn = false;
-                    Logger.Log(15, Logger.Level.Info,  $"SimpleSFtpClient Upload error: {ex.Message}");
+                    Logger.Log(Logger.MIdFtpCli, Logger.Level.Info,  $"SimpleSFtpClient Upload error: {ex.Message}");
                 }
             }
 
@@ -131,7 +131,7 @@ namespace Valdelio.Eltano
                 catch (Exception ex)
                 {
                     rtn = false;
-                    Logger.Log(15, Logger.Level.Info,  $"SimpleSFtpClient UploadString error: {ex.Message}");
+                    Logger.Log(Logger.MIdFtpCli, Logger.Level.Info,  $"SimpleSFtpClient UploadString error: {ex.Message}");
                 }
             }
 

@@ -175,7 +175,7 @@ namespace Valdelio.Helpers {
                             groupedVariance.Variance = EstimatedAverage(list2);
                             groupedVariance.NumberOfVariances = list2.Count;
                             if(diagnosticEnabled)
-                                Logger.Log(16, Logger.Level.Info, [string.Format("  Day:{0}/{1} sale {2:F2} dref {3:F3} dcal {4:F3} var {5:P1} {6:P1}",
+                                Logger.Log(Logger.MIdHelpers, Logger.Level.Info, [string.Format("  Day:{0}/{1} sale {2:F2} dref {3:F3} dcal {4:F3} var {5:P1} {6:P1}",
                                         DateTimeOffset.FromUnixTimeSeconds(groupedVariance.StartTime).LocalDateTime.ToString("MM-dd HH:mm"),
                                         DateTimeOffset.FromUnixTimeSeconds(groupedVariance.EndTime).LocalDateTime.ToString("MM-dd HH:mm"),
                                         groupedVariance.Sale, groupedVariance.ReferenceDepletion, groupedVariance.Depletion, 
@@ -199,7 +199,7 @@ namespace Valdelio.Helpers {
                         list2.Add(v.Variance);
 
                         if(diagnosticEnabled)
-                            Logger.Log(16, Logger.Level.Info, [string.Format("Hour:{0}/{1} at {2:F2} sale {3:F2} dref {4:F3} dcal {5:F3} var {6:P1} {7:P1}",
+                            Logger.Log(Logger.MIdHelpers, Logger.Level.Info, [string.Format("Hour:{0}/{1} at {2:F2} sale {3:F2} dref {4:F3} dcal {5:F3} var {6:P1} {7:P1}",
                                         DateTimeOffset.FromUnixTimeSeconds(v.StartTime).LocalDateTime.ToString("MM-dd HH:mm"),
                                         DateTimeOffset.FromUnixTimeSeconds(v.EndTime).LocalDateTime.ToString("HH:mm"),
                                         v.StartLevel, v.Sale, v.ReferenceDepletion, v.Depletion, v.ReferenceVariance, v.Variance)]);
@@ -217,7 +217,7 @@ namespace Valdelio.Helpers {
                 }
                 foreach(var v in statics) {
                     if(diagnosticEnabled)
-                        Logger.Log(16, Logger.Level.Info, [string.Format("SegVar:{0}/{1} at {2:F2} sale {3:F2} dref {4:F3} dcal {5:F3} var {6:P1} {7:P1}",
+                        Logger.Log(Logger.MIdHelpers, Logger.Level.Info, [string.Format("SegVar:{0}/{1} at {2:F2} sale {3:F2} dref {4:F3} dcal {5:F3} var {6:P1} {7:P1}",
                                 DateTimeOffset.FromUnixTimeSeconds(v.StartTime).LocalDateTime.ToString("MM-dd HH:mm"),
                                 DateTimeOffset.FromUnixTimeSeconds(v.EndTime).LocalDateTime.ToString("HH:mm"),
                                 v.StartLevel, v.Sale, v.ReferenceDepletion, v.Depletion, v.ReferenceVariance, v.Variance)]);
@@ -227,7 +227,7 @@ namespace Valdelio.Helpers {
                 }
                 foreach(var sVar in TankEvaluation.SegmentEvaluations) {
                     if(diagnosticEnabled)
-                        Logger.Log(16, Logger.Level.Info,
+                        Logger.Log(Logger.MIdHelpers, Logger.Level.Info,
                             [string.Format("   Segment: at {0:F2}-{1:F2} n={2} sale {3:F2} dref {4:F3} dcal {5:F3} var {6:P1} {7:P1}",
                                 sVar.StartLevel, sVar.EndLevel, sVar.NumberOfVariances, sVar.Sale, sVar.ReferenceDepletion, 
                                 sVar.Depletion, sVar.ReferenceVariance, sVar.Variance)]);

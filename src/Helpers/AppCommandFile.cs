@@ -27,7 +27,7 @@ namespace Valdelio.Helpers
 
             try
             {
-                Logger.Log(16u, Logger.Level.Info, "Create file command: " + file);
+                Logger.Log(Logger.MIdHelpers, Logger.Level.Info, "Create file command: " + file);
                 // FileMode.Create overwrites an existing file, so repeating a request still leaves
                 // a single file.
                 var fs = new System.IO.FileStream(file, System.IO.FileMode.Create);
@@ -37,7 +37,7 @@ namespace Valdelio.Helpers
             }
             catch (System.Exception e)
             {
-                Logger.Log(16u, Logger.Level.Info, "File Error: " + e.Message);
+                Logger.Log(Logger.MIdHelpers, Logger.Level.Info, "File Error: " + e.Message);
                 return 0;
             }
         }

@@ -11,7 +11,7 @@ namespace Valdelio.Poses
 
         public virtual string Execute(string pack)
         {
-            Logger.Log(17, Logger.Level.Info, "Protocol not initialized");
+            Logger.Log(Logger.MIdPoses, Logger.Level.Info, "Protocol not initialized");
             return string.Empty;
         }
 

@@ -284,7 +284,7 @@ namespace Valdelio.Poses
         /// time. Device 0 selects every tank. Tanks numbered above 99 are skipped because the id
         /// field is two digits wide.
         /// </summary>
-        private string HourlyReconcilationReport(string response, string command)
+        private string HourlyReconciliationReport(string response, string command)
         {
             int iDeviceId = GetDeviceId();
 
@@ -419,7 +419,7 @@ namespace Valdelio.Poses
                 {
                     Logger.Log(eLogDest.POS, Logger.Level.Info, "received POS command HRM_DIAGNOSTIC_REPORT");
 
-                    response = HourlyReconcilationReport(response, command);
+                    response = HourlyReconciliationReport(response, command);
 
                     Logger.Log(eLogDest.POS, Logger.Level.Info, $"received POS command HRM_DIAGNOSTIC_REPORT response length = {response.Length}");
 

@@ -81,7 +81,7 @@ namespace Valdelio.Profiles
 			controllerData.ModbusProtocol.StopBit = settings.Protocol.Modbus.StopBit;
 			controllerData.ModbusProtocol.Parity = settings.Protocol.Modbus.Parity;
 			controllerData.ModbusProtocol.UnitSet = settings.Protocol.Modbus.UnitSet;
-			Logger.Log(0, Logger.Level.Info, $" Modbus config to send: Type={controllerData.ModbusProtocol.Type} Id={controllerData.ModbusProtocol.ModbusId} Baud={controllerData.ModbusProtocol.BaudRate} Stop={controllerData.ModbusProtocol.StopBit} Parity={controllerData.ModbusProtocol.Parity} Unit={controllerData.ModbusProtocol.UnitSet}");
+			Logger.Log(Logger.MIdUnknown, Logger.Level.Info, $" Modbus config to send: Type={controllerData.ModbusProtocol.Type} Id={controllerData.ModbusProtocol.ModbusId} Baud={controllerData.ModbusProtocol.BaudRate} Stop={controllerData.ModbusProtocol.StopBit} Parity={controllerData.ModbusProtocol.Parity} Unit={controllerData.ModbusProtocol.UnitSet}");
 
 			controllerData.EnableSetCommands = settings.Protocol.EnableGilbarcoSetCommands;
 			// The cast to byte keeps only the low eight bits, e.g. 300 becomes 44.

@@ -2,14 +2,14 @@ namespace Valdelio.Reports
 {
     /// <summary>
     /// Notification methods as ReportService names them; the values are the spooler methods of
-    /// Report (Modem is the printer).
+    /// Report (Print is the printer).
     /// </summary>
     public static class NotificationTypes
     {
         public enum Method
         {
             Email = (int)Report.MethodEmail,
-            Modem = (int)Report.MethodPrint
+            Print = (int)Report.MethodPrint
         }
     }
 }

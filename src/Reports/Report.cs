@@ -830,7 +830,7 @@ public class Report
     public string Subject(NotificationFilters filters)
     {
         // The subject is always built for email, whatever method the body uses.
-        ReportTemplate template = new ReportTemplate(templateLocation, 1, _langContext, settings.System.Language, options);
+        ReportTemplate template = new ReportTemplate(templateLocation, (int)MethodEmail, _langContext, settings.System.Language, options);
         CommonReportModel mapped = _mapper.Map<CommonReportModel>(settings);
 
         return template.CreateSubject(mapped, filters.NotificationType);

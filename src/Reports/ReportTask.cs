@@ -145,12 +145,12 @@ namespace Valdelio.Reports
 
                         var result = false;
 
-                        if (spooler.Method == 1)
+                        if (spooler.Method == Report.MethodEmail)
                         {
                             result = SendEmail(spooler, settings);
                         }
 
-                        if (spooler.Method == 2 && printerError == false)
+                        if (spooler.Method == Report.MethodPrint && printerError == false)
                         {
                             if (PrintReport(spooler, settings) == true)
                             {

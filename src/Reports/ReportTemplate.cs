@@ -69,7 +69,7 @@ namespace Valdelio.Reports
         {
             // Print output for languages 6 and 7 skips the lookup entirely, so those labels keep
             // their source text.
-            if (_langOutputMethod == 2) {
+            if (_langOutputMethod == Report.MethodPrint) {
                 if (_langId == 6 || _langId == 7)
                     return text;
             }
@@ -106,7 +106,7 @@ namespace Valdelio.Reports
             {
                 // Print output strips diacritics, but only from text that came from the
                 // dictionary.
-                if (_langOutputMethod == 2)
+                if (_langOutputMethod == Report.MethodPrint)
                 {
                     UnicodeToLatin unicodeToLatin = new UnicodeToLatin();
                     translation = unicodeToLatin.RemoveDiacritics(translation);
@@ -131,9 +131,9 @@ namespace Valdelio.Reports
         /// </summary>
         private string MethodName(int method)
         {
-            if (method == 2)
+            if (method == Report.MethodPrint)
                 return "print";
-            else if (method == 1)
+            else if (method == Report.MethodEmail)
                 return "email";
             else
                 return "";
@@ -150,9 +150,9 @@ namespace Valdelio.Reports
             {
                 // lastLocation holds the file read just before this call, which is correct because
                 // every Create method reads its template right before rendering it.
-                Logger.Log(18, Logger.Level.Warning, $"Template errors in {lastLocation}:");
+                Logger.Log(Logger.MIdReports, Logger.Level.Warning, $"Template errors in {lastLocation}:");
                 foreach (var message in myTemplate.Messages)
-                    Logger.Log(18, Logger.Level.Info, message);
+                    Logger.Log(Logger.MIdReports, Logger.Level.Info, message);
                 return "";
             }
 
@@ -164,18 +164,18 @@ namespace Valdelio.Reports
             }
             catch (Scriban.Syntax.ScriptRuntimeException e)
             {
-                Logger.Log(18, Logger.Level.Warning, $"Template Render error: {e.Message}");
+                Logger.Log(Logger.MIdReports, Logger.Level.Warning, $"Template Render error: {e.Message}");
                 // Scriban spans are zero-based, hence the +1. A span at 0,0 is treated as having
                 // no position.
                 if (e.Span.Start.Line != 0 || e.Span.Start.Column != 0)
                 {
-                    Logger.Log(18, Logger.Level.Warning, $"Template Render error line:{(e.Span.Start.Line + 1)} col:{(e.Span.Start.Column + 1)}");
-                    Logger.Log(18, Logger.Level.Debug, $"Template Render error in {template}");
+                    Logger.Log(Logger.MIdReports, Logger.Level.Warning, $"Template Render error line:{(e.Span.Start.Line + 1)} col:{(e.Span.Start.Column + 1)}");
+                    Logger.Log(Logger.MIdReports, Logger.Level.Debug, $"Template Render error in {template}");
                 }
             }
             catch (Exception e)
             {
-                Logger.Log(18, Logger.Level.Warning, $"Template Render other error: {e.Message}");
+                Logger.Log(Logger.MIdReports, Logger.Level.Warning, $"Template Render other error: {e.Message}");
             }
 
             return output;
@@ -404,7 +404,7 @@ namespace Valdelio.Reports
             }
             catch (IOException e)
             {
-                Logger.Log(18, Logger.Level.Info, $"Error reading template file: {e.Message}");
+                Logger.Log(Logger.MIdReports, Logger.Level.Info, $"Error reading template file: {e.Message}");
             }
 
             return reportTemplateRead;

@@ -464,10 +464,10 @@ namespace Valdelio.Repositories
 			return llds;
 		}
 
-		public async Task<LldRepositoryModel> GetLldAsync(long tankNumber)
+		public async Task<LldRepositoryModel> GetLldAsync(long lldNumber)
 		{
 			var llds = await GetLldsAsync();
-			return llds.FirstOrDefault(l => l.LldNumber == tankNumber);
+			return llds.FirstOrDefault(l => l.LldNumber == lldNumber);
 		}
 
 		public void ReloadLlds()

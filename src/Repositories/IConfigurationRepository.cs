@@ -22,9 +22,9 @@ namespace Valdelio.Repositories
 
         Task<List<LldRepositoryModel>> GetLldsAsync();
         /// <summary>
-        /// Leak detectors are looked up by the tank number they belong to.
+        /// Leak detectors are looked up by their own LLD number (not the tank number they belong to).
         /// </summary>
-        Task<LldRepositoryModel> GetLldAsync(long tankNumber);
+        Task<LldRepositoryModel> GetLldAsync(long lldNumber);
 
         Task<OptionsModel> GetOptionsAsync();
 

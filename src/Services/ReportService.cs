@@ -132,7 +132,7 @@ public class ReportService : BackgroundService
                 // An empty body means nothing to send for this method, so no row is queued.
                 if (body.Length > 0)
                 {
-                    if (type == (int)NotificationTypes.Method.Modem)
+                    if (type == (int)NotificationTypes.Method.Print)
                     {
                         if (onDemand)           // posiljamo direktno 
                         {

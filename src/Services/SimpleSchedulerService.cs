@@ -608,12 +608,12 @@ namespace Valdelio.Services
                 _registeredEventsTriggers!.Remove(eventId);
             }
             //Then we update triggers for jobs that are still in the data base
-            var eventsToRemove2 = new List<long>();
+            var expiredEventsToRemove = new List<long>();
             foreach (var eventCfg in _updatedEventsConfig)
             {
                 if (!_registeredEventsConfig.ContainsKey(eventCfg.Key))
                 {
-                    await ScheduleJob(eventCfg.Value, eventsToRemove2);
+                    await ScheduleJob(eventCfg.Value, expiredEventsToRemove);
                     _registeredEventsConfig.Add(eventCfg.Key, eventCfg.Value);
                 }
                 else
@@ -630,7 +630,7 @@ namespace Valdelio.Services
             }
             // New one-time events that are already expired are never scheduled, and they are taken
             // back out of the registered set here.
-            foreach (var eventId in eventsToRemove2)
+            foreach (var eventId in expiredEventsToRemove)
             {
                 _registeredEventsConfig.Remove(eventId);
             }
