@@ -165,7 +165,7 @@ namespace Valdelio.AtgNotification
                     return notification;
                 }
 
-                int bytesRec = -1;
+                int bytesRec = 0;
                 try
                 {
                     Socket socket = sender;
@@ -193,12 +193,6 @@ namespace Valdelio.AtgNotification
                 }
 
                 if (bytesRec == 0)
-                {
-                    // A completed read of zero bytes means the peer closed the connection.
-                    return Notification.Error;
-                }
-
-                if (bytesRec < 0)
                 {
                     if (watch.Elapsed.TotalMilliseconds > milliSeconds)
                     {

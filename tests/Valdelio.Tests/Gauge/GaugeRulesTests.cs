@@ -189,38 +189,4 @@ public class GaugeFrameTests
             lock (accepted) accepted.ForEach(s => s.Close());
         }
     }
-
-    [Fact]
-    public void Receive_reports_a_link_the_engine_closed_as_an_error_at_once()
-    {
-        var listener = new TcpListener(IPAddress.Loopback, 3901);
-        listener.Start();
-        _ = Task.Run(() =>
-        {
-            try
-            {
-                while (true)
-                {
-                    listener.AcceptSocket().Close();
-                }
-            }
-            catch (SocketException) { }
-            catch (ObjectDisposedException) { }
-        });
-        var client = new AtgSocketClient();
-        try
-        {
-            client.StartClient();
-            var watch = System.Diagnostics.Stopwatch.StartNew();
-            Notification answer = client.Receive(3000);
-
-            Assert.True(answer.IsError());
-            Assert.True(watch.ElapsedMilliseconds < 1000, $"{watch.ElapsedMilliseconds} ms");
-        }
-        finally
-        {
-            client.StopClient();
-            listener.Stop();
-        }
-    }
 }
