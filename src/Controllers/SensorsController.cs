@@ -219,21 +219,15 @@ public class SensorsController : LxControllerBase
             }
 
             _context.Update(dbSensor);
-        }
-        catch
-        {
-            _setupSemaphore.Release();
-            throw;
-        }
-
-        try
-        {
-            await _context.SaveChangesAsync();
-        }
-        catch (DbUpdateConcurrencyException)
-        {
-            _setupSemaphore.Release();
-            return NotFound();
+            try
+            {
+                await _context.SaveChangesAsync();
+            }
+            catch (DbUpdateConcurrencyException)
+            {
+                _setupSemaphore.Release();
+                return NotFound();
+            }
         }
         catch
         {
