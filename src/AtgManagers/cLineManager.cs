@@ -75,6 +75,17 @@ namespace Valdelio.AtgManagers
         }
 
         /// <summary>
+        /// A copy of the lines taken under the lock, to walk while other threads add lines.
+        /// </summary>
+        private List<KeyValuePair<uint, cLine>> LineList()
+        {
+            lock (this)
+            {
+                return this.lines.ToList();
+            }
+        }
+
+        /// <summary>
         /// Builds a reading from the latest line data. Alarm fields are filled only once the alarm
         /// status is known, and a disabled line always reports the disabled status.
         /// </summary>
@@ -525,12 +536,7 @@ namespace Valdelio.AtgManagers
             long newLldAckStatus = -1;
             // The controller-wide ack state is 1 if any line has ack 1, else 2 if any has ack 2,
             // else -1. For example, acks 0, 2 and 1 give 1.
-            List<KeyValuePair<uint, cLine>> lineList;
-            lock (this)
-            {
-                lineList = this.lines.ToList();
-            }
-            foreach (var line in lineList)
+            foreach (var line in LineList())
             {
                 if (line.Value.LineAlarm.AckStatus == 1) newLldAckStatus = 1;
                 if (line.Value.LineAlarm.AckStatus == 2 && newLldAckStatus != 1) newLldAckStatus = 2;
@@ -685,12 +691,7 @@ namespace Valdelio.AtgManagers
                 if (settings.Feature.MaglinkType > 1)
                 {
                     // remove lines in maglink+ if they are not in llds table,
-                    List<KeyValuePair<uint, cLine>> lineList;
-                    lock (this)
-                    {
-                        lineList = this.lines.ToList();
-                    }
-                    foreach (var line in lineList)
+                    foreach (var line in LineList())
                     {
                         bool remove = true;
 

@@ -50,6 +50,17 @@ namespace Valdelio.AtgManagers
             return sensors[id];
         }
 
+        /// <summary>
+        /// A copy of the sensors taken under the lock, to walk while other threads add sensors.
+        /// </summary>
+        private List<KeyValuePair<UInt32, cSensor>> SensorList()
+        {
+            lock (this)
+            {
+                return sensors.ToList();
+            }
+        }
+
         public SensorMeasurementModel GetSensorData(UInt32 sensorId)
         {
             // Gets or creates the sensor, so asking for an unknown id adds an empty entry to the
@@ -447,12 +458,7 @@ namespace Valdelio.AtgManagers
             // -1 means no sensor needs an ack. Any sensor with ack status 1 wins over status 2,
             // whatever the order of the sensors.
             long worstStatus = -1;
-            List<KeyValuePair<UInt32, cSensor>> sensorList;
-            lock (this)
-            {
-                sensorList = sensors.ToList();
-            }
-            foreach (KeyValuePair<UInt32, cSensor> pair in sensorList)
+            foreach (KeyValuePair<UInt32, cSensor> pair in SensorList())
             {
                 if (pair.Value.SensorAlarm.AckStatus == 1)
                     worstStatus = 1;
@@ -535,12 +541,7 @@ namespace Valdelio.AtgManagers
                 List<Dbsch.Sensors> sensorInDB = db.Sensors.Include(r => r.Relays).OrderBy(r => r.SensorNumber).ToList();
                 removedSensors = new List<uint>();
 
-                List<KeyValuePair<UInt32, cSensor>> sensorList;
-                lock (this)
-                {
-                    sensorList = sensors.ToList();
-                }
-                foreach (KeyValuePair<UInt32, cSensor> item in sensorList)
+                foreach (KeyValuePair<UInt32, cSensor> item in SensorList())
                 {
                     // found stays true only when this key has no row in the database. Such keys
                     // are queued for removal.

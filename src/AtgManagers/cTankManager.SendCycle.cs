@@ -388,10 +388,7 @@ namespace Valdelio.AtgManagers
             long anyAckStatus = -1;
                 // The tanks are walked in a copy taken under the lock: other threads add tanks
                 // (Tank()) while this loop waits for the engine's answers.
-                List<KeyValuePair<uint, cTank>> tankList;
-                lock (this)
-                    tankList = tanks.ToList();
-                foreach (var item in tankList)
+                foreach (var item in TankList())
                 {
                     if (item.Value.TankAlarm.AckStatus == 1)
                         anyAckStatus = 1;

@@ -238,10 +238,7 @@ namespace Valdelio.AtgManagers
                     // Tanks held in memory but absent from the database list are recorded as
                     // removed. Key 0 is excluded.
                     removedTanks = new List<uint>();
-                    List<KeyValuePair<uint, cTank>> tankList;
-                    lock (this)
-                        tankList = tanks.ToList();
-                    foreach (var tank in tankList)
+                    foreach (var tank in TankList())
                     {
                         bool missing = true;
                         foreach (var dbtank in dbtanks)

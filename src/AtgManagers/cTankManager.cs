@@ -167,6 +167,17 @@ namespace Valdelio.AtgManagers
 			return tanks[id];
 		}
 
+		/// <summary>
+		/// A copy of the tanks taken under the lock, to walk while other threads add tanks.
+		/// </summary>
+		private List<KeyValuePair<uint, cTank>> TankList()
+		{
+			lock (this)
+			{
+				return tanks.ToList();
+			}
+		}
+
 		private long ElapsedUnixSeconds(long timestamp)
 		{
 			DateTimeOffset now = DateTime.Now;
