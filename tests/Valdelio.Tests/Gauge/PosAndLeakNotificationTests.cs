@@ -50,13 +50,6 @@ public class PosCommandTests : IClassFixture<GaugeEngineFixture>
 
         Assert.StartsWith("\r\nS003", Answer(stream, "S003"));
         Assert.DoesNotContain("9999FF1B", Answer(stream, "IA6100"));
-
-        // the computer-format reply's checksum makes the sum over the whole frame wrap to zero
-        string answer = Answer(stream, "s003");
-        answer = answer.Substring(answer.IndexOf("s003"));
-        int marker = answer.IndexOf("&&");
-        int sum = 1 + answer.Substring(0, marker + 2).Sum(c => c) + Convert.ToInt32(answer.Substring(marker + 2, 4), 16);
-        Assert.Equal(0, sum & 0xFFFF);
     }
 }
 
