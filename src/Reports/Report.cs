@@ -298,6 +298,10 @@ public class Report
                             {
                                 long id = tank;
                                 TankRepositoryModel? checkTank = tanks.FirstOrDefault(r => r.TankNumber == id);
+                                // Numbers with no configured tank are skipped rather than reported.
+                                if (checkTank == null)
+                                    continue;
+
                                 if (checkTank.TankGroup != 0)
                                 {
                                     id = TankGroupUtil.FirstTankInGroup(checkTank.TankNumber, checkTank.TankGroup, tanks);

@@ -185,6 +185,30 @@ public class ReportsTests : IDisposable
     }
 
     [Fact]
+    public async Task Leak_test_report_passes_over_a_number_with_no_tank()
+    {
+        await UseSmtpAndPrinter();
+        var db = Db();
+        await EnsureTank(db);
+        db.Leakages.Add(new Leakages { TankNumber = TankNo, InitialTime = Now() - 7200, FinalTime = Now(), Valid = true, Aborted = false, Passed = true, AutoLeakTestType = 0 });
+        await db.SaveChangesAsync();
+        Repo.ReloadTanks();
+        var contact = new ContactModel { Name = "Ops", Email = "ops-leak@localhost" };
+        // The same filter numbers select tanks and sensors alike; 98 is no tank.
+        var filter = new NotificationFilters
+        {
+            NotificationType = new List<int> { (int)Report.TypeLeakage },
+            NotificationMethod = new List<int> { (int)Report.MethodEmail },
+            NumberList = new List<long> { TankNo, 98 }
+        };
+
+        await Reports.SendNotification(filter, true, new List<ContactModel> { contact });
+
+        Assert.True(await WaitFor(() => Task.FromResult(MailTo(contact.Email) != null)));
+        Assert.Contains("<h3>Tank leak test</h3>", MailTo(contact.Email).HtmlBody);
+    }
+
+    [Fact]
     public async Task Print_lands_in_the_printer_file()
     {
         var settings = await UseSmtpAndPrinter();
